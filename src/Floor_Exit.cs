@@ -1,0 +1,113 @@
+using UnityEngine;
+
+/// <summary>
+/// Exit that opens once the enemy count reaches zero and finishes the level when the hero touches
+/// it.
+/// </summary>
+public class Floor_Exit : MonoBehaviour
+{
+    private MyDataStorage.MySingleton mySingleton;
+    private bool isHoleOpen;
+    public Transform myTransform;
+    private Transform prefabName;
+    private Transform prefabClone;
+    private Transform prefabAura;
+    private Player_Collider_Child pcc;
+
+    void OnSpawned()
+    {
+        if (myTransform == null)
+        {
+            myTransform = this.transform;
+        }
+
+        this.prefabName = null;
+        this.prefabName = PoolManager.Pools["Particles"].prefabs["Item Spawn"];
+        if (this.prefabName != null)
+        {
+            this.prefabClone = PoolManager.Pools["Particles"].Spawn(this.prefabName, myTransform.position + new Vector3(0, 0.25f, 0), this.prefabName.rotation);
+        }
+
+        // The trigger stays off until the hole opens, so touching it early does nothing.
+        this.collider.enabled = false;
+        this.isHoleOpen       = false;
+        this.mySingleton      = new MyDataStorage.MySingleton();
+        StartCoroutine("IsAllAntDead");
+    }
+
+    /// <summary>
+    /// Polls every half second instead of every frame; the loop ends after opening once.
+    /// </summary>
+    private System.Collections.IEnumerator IsAllAntDead()
+    {
+        while (true)
+        {
+            yield return new WaitForSeconds(0.5f);
+
+            if (this.mySingleton.EnemyCount <= 0){
+                this.prefabName  = null;
+                this.prefabClone = null;
+                var temp         = myTransform.position;
+                temp.y           = 0;
+                this.prefabName  = PoolManager.Pools["Items"].prefabs["Pointer"];
+                if (this.prefabName != null)
+                {
+                    this.prefabClone = PoolManager.Pools["Items"].Spawn(prefabName, temp, this.prefabName.rotation);
+                }
+
+                this.prefabName = null;
+                this.prefabName = PoolManager.Pools["Particles"].prefabs["Hole Aura"];
+                if (this.prefabName != null)
+                {
+                    PoolManager.Pools["Particles"].Spawn(this.prefabName, temp, this.prefabName.rotation);
+                }
+
+                this.isHoleOpen = true;
+                this.collider.enabled = true;
+                break;
+            }
+        }
+    }
+    
+    void SpawnAudio(string word,float volume = 1,float minDistance = 2)
+    {
+        var aSource = SoundManager.PlaySFX(SoundManager.Load(word), volume, Random.Range(0.8f, 1f),
+            myTransform.position);
+        aSource.minDistance = minDistance;
+    }
+
+    void OnTriggerEnter(Collider other)
+    {
+        // Disabling the collider first stops the level finish from firing twice.
+        if (this.isHoleOpen && other.tag == "heroCollider" && this.gameObject.activeSelf)
+        {
+            this.collider.enabled = false;
+            pcc = other.GetComponent<Player_Collider_Child>();
+            if (pcc != null)
+            {
+                pcc.TriggerLevelFinish(myTransform.position);
+            }
+            if (this.prefabClone != null)
+            {
+                // Searches only direct children of the spawned pointer for the one to animate.
+                foreach (Transform tran in prefabClone)
+                {
+                    if (tran.name == "FBX_Pointer 1")
+                    {
+                        tran.animation.Play("flew up");
+                        SpawnAudio("fireworks launch", 1, 2);
+                        break;
+                    }
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Stops the polling loop so a pooled exit does not open while despawned.
+    /// </summary>
+    void OnDespawned()
+    {
+        this.StopAllCoroutines();
+    }
+}

@@ -1,0 +1,71 @@
+using UnityEngine;
+using System.Collections;
+
+public class UI_Fade_Effect : MonoBehaviour
+{
+	public UIPanel uiPanel;
+	private float size;
+	public float speed = 0.25f;
+	public bool isAutoCollider=true;
+	private BoxCollider boxCollider;
+	
+	/// <summary>
+	/// Only one fade runs at a time: a new call stops any running fade before starting another.
+	/// </summary>
+	public void PanelFade(bool argument)
+	{
+		if(uiPanel != null)
+		{
+			StopCoroutine("StartPanelFade");
+			StartCoroutine("StartPanelFade",argument);
+		}
+	}
+	
+	public void PanelAlpha(float range)
+	{
+		if(uiPanel != null) uiPanel.alpha = range;
+	}
+	
+	IEnumerator StartPanelFade(bool argument)
+	{
+		// Fading out, child colliders go off first so nothing is clickable while fading; fading
+		// in, they come back only once alpha reaches 1.
+		if(!argument)
+		{
+			ColliderState(argument);
+			while(uiPanel.alpha>0f)
+			{
+				// At speed 0.25 a full fade takes about four seconds.
+				size = uiPanel.alpha - Time.deltaTime*speed;
+				if(size<0f) size = 0f;
+				uiPanel.alpha = size;
+				yield return new WaitForFixedUpdate();
+			}
+			uiPanel.enabled = argument;
+		}
+		else
+		{
+			uiPanel.enabled = argument;
+			while(uiPanel.alpha<1f)
+			{
+				size = uiPanel.alpha + Time.deltaTime*speed;
+				if(size>1f) size = 1f;
+				uiPanel.alpha = size;
+				yield return new WaitForFixedUpdate();
+			}
+			ColliderState(argument);
+		}
+	}
+	
+	void ColliderState(bool argument)
+	{
+		if(isAutoCollider)
+		{
+			foreach(Transform t in transform)
+			{
+				boxCollider = t.GetComponent<BoxCollider>();
+				if(boxCollider != null) boxCollider.enabled = argument;
+			}
+		}
+	}
+}
