@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System;
 using UnityEngine;
 using System.Collections;
-using Prime31;
 using System.Xml.Serialization;
 using System.Linq;
 

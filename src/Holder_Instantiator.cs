@@ -5,7 +5,188 @@ using System.Collections.Generic; 	// Facilitates Lists and Dictionary editing
 using SimpleAI;
 using SimpleAI.Navigation;
 
+using MyDataStorage;
+
 public partial class Holder_Instantiator : MonoBehaviour {
+	
+	//---------------------FIELDS------------------------
+	
+	// Set by the scene: the baker of the combined meshes and the hero's odor bar
+	public MeshBaker_Bake_Procedure meshBakerProcedure;
+	public UIFillProgressBar uiFPBar;
+	
+	private MySingleton mySingleton;
+	private MyLevelData myLevelData;
+	private Camera gameCamera, uiCamera;
+	
+	private PathGridComponent pathGrid;
+	private PathGrid m_pathGrid;
+	
+	private Transform prefabName, prefabClone;
+	private GameObject meshToBakeGO;
+	private Props_Child_Collider pCCollider;
+	
+	private List<int> refList = new List<int>();
+	private int countThings, maxThings;
+	private int timerMax, maxLevelPerStage;
+	
+	// Child meshes of the spawned ants and blocks, by kind, for the mesh bakers
+	private List<GameObject> freshAntArmy = new List<GameObject>();
+	private List<GameObject> freshAntBigHead = new List<GameObject>();
+	private List<GameObject> freshAntBlack = new List<GameObject>();
+	private List<GameObject> freshAntBullet = new List<GameObject>();
+	private List<GameObject> freshAntCrazy = new List<GameObject>();
+	private List<GameObject> freshAntFire = new List<GameObject>();
+	private List<GameObject> freshAntGhost = new List<GameObject>();
+	private List<GameObject> freshAntHoneyPot = new List<GameObject>();
+	private List<GameObject> freshAntLeafCutter = new List<GameObject>();
+	private List<GameObject> freshAntLemon = new List<GameObject>();
+	private List<GameObject> freshAntOdor = new List<GameObject>();
+	private List<GameObject> freshAntPharaoh = new List<GameObject>();
+	private List<GameObject> freshAntSlaveMaster = new List<GameObject>();
+	private List<GameObject> freshHardBlock = new List<GameObject>();
+	private List<GameObject> freshSoftBlockAlpha = new List<GameObject>();
+	private List<GameObject> freshSoftBlockAlphaJpeg = new List<GameObject>();
+	private List<GameObject> freshSoftBlockJpeg = new List<GameObject>();
+	
+	// Spawned ants and blocks that can hide a sweet or the exit
+	private List<Transform> antList = new List<Transform>();
+	private List<Transform> blockList = new List<Transform>();
+	
+	public string candyBlock, cakeBlock, chocoBlock, cookieBlock;
+	public string candyAnt, cakeAnt, chocoAnt, cookieAnt;
+	
+	public bool isSpawning;
+	public bool isSofBlockAlphaToReBake, isSoftBlockAlphaJpegToReBake, isSofBlockJpegToReBake;
+	
+	//---------------------START UP------------------------
+	
+	IEnumerator Start()
+	{
+		mySingleton = new MySingleton();
+		myLevelData = new MyLevelData();
+		
+		// The current account's progress and its six ability levels
+		MyLoadSaveDelete myLoadSaveDelete = new MyLoadSaveDelete();
+		string account = myLoadSaveDelete.LoadCurrentAccount();
+		mySingleton.CurrentAccount = account;
+		mySingleton.LevelCurrent = myLoadSaveDelete.LoadLevelCurrent(account);
+		mySingleton.LevelAchieved = myLoadSaveDelete.LoadLevelAchieved(account);
+		mySingleton.TotalSweets = myLoadSaveDelete.LoadTotalSweets(account);
+		mySingleton.TotalScore = myLoadSaveDelete.LoadTotalScore(account);
+		mySingleton.ScoreData = myLoadSaveDelete.LoadScoreData(account);
+		mySingleton.StarData = myLoadSaveDelete.LoadStarData(account);
+		List<int> abilityData = myLoadSaveDelete.LoadAbilityData(account);
+		mySingleton.BootsSpeed = abilityData[0];
+		mySingleton.FlyBombMax = abilityData[1];
+		mySingleton.FlyBombRange = abilityData[2];
+		mySingleton.TrapBugLegMax = abilityData[3];
+		mySingleton.SpinneretMax = abilityData[4];
+		mySingleton.SpinneretDuration = abilityData[5];
+		
+		// The level code only adds to these, so each level starts them from nothing
+		mySingleton.EnemyCount = 0;
+		mySingleton.EnemyCap = 0;
+		mySingleton.EnemyDied = 0;
+		mySingleton.EnemyNumRef = 0;
+		mySingleton.SweetsPickMax = 0;
+		mySingleton.SweetsPickCount = 0;
+		mySingleton.BlockSpaces.Clear();
+		mySingleton.Occupants.Clear();
+		mySingleton.FlyHeadPlanted = 0;
+		mySingleton.BugLegPlanted = 0;
+		mySingleton.SpinneretPlanted = 0;
+		mySingleton.IsHeroDead = false;
+		
+		gameCamera = Camera.main;
+		uiCamera = NGUITools.FindCameraForLayer(LayerMask.NameToLayer("UI"));
+		maxLevelPerStage = 13;
+		
+		MySingleton.OnLevelStart += new MySingleton.LevelStart(StartLevelClock);
+		MySingleton.OnTimeStop += new MySingleton.TimeStop(OnTimeStop);
+		MySingleton.OnAntDied += new MySingleton.AntDied(OnAntDied);
+		MySingleton.OnBlockDestroyed += new MySingleton.BlockDestroyed(OnBlockDestroyed);
+		
+		// The grid hands its PathGridComponent over in its own start-up, so wait one frame for it.
+		yield return null;
+		
+		pathGrid = mySingleton.GetPathGridComponent();
+		m_pathGrid = pathGrid.PathGrid;
+		
+		isSpawning = true;
+		StartCoroutine("SpawnLevel");
+	}
+	
+	// The events are static, so a destroyed holder must leave them
+	void OnDestroy()
+	{
+		MySingleton.OnLevelStart -= new MySingleton.LevelStart(StartLevelClock);
+		MySingleton.OnTimeStop -= new MySingleton.TimeStop(OnTimeStop);
+		MySingleton.OnAntDied -= new MySingleton.AntDied(OnAntDied);
+		MySingleton.OnBlockDestroyed -= new MySingleton.BlockDestroyed(OnBlockDestroyed);
+	}
+	
+	// The wave levels summon the hero, whose spawn skips the level start there, so it is raised here.
+	void OnLevelStart()
+	{
+		mySingleton.RunLevelStart();
+	}
+	
+	//---------------------LEVEL CLOCK------------------------
+	
+	void StartLevelClock()
+	{
+		StopCoroutine("LevelClock");
+		StartCoroutine("LevelClock");
+	}
+	
+	void OnTimeStop()
+	{
+		StopCoroutine("LevelClock");
+	}
+	
+	// Counts the level's time down from timerMax to 0, one second at a time.
+	IEnumerator LevelClock()
+	{
+		mySingleton.TimeDuration = timerMax;
+		mySingleton.RunTimeUpdate(timerMax);
+		
+		while(mySingleton.TimeDuration > 0)
+		{
+			yield return new WaitForSeconds(1);
+			
+			mySingleton.TimeDuration--;
+			mySingleton.RunTimeUpdate(timerMax);
+		}
+	}
+	
+	//---------------------RE-BAKE------------------------
+	
+	// The dead ant's mesh leaves its kind's list, and that kind is baked again.
+	void OnAntDied(GameObject ant)
+	{
+		if(freshAntArmy.Remove(ant)) meshBakerProcedure.BakeAntArmy(freshAntArmy);
+		else if(freshAntBigHead.Remove(ant)) meshBakerProcedure.BakeAntBigHead(freshAntBigHead);
+		else if(freshAntBlack.Remove(ant)) meshBakerProcedure.BakeAntBlack(freshAntBlack);
+		else if(freshAntBullet.Remove(ant)) meshBakerProcedure.BakeAntBullet(freshAntBullet);
+		else if(freshAntCrazy.Remove(ant)) meshBakerProcedure.BakeAntCrazy(freshAntCrazy);
+		else if(freshAntFire.Remove(ant)) meshBakerProcedure.BakeAntFire(freshAntFire);
+		else if(freshAntGhost.Remove(ant)) meshBakerProcedure.BakeAntGhost(freshAntGhost);
+		else if(freshAntHoneyPot.Remove(ant)) meshBakerProcedure.BakeAntHoneyPot(freshAntHoneyPot);
+		else if(freshAntLeafCutter.Remove(ant)) meshBakerProcedure.BakeAntLeafCutter(freshAntLeafCutter);
+		else if(freshAntLemon.Remove(ant)) meshBakerProcedure.BakeAntLemon(freshAntLemon);
+		else if(freshAntOdor.Remove(ant)) meshBakerProcedure.BakeAntOdor(freshAntOdor);
+		else if(freshAntPharaoh.Remove(ant)) meshBakerProcedure.BakeAntPharaoh(freshAntPharaoh);
+		else if(freshAntSlaveMaster.Remove(ant)) meshBakerProcedure.BakeAntSlaveMaster(freshAntSlaveMaster);
+	}
+	
+	// The same for a destroyed soft block's mesh.
+	void OnBlockDestroyed(GameObject block)
+	{
+		if(freshSoftBlockAlpha.Remove(block)) meshBakerProcedure.BakeBlockSoftAlpha(freshSoftBlockAlpha);
+		else if(freshSoftBlockAlphaJpeg.Remove(block)) meshBakerProcedure.BakeBlockSoftAlphaJpeg(freshSoftBlockAlphaJpeg);
+		else if(freshSoftBlockJpeg.Remove(block)) meshBakerProcedure.BakeBlockSoftJpeg(freshSoftBlockJpeg);
+	}
 	
 	//---------------------COROUTINES!------------------------
 	
@@ -213,7 +394,7 @@ public partial class Holder_Instantiator : MonoBehaviour {
 	
 	IEnumerator PlaceLayoutInfo() 
 	{
-		if(mySingleton.LevelCurrent == 1)
+		if(mySingleton.LevelCurrent == 13)
 		{
 			// This matches the loaded object to an anonymous type that has these field names,
 			// types and order. The cast only succeeds when the saved data has exactly that same
@@ -337,9 +518,9 @@ public partial class Holder_Instantiator : MonoBehaviour {
 			StartCoroutine("ExitInstantiation");
 		}
 		
-		else if(mySingleton.LevelCurrent == 2)
+		else if(mySingleton.LevelCurrent == 26)
 		{
-			// This is the same flow as level 1, with HoneyPotAntList setting the number of waves.
+			// This is the same flow as level 13, with HoneyPotAntList setting the number of waves.
 			var fileCurrent = Cast(myLevelData.LoadLevelInfo("RoadRage0" + mySingleton.LevelCurrent), new { HoneyPotAntList = new List<int>(), BigHeadAntList = new List<int>(), LeafCutterAntList = new List<int>(), LitterList = new List<int>() });
 			
 			int size = LoopCounter(fileCurrent.HoneyPotAntList);
@@ -398,7 +579,7 @@ public partial class Holder_Instantiator : MonoBehaviour {
 				}
 				
 				// The threshold, the retry rule and the between-wave timing are the same as in
-				// level 1.
+				// level 13.
 				if(mySingleton.EnemyCount <= 15)
 				{
 					for(int j = 0; j < fileCurrent.HoneyPotAntList[i]; j++)
@@ -453,6 +634,14 @@ public partial class Holder_Instantiator : MonoBehaviour {
 		// InvalidCastException.
 		return (T)obj;
 	}
+	
+	//CO-ROUTINES: THE WAVE LEVELS, STARTED BY NAME AT THE END OF SpawnLevel
+	IEnumerator RoadRage013() { return PlaceLayoutInfo(); }
+	IEnumerator RoadRage026() { return PlaceLayoutInfo(); }
+	IEnumerator RoadRage039() { return BigHeadLevelIt(); }
+	IEnumerator RoadRage052() { return OdorArmyLevelIt(); }
+	IEnumerator RoadRage065() { return BulletTrainLevelIt(); }
+	IEnumerator RoadRage078() { return LordInstafireLevelIt(); }
 	
 	//--------------------------------------UTILITIES-------
 	
@@ -699,6 +888,34 @@ public partial class Holder_Instantiator : MonoBehaviour {
 		else if(pool == "Items" && item != ItemType.exitHole){
 			mySingleton.SweetsPickMax += 1;
 		}
+	}
+	
+	//MY UTILITIES-----------------
+	// The total of a wave list's counts
+	private int LoopCounter(List<int> list) {
+		int sum = 0;
+		foreach (int count in list) {
+			sum += count;
+		}
+		return sum;
+	}
+	
+	//MY UTILITIES-----------------
+	// The names of the sweets in the "Items" pool
+	private string ChooseCandyType() {
+		return "Candy 1";
+	}
+	
+	private string ChooseCookieType() {
+		return "Cookie 1";
+	}
+	
+	private string ChooseChocoType() {
+		return "Choco 1";
+	}
+	
+	private string ChooseCakeType() {
+		return "Cake 1";
 	}
 	
 	//MY UTILITIES-----------------

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ProBuilder2.Common;
 
 /// <summary>
 /// Every member answers with a constant, so callers always see version 4 with pro features off and

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using System;
 using MyDataStorage;
-using UnityEngine.SceneManagement;
 
 #region Load - Save - Delete Data
 

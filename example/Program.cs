@@ -1,0 +1,106 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using UnityEngine;
+
+/// <summary>
+/// The host: loads the game scene, runs simulated time, feeds the virtual controls from an input
+/// script and prints the log and, at the end, every label on screen.
+/// dotnet run --project example -- [--seconds N] [--seed S] [--data DIR] [--input "T:ACTION;..."]
+/// </summary>
+public static class Program
+{
+	public static int Main(string[] args)
+	{
+		float seconds = 60f;
+		int seed = 1;
+		string data = null;
+		List<KeyValuePair<float, string>> inputs = new List<KeyValuePair<float, string>>();
+		for (int i = 0; i + 1 < args.Length; i += 2) {
+			switch (args[i]) {
+			case "--seconds": seconds = float.Parse(args[i + 1], CultureInfo.InvariantCulture); break;
+			case "--seed": seed = int.Parse(args[i + 1], CultureInfo.InvariantCulture); break;
+			case "--data": data = args[i + 1]; break;
+			case "--input":
+				foreach (string entry in args[i + 1].Split(';', StringSplitOptions.RemoveEmptyEntries)) {
+					string[] parts = entry.Split(':');
+					inputs.Add(new KeyValuePair<float, string>(float.Parse(parts[0], CultureInfo.InvariantCulture), parts[1].Trim().ToLowerInvariant()));
+				}
+				break;
+			default:
+				Console.Error.WriteLine("usage: [--seconds N] [--seed S] [--data DIR] [--input \"T:ACTION;...\"]");
+				return 2;
+			}
+		}
+		inputs.Sort((a, b) => a.Key.CompareTo(b.Key));
+
+		Simulation.Reset();
+		UnityEngine.Random.seed = seed;
+		if (data != null) {
+			Application.persistentDataPath = data;
+		}
+		Debug.Output = line => Console.WriteLine("[" + Stamp() + "] " + line);
+		Scene_Game.Load();
+
+		foreach (KeyValuePair<float, string> input in inputs) {
+			if (input.Key > seconds) {
+				break;
+			}
+			Simulation.Advance(input.Key - Time.time);
+			Apply(input.Value);
+		}
+		Simulation.Advance(seconds - Time.time);
+
+		List<string> lines = new List<string>();
+		foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>()) {
+			if (label.enabled && label.gameObject.activeInHierarchy) {
+				lines.Add("label " + label.gameObject.name + ": " + label.text);
+			}
+		}
+		lines.Sort(StringComparer.Ordinal);
+		foreach (string line in lines) {
+			Console.WriteLine(line);
+		}
+		Simulation.Quit();
+		return 0;
+	}
+
+	static string Stamp()
+	{
+		return Time.time.ToString("0.00", CultureInfo.InvariantCulture);
+	}
+
+	/// <summary>Sets the joystick's axes or presses a button, and prints the input.</summary>
+	static void Apply(string action)
+	{
+		Console.WriteLine("[" + Stamp() + "] input: " + action);
+		VCAnalogJoystickBase joystick = VCAnalogJoystickBase.GetInstance("AnalogControl");
+		switch (action) {
+		case "left": Axes(joystick, -1f, 0f); break;
+		case "right": Axes(joystick, 1f, 0f); break;
+		case "up": Axes(joystick, 0f, 1f); break;
+		case "down": Axes(joystick, 0f, -1f); break;
+		case "stop": Axes(joystick, 0f, 0f); break;
+		case "flyhead": Press("FlyHead"); break;
+		case "bugleg": Press("BugLeg"); break;
+		case "spinneret": Press("Spinneret"); break;
+		default: Console.WriteLine("unknown input: " + action); break;
+		}
+	}
+
+	static void Axes(VCAnalogJoystickBase joystick, float x, float y)
+	{
+		if (joystick != null) {
+			joystick.AxisX = x;
+			joystick.AxisY = y;
+		}
+	}
+
+	static void Press(string name)
+	{
+		VCButtonBase button = VCButtonBase.GetInstance(name);
+		if (button != null) {
+			button.Press();
+		}
+	}
+}

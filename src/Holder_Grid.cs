@@ -1,0 +1,126 @@
+using UnityEngine;
+using SimpleAI.Navigation;
+using MyDataStorage;
+
+/// <summary>
+/// Sits beside the PathGridComponent (on the floor's parent) and answers MySingleton's cell questions through
+/// the PathGrid the ants plan on: cells run row by row (row = cell / columns, col = cell % columns),
+/// and a closed cell is a solid cell of that grid, so enemies route around blocks and bombs.
+/// </summary>
+public class Holder_Grid : MonoBehaviour
+{
+	public PathGridComponent pathGridComponent;
+	private MySingleton mySingleton;
+
+	// The size last handed to MySingleton and the floor; 0 until the floor is first fitted.
+	private int countRow = 0;
+	private int countCol = 0;
+
+	/// <summary>
+	/// Registers itself, and the path planner beside it when there is one, before any Start runs, so
+	/// the instantiator finds the path grid and the ants stop waiting in StartAnt. The counts are
+	/// valid from here on; the floor is fitted at the first fixed step.
+	/// </summary>
+	void Awake ()
+	{
+		if (this.pathGridComponent == null) {
+			this.pathGridComponent = this.GetComponent<PathGridComponent> ();
+		}
+
+		this.mySingleton = new MySingleton (null, this, this.GetComponent<PathManagerComponent> ());
+		this.mySingleton.SetPathGridComponent (this.pathGridComponent);
+		this.SetCounts ();
+	}
+
+	/// <summary>
+	/// SpawnLevel resizes the PathGridComponent itself, then waits for the next fixed step before it
+	/// spawns; FixedUpdate runs before that wait ends, so the counts and the floor follow the new size
+	/// first. The floor is refitted once per size.
+	/// </summary>
+	void FixedUpdate ()
+	{
+		if (this.countRow != this.pathGridComponent.m_numberOfRows || this.countCol != this.pathGridComponent.m_numberOfColumns) {
+			this.GridUpdate ();
+		}
+	}
+
+	/// <summary>
+	/// Resizes the path grid for a level, keeps MySingleton's counts equal to it and refits the
+	/// floor at once.
+	/// </summary>
+	public void SetRowAndCol (int rows, int cols)
+	{
+		this.pathGridComponent.SetRowAndColThenReAwakePathGrid (rows, cols);
+		this.GridUpdate ();
+	}
+
+	private void GridUpdate ()
+	{
+		this.countRow = this.pathGridComponent.m_numberOfRows;
+		this.countCol = this.pathGridComponent.m_numberOfColumns;
+		this.SetCounts ();
+		this.mySingleton.RunFloorUpdate ();
+	}
+
+	private void SetCounts ()
+	{
+		this.mySingleton.CountRow = this.pathGridComponent.m_numberOfRows;
+		this.mySingleton.CountCol = this.pathGridComponent.m_numberOfColumns;
+		this.mySingleton.CellSize = this.pathGridComponent.m_cellSize;
+	}
+
+	private PathGrid Grid {
+		get {
+			return this.pathGridComponent.PathGrid;
+		}
+	}
+
+	public int GetCellIndex (Vector3 position)
+	{
+		return this.Grid.GetCellIndex (position);
+	}
+
+	public Vector3 GetCellCenter (int cell)
+	{
+		return this.Grid.GetCellCenter (cell);
+	}
+
+	/// <summary>
+	/// The centre of the cell that holds the position.
+	/// </summary>
+	public Vector3 GetCellPosition (Vector3 position)
+	{
+		return this.Grid.GetNearestCellCenter (position);
+	}
+
+	public Vector3 GetCellAndBlockIt (int cell)
+	{
+		this.SetCellClose (cell);
+		return this.GetCellCenter (cell);
+	}
+
+	public void SetCellClose (int cell)
+	{
+		this.Grid.SetSolidity (cell, true);
+	}
+
+	public void SetCellOpen (int cell)
+	{
+		this.Grid.SetSolidity (cell, false);
+	}
+
+	public bool IfCellClose (int cell)
+	{
+		return this.Grid.IsBlocked (cell);
+	}
+
+	public int GetCol (int cell)
+	{
+		return this.Grid.GetColumn (cell);
+	}
+
+	public int GetRow (int cell)
+	{
+		return this.Grid.GetRow (cell);
+	}
+}

@@ -1,0 +1,266 @@
+// Stand-in for UnityEngine's legacy Animation: named AnimationStates over clips that have a length
+// but no curves. Playing states advance each frame by deltaTime * speed and fire their clip's
+// AnimationEvents (SendMessage of functionName to the GameObject) when play passes their time.
+// CrossFade is Play here.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum AnimationBlendMode { Blend = 0, Additive = 1 }
+	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
+
+	public sealed class AnimationEvent
+	{
+		public float time;
+		public string functionName;
+		public string stringParameter;
+		public float floatParameter;
+		public int intParameter;
+		public Object objectReferenceParameter;
+	}
+
+	public sealed class AnimationClip : Object
+	{
+		internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
+		public float length;
+		public WrapMode wrapMode;
+
+		// Stand-in constructor: a blank clip of the given length.
+		public AnimationClip(string name, float length)
+		{
+			this.name = name;
+			this.length = length;
+		}
+
+		// Keeps a copy, so one event object can be filled and added again.
+		public void AddEvent(AnimationEvent evt)
+		{
+			events.Add(new AnimationEvent
+			{
+				time = evt.time, functionName = evt.functionName, stringParameter = evt.stringParameter,
+				floatParameter = evt.floatParameter, intParameter = evt.intParameter,
+				objectReferenceParameter = evt.objectReferenceParameter
+			});
+			events.Sort((a, b) => a.time.CompareTo(b.time));
+		}
+
+		internal AnimationClip Copy()
+		{
+			AnimationClip c = new AnimationClip(name, length) { wrapMode = wrapMode };
+			c.events.AddRange(events);
+			return c;
+		}
+	}
+
+	public sealed class AnimationState
+	{
+		internal Animation owner;
+		internal bool fromStart;   // first advance after Play includes the start time itself
+		public string name;
+		public AnimationClip clip;
+		public float time;
+		public float speed = 1f;
+		public float weight = 1f;
+		public int layer;
+		public bool enabled;
+		public WrapMode wrapMode;
+		public AnimationBlendMode blendMode;
+
+		public float length { get { return clip.length; } }
+		public float normalizedTime
+		{
+			get { return length > 0f ? time / length : 0f; }
+			set { time = value * length; }
+		}
+
+		internal void Play()
+		{
+			if (!enabled) fromStart = true;
+			enabled = true;
+		}
+
+		internal void Stop()
+		{
+			enabled = false;
+			time = 0f;
+		}
+
+		WrapMode Mode
+		{
+			get
+			{
+				WrapMode m = wrapMode != WrapMode.Default ? wrapMode : clip.wrapMode != WrapMode.Default ? clip.wrapMode : owner.wrapMode;
+				return m == WrapMode.PingPong ? WrapMode.Loop : m;
+			}
+		}
+
+		internal void Advance(float dt)
+		{
+			float len = length, from = time, delta = dt * speed;
+			bool first = fromStart;
+			fromStart = false;
+			WrapMode mode = Mode;
+			if (len <= 0f)
+			{
+				if (first) Fire(0f, 0f, false, false);
+				if (mode != WrapMode.Loop && mode != WrapMode.ClampForever) Stop();
+				return;
+			}
+			float to = from + delta;
+			if (delta >= 0f)
+			{
+				for (int laps = 0; to > len && mode == WrapMode.Loop && laps < 1000; laps++)
+				{
+					if (!Fire(from, len, !first, false)) return;
+					from = 0f; to -= len; first = true;
+				}
+				if (!Fire(from, Math.Min(to, len), !first, false)) return;
+			}
+			else
+			{
+				for (int laps = 0; to < 0f && mode == WrapMode.Loop && laps < 1000; laps++)
+				{
+					if (!Fire(0f, from, false, !first)) return;
+					from = len; to += len; first = true;
+				}
+				if (!Fire(Math.Max(to, 0f), from, false, !first)) return;
+			}
+			time = to;
+			if (mode == WrapMode.Loop) return;
+			if (time >= len || (time <= 0f && delta < 0f))
+			{
+				if (mode == WrapMode.ClampForever) time = Math.Max(0f, Math.Min(time, len));
+				else Stop();
+			}
+		}
+
+		// Fires the events whose time lies between lo and hi (each end left out when open); false
+		// when the state or its object stopped meanwhile.
+		bool Fire(float lo, float hi, bool loOpen, bool hiOpen)
+		{
+			if (clip.events.Count == 0) return true;
+			foreach (AnimationEvent e in clip.events.ToArray())
+			{
+				if (e.time < lo || e.time > hi || (loOpen && e.time == lo) || (hiOpen && e.time == hi)) continue;
+				if (!enabled || !owner.go.activeInHierarchy) return false;
+				Messages.Send(owner.go, e.functionName, e, true, false);
+			}
+			return enabled && owner.go.activeInHierarchy;
+		}
+	}
+
+	public sealed class Animation : Behaviour, IEnumerable
+	{
+		internal readonly List<AnimationState> states = new List<AnimationState>();
+		public AnimationClip clip;
+		public bool playAutomatically = true;
+		public WrapMode wrapMode;
+
+		public AnimationState this[string name]
+		{
+			get
+			{
+				foreach (AnimationState s in states)
+				{
+					if (s.name == name) return s;
+				}
+				return null;
+			}
+		}
+
+		public void AddClip(AnimationClip clip, string newName)
+		{
+			AnimationState s = this[newName];
+			if (s == null)
+			{
+				s = new AnimationState { owner = this, name = newName };
+				states.Add(s);
+			}
+			s.clip = clip;
+			if (this.clip == null) this.clip = clip;
+		}
+
+		public bool isPlaying { get { return states.Exists(s => s.enabled); } }
+		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
+
+		public bool Play()
+		{
+			if (clip == null) return false;
+			AnimationState s = states.Find(x => ReferenceEquals(x.clip, clip));
+			return s != null && Play(s.name);
+		}
+
+		// Stops the other states of the same layer; a state already playing is not rewound.
+		public bool Play(string name)
+		{
+			AnimationState s = this[name];
+			if (s == null) return false;
+			foreach (AnimationState o in states)
+			{
+				if (o != s && o.layer == s.layer && o.enabled) o.Stop();
+			}
+			s.Play();
+			return true;
+		}
+
+		public bool Play(string name, PlayMode mode)
+		{
+			if (mode == PlayMode.StopAll)
+			{
+				foreach (AnimationState o in states)
+				{
+					if (o.name != name) o.Stop();
+				}
+			}
+			return Play(name);
+		}
+
+		public void CrossFade(string name) { Play(name); }
+		public void CrossFade(string name, float fadeLength) { Play(name); }
+
+		public void Stop() { foreach (AnimationState s in states) s.Stop(); }
+		public void Stop(string name) { this[name]?.Stop(); }
+
+		public IEnumerator GetEnumerator() { return states.ToArray().GetEnumerator(); }
+
+		internal override void Activated()
+		{
+			if (playAutomatically && isEnabled) Play();
+		}
+
+		internal override void PrepareClone(Component copy, Dictionary<object, object> map)
+		{
+			Animation a = (Animation)copy;
+			foreach (AnimationState s in states)
+			{
+				if (s.clip != null && !map.ContainsKey(s.clip)) map[s.clip] = s.clip.Copy();
+				map[s] = new AnimationState
+				{
+					owner = a, name = s.name, clip = s.clip == null ? null : (AnimationClip)map[s.clip], time = s.time,
+					speed = s.speed, weight = s.weight, layer = s.layer, enabled = s.enabled, wrapMode = s.wrapMode,
+					blendMode = s.blendMode
+				};
+			}
+			if (clip != null && !map.ContainsKey(clip)) map[clip] = clip.Copy();
+		}
+
+		// Advances the playing states of enabled Animations on active objects.
+		internal static void StepAll(float dt)
+		{
+			List<Animation> list = Simulation.animations;
+			int n = list.Count;
+			for (int i = 0; i < n; i++)
+			{
+				Animation a = list[i];
+				if (a.destroyed || !a.isEnabled || !a.go.activeState) continue;
+				foreach (AnimationState s in a.states.ToArray())
+				{
+					if (s.enabled && !a.destroyed && a.go.activeState) s.Advance(dt);
+				}
+			}
+		}
+	}
+}

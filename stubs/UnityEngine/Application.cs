@@ -1,0 +1,54 @@
+// Stand-in for UnityEngine's Application and LayerMask.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+	public static class Application
+	{
+		static string dataPath;
+
+		public static bool isPlaying { get { return true; } }
+
+		// Settable (stand-in only); by default a folder under the user's local application data,
+		// created if missing.
+		public static string persistentDataPath
+		{
+			get
+			{
+				if (dataPath == null)
+				{
+					dataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "AntGame");
+					Directory.CreateDirectory(dataPath);
+				}
+				return dataPath;
+			}
+			set { dataPath = value; }
+		}
+	}
+
+	public struct LayerMask
+	{
+		// The fixed layer table: Unity's built-in layers and the ones the game names.
+		static readonly Dictionary<string, int> layers = new Dictionary<string, int>
+		{
+			{ "Default", 0 }, { "TransparentFX", 1 }, { "Ignore Raycast", 2 }, { "Water", 4 }, { "UI", 5 },
+			{ "EnemyCollider", 8 }, { "BombsCollider", 9 }
+		};
+
+		public static int NameToLayer(string layerName)
+		{
+			return layerName != null && layers.TryGetValue(layerName, out int layer) ? layer : -1;
+		}
+
+		public static string LayerToName(int layer)
+		{
+			foreach (KeyValuePair<string, int> kv in layers)
+			{
+				if (kv.Value == layer) return kv.Key;
+			}
+			return "";
+		}
+	}
+}

@@ -1,0 +1,194 @@
+// Stand-in for UnityEngine's colliders, Rigidbody, Collision and PhysicMaterial: plain boxes for the
+// box physics in Physics.cs (a sphere and a character capsule count as their bounding boxes).
+using System;
+
+namespace UnityEngine
+{
+	public class Collider : Component
+	{
+		public bool enabled { get; set; } = true;
+		public bool isTrigger;
+		PhysicMaterial physicMaterial;
+		// Physics caches: world box of this step, and the Rigidbody found for the current hierarchy.
+		[NonSerialized] internal Vector3 boxMin, boxMax;
+		[NonSerialized] internal bool hasBody, moving;
+		[NonSerialized] int bodyVersion = -1;
+		[NonSerialized] Rigidbody body;
+
+		// Unity hands out a material of the collider's own on first use.
+		public PhysicMaterial material
+		{
+			get { return physicMaterial ?? (physicMaterial = new PhysicMaterial()); }
+			set { physicMaterial = value; }
+		}
+
+		// The Rigidbody on this object or the nearest ancestor that has one.
+		public Rigidbody attachedRigidbody
+		{
+			get
+			{
+				if (bodyVersion == Simulation.structureVersion) return body;
+				bodyVersion = Simulation.structureVersion;
+				body = null;
+				for (Transform t = transform; t != null && body == null; t = t.parentTransform)
+				{
+					foreach (Component c in t.go.components)
+					{
+						if (c is Rigidbody r && !r.destroyed) { body = r; break; }
+					}
+				}
+				return body;
+			}
+		}
+
+		internal void UpdateBox()
+		{
+			WorldBox(out Vector3 c, out Vector3 e);
+			boxMin = c - e;
+			boxMax = c + e;
+			hasBody = attachedRigidbody != null;
+			moving = hasBody || this is CharacterController;
+		}
+
+		// World axis-aligned bounds.
+		public Bounds bounds
+		{
+			get
+			{
+				WorldBox(out Vector3 c, out Vector3 e);
+				return new Bounds(c, e * 2f);
+			}
+		}
+
+		// Local centre and half size, and the scale that applies to them.
+		internal virtual void LocalBox(out Vector3 center, out Vector3 half, out Vector3 scale)
+		{
+			center = Vector3.zero;
+			half = new Vector3(0.5f, 0.5f, 0.5f);
+			scale = Abs(transform.lossyScale);
+		}
+
+		internal virtual bool RotationInvariant { get { return false; } }
+
+		internal void WorldBox(out Vector3 center, out Vector3 extents)
+		{
+			Transform t = transform;
+			LocalBox(out Vector3 c, out Vector3 half, out Vector3 s);
+			center = t.TransformPoint(c);
+			Vector3 e = Vector3.Scale(half, s);
+			if (RotationInvariant) { extents = e; return; }
+			Quaternion r = t.rotation;
+			Vector3 ax = r * Vector3.right, ay = r * Vector3.up, az = r * Vector3.forward;
+			extents = new Vector3(
+				Math.Abs(ax.x) * e.x + Math.Abs(ay.x) * e.y + Math.Abs(az.x) * e.z,
+				Math.Abs(ax.y) * e.x + Math.Abs(ay.y) * e.y + Math.Abs(az.y) * e.z,
+				Math.Abs(ax.z) * e.x + Math.Abs(ay.z) * e.y + Math.Abs(az.z) * e.z);
+		}
+
+		internal static Vector3 Abs(Vector3 v) { return new Vector3(Math.Abs(v.x), Math.Abs(v.y), Math.Abs(v.z)); }
+	}
+
+	public class BoxCollider : Collider
+	{
+		public Vector3 center;
+		public Vector3 size = Vector3.one;
+
+		internal override void LocalBox(out Vector3 c, out Vector3 half, out Vector3 scale)
+		{
+			c = center;
+			half = size * 0.5f;
+			scale = Abs(transform.lossyScale);
+		}
+	}
+
+	public class SphereCollider : Collider
+	{
+		public Vector3 center;
+		public float radius = 0.5f;
+
+		internal override bool RotationInvariant { get { return true; } }
+
+		internal override void LocalBox(out Vector3 c, out Vector3 half, out Vector3 scale)
+		{
+			Vector3 s = Abs(transform.lossyScale);
+			float m = Math.Max(s.x, Math.Max(s.y, s.z));
+			c = center;
+			half = new Vector3(radius, radius, radius);
+			scale = new Vector3(m, m, m);
+		}
+	}
+
+	[Flags]
+	public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+
+	// An upright capsule (radius, height along y) that Move keeps out of solid colliders.
+	public class CharacterController : Collider
+	{
+		public Vector3 center;
+		public float radius = 0.5f;
+		public float height = 2f;
+
+		internal override void LocalBox(out Vector3 c, out Vector3 half, out Vector3 scale)
+		{
+			Vector3 s = Abs(transform.lossyScale);
+			float xz = Math.Max(s.x, s.z);
+			c = center;
+			half = new Vector3(radius, Math.Max(height * 0.5f, radius), radius);
+			scale = new Vector3(xz, s.y, xz);
+		}
+
+		// Moves by motion, stopping at the faces of enabled solid colliders on active objects
+		// (one axis after the other); colliders it already overlaps do not hold it back.
+		public CollisionFlags Move(Vector3 motion)
+		{
+			return Physics.MoveController(this, motion);
+		}
+	}
+
+	// Marks an object as moving for the physics: trigger and collision messages need one in the pair.
+	// Nothing is simulated (no gravity or forces).
+	public class Rigidbody : Component
+	{
+		public bool isKinematic;
+		public bool useGravity = true;
+	}
+
+	public class Collision
+	{
+		public Collider collider;
+		public GameObject gameObject { get { return collider.gameObject; } }
+		public Transform transform { get { return collider.transform; } }
+		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
+	}
+
+	public class PhysicMaterial : Object
+	{
+		public float dynamicFriction = 0.6f;
+		public float staticFriction = 0.6f;
+	}
+
+	// Stand-in for UnityEngine's Bounds: an axis-aligned box.
+	public struct Bounds
+	{
+		public Vector3 center;
+		public Vector3 extents;
+
+		public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
+
+		public Vector3 size { get { return extents * 2f; } set { extents = value * 0.5f; } }
+		public Vector3 min { get { return center - extents; } }
+		public Vector3 max { get { return center + extents; } }
+
+		public bool Contains(Vector3 p)
+		{
+			Vector3 lo = min, hi = max;
+			return p.x >= lo.x && p.x <= hi.x && p.y >= lo.y && p.y <= hi.y && p.z >= lo.z && p.z <= hi.z;
+		}
+
+		public bool Intersects(Bounds b)
+		{
+			Vector3 lo = min, hi = max, blo = b.min, bhi = b.max;
+			return lo.x <= bhi.x && hi.x >= blo.x && lo.y <= bhi.y && hi.y >= blo.y && lo.z <= bhi.z && hi.z >= blo.z;
+		}
+	}
+}

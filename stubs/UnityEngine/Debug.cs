@@ -1,0 +1,21 @@
+// Stand-in for UnityEngine's Debug and Gizmos: log lines go to Debug.Output (stand-in only, standard
+// output by default); gizmos draw nothing.
+using System;
+
+namespace UnityEngine
+{
+	public static class Debug
+	{
+		public static Action<string> Output = Console.WriteLine;
+
+		public static void Log(object message) { Output?.Invoke(message == null ? "Null" : message.ToString()); }
+		public static void LogWarning(object message) { Log(message); }
+		public static void LogError(object message) { Log(message); }
+	}
+
+	public static class Gizmos
+	{
+		public static Color color { get; set; }
+		public static void DrawWireCube(Vector3 center, Vector3 size) { }
+	}
+}

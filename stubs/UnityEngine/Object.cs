@@ -1,0 +1,68 @@
+// Stand-in for UnityEngine's Object: the base of every engine object. A destroyed object compares
+// equal to null and converts to false, as in Unity.
+using System.Threading;
+
+namespace UnityEngine
+{
+	public class Object
+	{
+		static int nextId;
+		internal readonly int instanceId = Interlocked.Increment(ref nextId);
+		internal bool destroyed;
+		string objectName = "";
+
+		public virtual string name { get { return objectName; } set { objectName = value; } }
+
+		public int GetInstanceID() { return instanceId; }
+
+		internal static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
+
+		public static bool operator ==(Object a, Object b)
+		{
+			bool an = IsNull(a), bn = IsNull(b);
+			if (an || bn) return an && bn;
+			return ReferenceEquals(a, b);
+		}
+		public static bool operator !=(Object a, Object b) { return !(a == b); }
+		public static implicit operator bool(Object o) { return !IsNull(o); }
+
+		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
+
+		// Destroyed at the end of the current frame (of the next frame when called between frames).
+		public static void Destroy(Object obj)
+		{
+			if (!IsNull(obj)) Simulation.QueueDestroy(obj);
+		}
+
+		// Deep copy of a GameObject hierarchy (or of the hierarchy of a component, returning the copied
+		// component); see Cloner.
+		public static Object Instantiate(Object original) { return Cloner.Clone(original, null, null); }
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+		{
+			return Cloner.Clone(original, position, rotation);
+		}
+		// Components of type T on active objects, in creation order.
+		public static T[] FindObjectsOfType<T>() where T : Object
+		{
+			System.Collections.Generic.List<T> found = new System.Collections.Generic.List<T>();
+			foreach (GameObject g in Simulation.gameObjects)
+			{
+				if (g.destroyed || !g.activeState) continue;
+				if (g is T self) found.Add(self);
+				foreach (Component c in g.components)
+				{
+					if (c is T t && !c.destroyed) found.Add(t);
+				}
+			}
+			return found.ToArray();
+		}
+
+		public static T FindObjectOfType<T>() where T : Object
+		{
+			T[] all = FindObjectsOfType<T>();
+			return all.Length > 0 ? all[0] : null;
+		}
+
+		public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null, null); }
+	}
+}
