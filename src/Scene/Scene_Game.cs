@@ -14,6 +14,9 @@ public static class Scene_Game
 		"AntFire", "AntGhost", "AntHoneyPot", "AntLeafCutter", "AntLemon", "AntOdor", "AntPharaoh",
 		"AntSlaveMaster", "BlocksHard", "BlocksSoftAlpha", "BlocksSoftAlphaJpeg", "BlocksSoftJpeg" };
 
+	// Longer than the widest board's side (25 cells).
+	const float WallLength = 32f;
+
 	public static void Load()
 	{
 		// The pools first: the scene's objects spawn from them as soon as they start.
@@ -49,7 +52,7 @@ public static class Scene_Game
 	}
 
 	/// <summary>
-	/// A child on its parent's layer.
+	/// A child on its parent's layer, placed and turned relative to its parent.
 	/// </summary>
 	static GameObject Child(GameObject parent, string name, float x = 0f, float y = 0f)
 	{
@@ -57,6 +60,7 @@ public static class Scene_Game
 		go.layer = parent.layer;
 		go.transform.parent = parent.transform;
 		go.transform.localPosition = new Vector3(x, y, 0f);
+		go.transform.localRotation = Quaternion.identity;
 		return go;
 	}
 
@@ -239,7 +243,11 @@ public static class Scene_Game
 	}
 
 	/// <summary>
-	/// A border: one blank prop whose renderer Floor_Update hides on the border of the last slot.
+	/// A border: one blank prop whose renderer Floor_Update hides on the border of the last slot, and
+	/// its wall. The ring of border hard blocks has its colliders turned off at spawn, so the walls
+	/// keep the hero on the board. Floor_Update stands a border on a board corner turned (270, yaw, 0);
+	/// the wall's own turn (90, 0, 0) undoes the 270, so it runs from the corner along the border's
+	/// x over the ring's cells, one cell deep, long enough for the widest board.
 	/// </summary>
 	static Transform Border(GameObject grid, string name, int borderNum)
 	{
@@ -248,6 +256,12 @@ public static class Scene_Game
 		Props_Child_Collider_All all = props.AddComponent<Props_Child_Collider_All>();
 		all.borderNum = borderNum;
 		all.obsRenderer = new Renderer[] { props.AddComponent<MeshRenderer>() };
+		GameObject wall = Child(props, name + " Wall");
+		wall.tag = "hardBlock";
+		wall.transform.localRotation = Quaternion.Euler(90f, 0f, 0f);
+		BoxCollider box = wall.AddComponent<BoxCollider>();
+		box.size = new Vector3(WallLength, 1f, 1f);
+		box.center = new Vector3(WallLength / 2f, 0.5f, 0.5f);
 		return border.transform;
 	}
 	#endregion

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using SimpleAI.Navigation;
 
@@ -7,7 +8,7 @@ using SimpleAI.Navigation;
 /// made in code under its pool, kept inactive (the pool spawns copies), with the components, tags,
 /// child names and clip names the scripts look up. Art, sound and particles are blank placeholders of
 /// the right type. This part holds the shared helpers, the hero and the thirteen enemy kinds;
-/// Scene_Prefabs_Props.cs holds the blocks, items, objects and particles.
+/// Scene_Prefabs_Items.cs holds the blocks, items, objects and particles.
 /// </summary>
 public static partial class Scene_Prefabs
 {
@@ -91,21 +92,15 @@ public static partial class Scene_Prefabs
 		body.useGravity = false;
 	}
 
-	static Material Mat(string name)
-	{
-		Material material = new Material();
-		material.name = name;
-		return material;
-	}
-
 	/// <summary>
-	/// A blank mesh: a child with a renderer and its material (skinned for the animated bodies).
+	/// A blank mesh: a "mesh" child, tagged as its finders look for it, with a renderer and a
+	/// material of its own (skinned for the animated bodies).
 	/// </summary>
-	static Renderer Mesh(GameObject parent, string name, string tag, bool isSkinned = false, bool isExploding = false)
+	static Renderer Mesh(GameObject parent, string tag, bool isSkinned = false, bool isExploding = false)
 	{
-		GameObject go = Child(parent, name, tag);
+		GameObject go = Child(parent, "mesh", tag);
 		Renderer renderer = isSkinned ? (Renderer)go.AddComponent<SkinnedMeshRenderer>() : go.AddComponent<MeshRenderer>();
-		renderer.sharedMaterial = Mat(PrefabOf(parent).name + " " + name);
+		renderer.sharedMaterial = new Material(PrefabOf(parent).name);
 		if (isExploding) {
 			go.AddComponent<MeshExploder>();
 		}
@@ -132,9 +127,9 @@ public static partial class Scene_Prefabs
 	/// <summary>
 	/// Named silent clips from the sound device, for the inspector lists of the hero.
 	/// </summary>
-	static System.Collections.Generic.List<AudioClip> Sounds(params string[] names)
+	static List<AudioClip> Sounds(params string[] names)
 	{
-		System.Collections.Generic.List<AudioClip> clips = new System.Collections.Generic.List<AudioClip>();
+		List<AudioClip> clips = new List<AudioClip>();
 		foreach (string clipName in names) {
 			clips.Add(SoundManager.Load(clipName));
 		}
@@ -168,9 +163,9 @@ public static partial class Scene_Prefabs
 		Clips(animationGO, 0.5f, false, "plant1", "plant2", "plant3");
 		Clips(animationGO, 1.5f, false, "death1", "death2", "death3", "diveDown");
 		Clips(animationGO, 0.8f, false, "jumpJump");
-		Renderer heroMesh = Mesh(animationGO, "mesh", "mesh", true);
+		Renderer heroMesh = Mesh(animationGO, "mesh", true);
 		GameObject shadow = Child(root, "BlobShadow", null, 0.01f);
-		shadow.AddComponent<MeshRenderer>().sharedMaterial = Mat("Hero BlobShadow");
+		shadow.AddComponent<MeshRenderer>().sharedMaterial = new Material("Hero BlobShadow");
 
 		GameObject hitBox = Child(root, "HeroCollider", "heroCollider");
 		Box(hitBox, 0.6f * Cell, 0.6f * Cell, true);
@@ -183,7 +178,7 @@ public static partial class Scene_Prefabs
 		control.blobShadow = shadow.transform;
 		control.heroMesh = heroMesh;
 		control.mySharedMat = heroMesh.sharedMaterial;
-		control.myCocoonMat = Mat("Hero Cocoon");
+		control.myCocoonMat = new Material("Hero Cocoon");
 		control.audioFootSteps = Sounds("footStep norm", "footStep slow", "footStep acid");
 		control.audioEatSweets = Sounds("bite 000", "bite 001", "bite 002", "bite 003");
 		control.audioEtceteras = Sounds("fireworks burst", "drill out", "ready go", "hero death", "level clear");
@@ -297,7 +292,7 @@ public static partial class Scene_Prefabs
 		Clips(animationGO, 1f, false, "prepare", "ability", "cease", "startle");
 		// Under 2.9 s, so the death blast and the dropped sweets come before the despawn.
 		Clips(animationGO, 1.5f, false, "death1", "death2", "death3");
-		Renderer mesh = Mesh(animationGO, "mesh", "mesh", true);
+		Renderer mesh = Mesh(animationGO, "mesh", true);
 
 		GameObject hitBox = Child(root, "EnemyCollider", "enemyCollider");
 		hitBox.layer = LayerMask.NameToLayer("EnemyCollider");
@@ -339,9 +334,9 @@ public static partial class Scene_Prefabs
 		locomotion.aiCollider = colliderChild;
 		locomotion.leftCollider = sensorBox;
 		locomotion.myNormalMat = mesh.sharedMaterial;
-		locomotion.myHittedMat = Mat(enemy.name + " Hitted");
-		locomotion.myDyingMat = Mat(enemy.name + " Dying");
-		locomotion.myCocoonMat = Mat(enemy.name + " Cocoon");
+		locomotion.myHittedMat = new Material(enemy.name + " Hitted");
+		locomotion.myDyingMat = new Material(enemy.name + " Dying");
+		locomotion.myCocoonMat = new Material(enemy.name + " Cocoon");
 		// The calm kinds step aside from whatever the hero plants; the aggressive ones only turn
 		// from a bomb, ending their chase.
 		locomotion.bombAvoid = isAggressive ? AvoidType.goStopTurn : AvoidType.goTurn;

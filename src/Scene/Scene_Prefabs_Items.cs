@@ -41,7 +41,7 @@ public static partial class Scene_Prefabs
 		BoxCollider box = root.AddComponent<BoxCollider>();
 		box.size = new Vector3(Cell, Cell, Cell);
 		GameObject props = Child(root, "childProps", "childProps");
-		Renderer mesh = Mesh(props, "mesh", meshTag, false, true);
+		Renderer mesh = Mesh(props, meshTag, false, true);
 		mesh.transform.localPosition = new Vector3(0f, -0.5f * Cell, 0f);
 
 		root.AddComponent<Props_Child_Collider>().myMesh = mesh;
@@ -56,24 +56,22 @@ public static partial class Scene_Prefabs
 	#endregion
 
 	#region Items
-	// The sweets by kind, as Holder_Instantiator's Choose*Type names them ("Candy 1" ...).
-	static readonly string[] SweetKinds = { "Candy", "Cookie", "Choco", "Cake" };
+	// The sweets, named as Holder_Instantiator's Choose*Type and the scene's candyBlock... fields
+	// name them.
+	static readonly string[] SweetNames = { "Candy 1", "Cookie 1", "Choco 1", "Cake 1" };
 	static readonly ItemType[] SweetTypes = { ItemType.candy, ItemType.cookie, ItemType.choco, ItemType.cake };
-	const int SweetVariants = 1;
 
 	static void BuildItems(SpawnPool pool)
 	{
-		for (int i = 0; i < SweetKinds.Length; i++) {
-			for (int n = 1; n <= SweetVariants; n++) {
-				Sweet(pool, SweetKinds[i] + " " + n, SweetTypes[i]);
-			}
+		for (int i = 0; i < SweetNames.Length; i++) {
+			Sweet(pool, SweetNames[i], SweetTypes[i]);
 		}
 
 		// The exit: Floor_Exit turns its trigger on once every enemy is dead. It is not tagged
 		// "attainableItem", so the sweet eaters leave it alone.
 		GameObject exit = Root(pool, "ExitHole");
 		Box(exit, 0.6f * Cell, 0.6f * Cell, true, false);
-		Mesh(exit, "mesh", "mesh");
+		Mesh(exit, "mesh");
 		exit.AddComponent<Floor_Exit>().myTransform = exit.transform;
 
 		// The arrow over the open exit; Floor_Exit plays "flew up" on its "FBX_Pointer 1" child,
@@ -83,7 +81,7 @@ public static partial class Scene_Prefabs
 		Clips(arrow, 1f, false, "spawn");
 		Clips(arrow, 1.5f, false, "flew up");
 		Clips(arrow, 2f, true, "idle");
-		Mesh(arrow, "mesh", "mesh");
+		Mesh(arrow, "mesh");
 		arrow.AddComponent<Props_Anim_Control>();
 	}
 
@@ -100,7 +98,7 @@ public static partial class Scene_Prefabs
 		GameObject props = Child(root, "childProps", "childProps");
 		Clips(props, 1f, false, "spawn", "-spawn", "despawn", "-despawn");
 		Clips(props, 2f, true, "idle");
-		Renderer mesh = Mesh(props, "mesh", "mesh", false, true);
+		Renderer mesh = Mesh(props, "mesh", false, true);
 
 		Props_Child_Collider pCCollider = root.AddComponent<Props_Child_Collider>();
 		pCCollider.myMesh = mesh;
@@ -124,7 +122,7 @@ public static partial class Scene_Prefabs
 		link.hudTxt = hud.AddComponent<HUDText>();
 
 		GameObject timer = Root(pool, "Bomb Timer");
-		timer.AddComponent<MeshRenderer>().sharedMaterial = Mat("Bomb Timer");
+		timer.AddComponent<MeshRenderer>().sharedMaterial = new Material("Bomb Timer");
 
 		// The fly-head bomb: solid (ants bump into it), with an inner trigger tagged "itemCollider"
 		// that lets whoever stands on it walk off and relays blasts and acid.
@@ -136,8 +134,8 @@ public static partial class Scene_Prefabs
 		Box(bombTrigger, 0.4f * Cell, 0.4f * Cell, true);
 		Item_Bomb_FlyHead flyHead = bomb.AddComponent<Item_Bomb_FlyHead>();
 		flyHead.myTransform = bomb.transform;
-		flyHead.myNormalMat = Mat("ProtoType Fly");
-		flyHead.myStopMat = Mat("ProtoType Fly Stop");
+		flyHead.myNormalMat = new Material("ProtoType Fly");
+		flyHead.myStopMat = new Material("ProtoType Fly Stop");
 		bombTrigger.AddComponent<Item_Collider_Child>().itemBombFlyHead = flyHead;
 
 		// The bug-leg mine and the web: triggers with a "childProps" child holding their "mesh".
@@ -170,7 +168,7 @@ public static partial class Scene_Prefabs
 		foreach (Enemy enemy in Enemies) {
 			GameObject summoner = Root(pool, "Props_" + enemy.name);
 			Box(summoner, 0.8f * Cell, 0.8f * Cell, true);
-			Mesh(summoner, "mesh", "mesh");
+			Mesh(summoner, "mesh");
 			Props_Summoner props = summoner.AddComponent<Props_Summoner>();
 			props.antType = enemy.type;
 			props.freezeDuration = enemy.freeze;
@@ -182,7 +180,7 @@ public static partial class Scene_Prefabs
 	{
 		GameObject root = Root(pool, name);
 		Box(root, 0.6f * Cell, 0.6f * Cell, true);
-		Mesh(Child(root, "childProps", "childProps"), "mesh", "mesh");
+		Mesh(Child(root, "childProps", "childProps"), "mesh");
 		return root;
 	}
 
@@ -254,6 +252,7 @@ public static partial class Scene_Prefabs
 	{
 		ParticleSystem system = go.AddComponent<ParticleSystem>();
 		system.duration = duration;
+		system.startLifetime = 0.5f;
 		system.loop = isLoop;
 		return system;
 	}

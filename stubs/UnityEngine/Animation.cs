@@ -3,23 +3,17 @@
 // AnimationEvents (SendMessage of functionName to the GameObject) when play passes their time.
 // CrossFade is Play here.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
 	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 	public enum AnimationBlendMode { Blend = 0, Additive = 1 }
-	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 
 	public sealed class AnimationEvent
 	{
 		public float time;
 		public string functionName;
-		public string stringParameter;
-		public float floatParameter;
-		public int intParameter;
-		public Object objectReferenceParameter;
 	}
 
 	public sealed class AnimationClip : Object
@@ -38,12 +32,7 @@ namespace UnityEngine
 		// Keeps a copy, so one event object can be filled and added again.
 		public void AddEvent(AnimationEvent evt)
 		{
-			events.Add(new AnimationEvent
-			{
-				time = evt.time, functionName = evt.functionName, stringParameter = evt.stringParameter,
-				floatParameter = evt.floatParameter, intParameter = evt.intParameter,
-				objectReferenceParameter = evt.objectReferenceParameter
-			});
+			events.Add(new AnimationEvent { time = evt.time, functionName = evt.functionName });
 			events.Sort((a, b) => a.time.CompareTo(b.time));
 		}
 
@@ -63,7 +52,6 @@ namespace UnityEngine
 		public AnimationClip clip;
 		public float time;
 		public float speed = 1f;
-		public float weight = 1f;
 		public int layer;
 		public bool enabled;
 		public WrapMode wrapMode;
@@ -92,7 +80,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				WrapMode m = wrapMode != WrapMode.Default ? wrapMode : clip.wrapMode != WrapMode.Default ? clip.wrapMode : owner.wrapMode;
+				WrapMode m = wrapMode != WrapMode.Default ? wrapMode : clip.wrapMode;
 				return m == WrapMode.PingPong ? WrapMode.Loop : m;
 			}
 		}
@@ -152,12 +140,9 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class Animation : Behaviour, IEnumerable
+	public sealed class Animation : Behaviour
 	{
 		internal readonly List<AnimationState> states = new List<AnimationState>();
-		public AnimationClip clip;
-		public bool playAutomatically = true;
-		public WrapMode wrapMode;
 
 		public AnimationState this[string name]
 		{
@@ -180,18 +165,10 @@ namespace UnityEngine
 				states.Add(s);
 			}
 			s.clip = clip;
-			if (this.clip == null) this.clip = clip;
 		}
 
 		public bool isPlaying { get { return states.Exists(s => s.enabled); } }
 		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
-
-		public bool Play()
-		{
-			if (clip == null) return false;
-			AnimationState s = states.Find(x => ReferenceEquals(x.clip, clip));
-			return s != null && Play(s.name);
-		}
 
 		// Stops the other states of the same layer; a state already playing is not rewound.
 		public bool Play(string name)
@@ -206,30 +183,10 @@ namespace UnityEngine
 			return true;
 		}
 
-		public bool Play(string name, PlayMode mode)
-		{
-			if (mode == PlayMode.StopAll)
-			{
-				foreach (AnimationState o in states)
-				{
-					if (o.name != name) o.Stop();
-				}
-			}
-			return Play(name);
-		}
-
 		public void CrossFade(string name) { Play(name); }
 		public void CrossFade(string name, float fadeLength) { Play(name); }
 
 		public void Stop() { foreach (AnimationState s in states) s.Stop(); }
-		public void Stop(string name) { this[name]?.Stop(); }
-
-		public IEnumerator GetEnumerator() { return states.ToArray().GetEnumerator(); }
-
-		internal override void Activated()
-		{
-			if (playAutomatically && isEnabled) Play();
-		}
 
 		internal override void PrepareClone(Component copy, Dictionary<object, object> map)
 		{
@@ -240,11 +197,10 @@ namespace UnityEngine
 				map[s] = new AnimationState
 				{
 					owner = a, name = s.name, clip = s.clip == null ? null : (AnimationClip)map[s.clip], time = s.time,
-					speed = s.speed, weight = s.weight, layer = s.layer, enabled = s.enabled, wrapMode = s.wrapMode,
+					speed = s.speed, layer = s.layer, enabled = s.enabled, wrapMode = s.wrapMode,
 					blendMode = s.blendMode
 				};
 			}
-			if (clip != null && !map.ContainsKey(clip)) map[clip] = clip.Copy();
 		}
 
 		// Advances the playing states of enabled Animations on active objects.

@@ -42,13 +42,5 @@ namespace UnityEngine
 			return layerName != null && layers.TryGetValue(layerName, out int layer) ? layer : -1;
 		}
 
-		public static string LayerToName(int layer)
-		{
-			foreach (KeyValuePair<string, int> kv in layers)
-			{
-				if (kv.Value == layer) return kv.Key;
-			}
-			return "";
-		}
 	}
 }

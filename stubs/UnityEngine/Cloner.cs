@@ -15,7 +15,7 @@ namespace UnityEngine
 	{
 		static readonly Dictionary<Type, FieldInfo[]> fieldCache = new Dictionary<Type, FieldInfo[]>();
 
-		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
+		internal static Object Clone(Object original)
 		{
 			if (Object.IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject source = original as GameObject ?? (original as Component)?.gameObject;
@@ -25,8 +25,8 @@ namespace UnityEngine
 			GameObject root = CopyTree(source, null, map, pairs);
 			root.name = source.name + "(Clone)";
 			Transform t = root.transform;
-			t.localPosition = position ?? source.transform.position;
-			t.localRotation = rotation ?? source.transform.rotation;
+			t.localPosition = source.transform.position;
+			t.localRotation = source.transform.rotation;
 			foreach ((Component from, Component to) in pairs) from.PrepareClone(to, map);
 			foreach ((Component from, Component to) in pairs)
 			{

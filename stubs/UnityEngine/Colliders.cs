@@ -23,7 +23,7 @@ namespace UnityEngine
 		}
 
 		// The Rigidbody on this object or the nearest ancestor that has one.
-		public Rigidbody attachedRigidbody
+		internal Rigidbody attachedRigidbody
 		{
 			get
 			{
@@ -48,16 +48,6 @@ namespace UnityEngine
 			boxMax = c + e;
 			hasBody = attachedRigidbody != null;
 			moving = hasBody || this is CharacterController;
-		}
-
-		// World axis-aligned bounds.
-		public Bounds bounds
-		{
-			get
-			{
-				WorldBox(out Vector3 c, out Vector3 e);
-				return new Bounds(c, e * 2f);
-			}
 		}
 
 		// Local centre and half size, and the scale that applies to them.
@@ -157,38 +147,10 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
 
 	public class PhysicMaterial : Object
 	{
 		public float dynamicFriction = 0.6f;
-		public float staticFriction = 0.6f;
-	}
-
-	// Stand-in for UnityEngine's Bounds: an axis-aligned box.
-	public struct Bounds
-	{
-		public Vector3 center;
-		public Vector3 extents;
-
-		public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
-
-		public Vector3 size { get { return extents * 2f; } set { extents = value * 0.5f; } }
-		public Vector3 min { get { return center - extents; } }
-		public Vector3 max { get { return center + extents; } }
-
-		public bool Contains(Vector3 p)
-		{
-			Vector3 lo = min, hi = max;
-			return p.x >= lo.x && p.x <= hi.x && p.y >= lo.y && p.y <= hi.y && p.z >= lo.z && p.z <= hi.z;
-		}
-
-		public bool Intersects(Bounds b)
-		{
-			Vector3 lo = min, hi = max, blo = b.min, bhi = b.max;
-			return lo.x <= bhi.x && hi.x >= blo.x && lo.y <= bhi.y && hi.y >= blo.y && lo.z <= bhi.z && hi.z >= blo.z;
-		}
 	}
 }

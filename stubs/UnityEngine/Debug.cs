@@ -9,13 +9,11 @@ namespace UnityEngine
 		public static Action<string> Output = Console.WriteLine;
 
 		public static void Log(object message) { Output?.Invoke(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { Log(message); }
 		public static void LogError(object message) { Log(message); }
 	}
 
 	public static class Gizmos
 	{
-		public static Color color { get; set; }
 		public static void DrawWireCube(Vector3 center, Vector3 size) { }
 	}
 }

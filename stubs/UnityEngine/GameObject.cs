@@ -19,11 +19,6 @@ namespace UnityEngine
 
 		public GameObject(string name) : this(name, true) { }
 
-		public GameObject(string name, params Type[] components) : this(name, true)
-		{
-			foreach (Type t in components) AddComponent(t);
-		}
-
 		internal GameObject(string name, bool active)
 		{
 			this.name = name;
@@ -62,7 +57,7 @@ namespace UnityEngine
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
 		// RequireComponent is not acted on: the scene code adds every component itself.
-		public Component AddComponent(Type type)
+		Component AddComponent(Type type)
 		{
 			if (type == typeof(Transform)) throw new InvalidOperationException("A GameObject already has a Transform.");
 			Component c = (Component)Activator.CreateInstance(type, true);
@@ -86,15 +81,6 @@ namespace UnityEngine
 				if (c is T t) return t;
 			}
 			return default(T);
-		}
-
-		public Component GetComponent(Type type)
-		{
-			foreach (Component c in components)
-			{
-				if (type.IsInstanceOfType(c)) return c;
-			}
-			return null;
 		}
 
 		public T[] GetComponents<T>()
@@ -127,9 +113,8 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-
-		public T[] GetComponentsInChildren<T>(bool includeInactive)
+		// Only active objects unless includeInactive, as in Unity.
+		internal T[] GetComponentsInChildren<T>(bool includeInactive)
 		{
 			List<T> list = new List<T>();
 			if (includeInactive || activeInHierarchy) CollectInChildren(this, includeInactive, list);
@@ -150,30 +135,13 @@ namespace UnityEngine
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 
-		public void SendMessage(string methodName) { SendMessage(methodName, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, SendMessageOptions options) { Messages.SendChecked(this, methodName, null, false, options, false); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { Messages.SendChecked(this, methodName, value, true, options, false); }
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object value) { BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 		public void BroadcastMessage(string methodName, SendMessageOptions options) { Messages.SendChecked(this, methodName, null, false, options, true); }
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { Messages.SendChecked(this, methodName, value, true, options, true); }
 
-		// Only active objects are found, as in Unity.
-		public static GameObject Find(string name)
-		{
-			foreach (GameObject g in Simulation.gameObjects)
-			{
-				if (!g.destroyed && g.name == name && g.activeInHierarchy) return g;
-			}
-			return null;
-		}
-
-		public static GameObject FindWithTag(string tag)
+		// The first active object with the tag (inactive ones are not found, as in Unity).
+		public static GameObject FindGameObjectWithTag(string tag)
 		{
 			foreach (GameObject g in Simulation.gameObjects)
 			{
@@ -181,7 +149,5 @@ namespace UnityEngine
 			}
 			return null;
 		}
-
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 	}
 }

@@ -13,8 +13,6 @@ namespace UnityEngine
 
 		public virtual string name { get { return objectName; } set { objectName = value; } }
 
-		public int GetInstanceID() { return instanceId; }
-
 		internal static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
 
 		public static bool operator ==(Object a, Object b)
@@ -36,11 +34,7 @@ namespace UnityEngine
 
 		// Deep copy of a GameObject hierarchy (or of the hierarchy of a component, returning the copied
 		// component); see Cloner.
-		public static Object Instantiate(Object original) { return Cloner.Clone(original, null, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			return Cloner.Clone(original, position, rotation);
-		}
+		public static Object Instantiate(Object original) { return Cloner.Clone(original); }
 		// Components of type T on active objects, in creation order.
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{
@@ -57,12 +51,5 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			T[] all = FindObjectsOfType<T>();
-			return all.Length > 0 ? all[0] : null;
-		}
-
-		public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null, null); }
 	}
 }

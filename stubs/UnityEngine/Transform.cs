@@ -20,11 +20,10 @@ namespace UnityEngine
 		public Vector3 localScale { get { return localScl; } set { localScl = value; } }
 		public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler(value); } }
 
-		public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
+		public Transform parent { get { return parentTransform; } set { SetParent(value); } }
 
-		public void SetParent(Transform newParent) { SetParent(newParent, true); }
-
-		public void SetParent(Transform newParent, bool worldPositionStays)
+		// Keeps the world position, rotation and scale, as Unity does.
+		void SetParent(Transform newParent)
 		{
 			if (ReferenceEquals(newParent, parentTransform)) return;
 			for (Transform t = newParent; t != null; t = t.parentTransform)
@@ -37,12 +36,9 @@ namespace UnityEngine
 			parentTransform = newParent;
 			if (newParent != null) newParent.children.Add(this);
 			Simulation.structureVersion++;
-			if (worldPositionStays)
-			{
-				position = wp;
-				rotation = wr;
-				localScale = newParent == null ? ws : Divide(ws, newParent.lossyScale);
-			}
+			position = wp;
+			rotation = wr;
+			localScale = newParent == null ? ws : Divide(ws, newParent.lossyScale);
 			Simulation.ApplyActivation(go);
 		}
 
@@ -60,9 +56,6 @@ namespace UnityEngine
 				return t;
 			}
 		}
-
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 
 		// Child by name, or by a path of names separated by '/'.
 		public Transform Find(string name)
@@ -98,22 +91,20 @@ namespace UnityEngine
 
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 
-		public Vector3 lossyScale
+		internal Vector3 lossyScale
 		{
 			get { return parentTransform == null ? localScl : Vector3.Scale(parentTransform.lossyScale, localScl); }
 		}
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 
-		public Vector3 TransformPoint(Vector3 p)
+		internal Vector3 TransformPoint(Vector3 p)
 		{
 			Vector3 local = localPos + localRot * Vector3.Scale(localScl, p);
 			return parentTransform == null ? local : parentTransform.TransformPoint(local);
 		}
 
-		public Vector3 InverseTransformPoint(Vector3 p)
+		internal Vector3 InverseTransformPoint(Vector3 p)
 		{
 			if (parentTransform != null) p = parentTransform.InverseTransformPoint(p);
 			return Divide(Quaternion.Inverse(localRot) * (p - localPos), localScl);
@@ -126,7 +117,6 @@ namespace UnityEngine
 
 		// Rotates about the object's own axes (Space.Self).
 		public void Rotate(Vector3 eulerAngles) { localRotation = localRot * Quaternion.Euler(eulerAngles); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 
 		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
 		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }

@@ -19,9 +19,9 @@ public class Camera_MotionTests
 		// 60 - PingPong(time * 2, 5): 58 after one second, 56 after three.
 		Simulation.Advance(1f);
 		Assert.Equal(58f, camera.fieldOfView, 3);
-		// The sway target is (PingPong(time * 2 / 3, 2.5) - 1.25) / 15, about -0.039 here, reached
-		// smoothly from 0.
-		Assert.InRange(rig.transform.localPosition.x, -0.039f, -0.001f);
+		// The sway target (PingPong(time * 2 / 3, 2.5) - 1.25) / 15 starts at -1.25 / 15 and rises to
+		// about -0.039 by now; the smoothed x trails behind it.
+		Assert.InRange(rig.transform.localPosition.x, -0.084f, -0.039f);
 		Simulation.Advance(2f);
 		Assert.Equal(56f, camera.fieldOfView, 3);
 
