@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -24,7 +25,7 @@ public static class Program
 			case "--input":
 				foreach (string entry in args[i + 1].Split(';', StringSplitOptions.RemoveEmptyEntries)) {
 					string[] parts = entry.Split(':');
-					inputs.Add(new KeyValuePair<float, string>(float.Parse(parts[0], CultureInfo.InvariantCulture), parts[1].Trim().ToLowerInvariant()));
+					inputs.Add(new KeyValuePair<float, string>(float.Parse(parts[0].Trim(), CultureInfo.InvariantCulture), parts[1].Trim().ToLowerInvariant()));
 				}
 				break;
 			default:
@@ -32,7 +33,8 @@ public static class Program
 				return 2;
 			}
 		}
-		inputs.Sort((a, b) => a.Key.CompareTo(b.Key));
+		// Stable: inputs at the same time keep their order.
+		inputs = inputs.OrderBy(input => input.Key).ToList();
 
 		Simulation.Reset();
 		UnityEngine.Random.seed = seed;
@@ -51,6 +53,7 @@ public static class Program
 		}
 		Simulation.Advance(seconds - Time.time);
 
+		// The screen, as far as text shows it.
 		List<string> lines = new List<string>();
 		foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>()) {
 			if (label.enabled && label.gameObject.activeInHierarchy) {
@@ -61,6 +64,7 @@ public static class Program
 		foreach (string line in lines) {
 			Console.WriteLine(line);
 		}
+		// Quitting sends OnApplicationQuit (Holder_Instantiator saves there).
 		Simulation.Quit();
 		return 0;
 	}

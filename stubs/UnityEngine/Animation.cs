@@ -7,7 +7,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	// Loop loops; Once and Default stop at the end.
+	public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
 	public enum AnimationBlendMode { Blend = 0, Additive = 1 }
 
 	public sealed class AnimationEvent
@@ -76,31 +77,24 @@ namespace UnityEngine
 			time = 0f;
 		}
 
-		WrapMode Mode
-		{
-			get
-			{
-				WrapMode m = wrapMode != WrapMode.Default ? wrapMode : clip.wrapMode;
-				return m == WrapMode.PingPong ? WrapMode.Loop : m;
-			}
-		}
+		bool Loops { get { return (wrapMode != WrapMode.Default ? wrapMode : clip.wrapMode) == WrapMode.Loop; } }
 
 		internal void Advance(float dt)
 		{
 			float len = length, from = time, delta = dt * speed;
 			bool first = fromStart;
 			fromStart = false;
-			WrapMode mode = Mode;
+			bool loops = Loops;
 			if (len <= 0f)
 			{
 				if (first) Fire(0f, 0f, false, false);
-				if (mode != WrapMode.Loop && mode != WrapMode.ClampForever) Stop();
+				if (!loops) Stop();
 				return;
 			}
 			float to = from + delta;
 			if (delta >= 0f)
 			{
-				for (int laps = 0; to > len && mode == WrapMode.Loop && laps < 1000; laps++)
+				for (int laps = 0; to > len && loops && laps < 1000; laps++)
 				{
 					if (!Fire(from, len, !first, false)) return;
 					from = 0f; to -= len; first = true;
@@ -109,7 +103,7 @@ namespace UnityEngine
 			}
 			else
 			{
-				for (int laps = 0; to < 0f && mode == WrapMode.Loop && laps < 1000; laps++)
+				for (int laps = 0; to < 0f && loops && laps < 1000; laps++)
 				{
 					if (!Fire(0f, from, false, !first)) return;
 					from = len; to += len; first = true;
@@ -117,12 +111,7 @@ namespace UnityEngine
 				if (!Fire(Math.Max(to, 0f), from, false, !first)) return;
 			}
 			time = to;
-			if (mode == WrapMode.Loop) return;
-			if (time >= len || (time <= 0f && delta < 0f))
-			{
-				if (mode == WrapMode.ClampForever) time = Math.Max(0f, Math.Min(time, len));
-				else Stop();
-			}
+			if (!loops && (time >= len || (time <= 0f && delta < 0f))) Stop();
 		}
 
 		// Fires the events whose time lies between lo and hi (each end left out when open); false
@@ -212,8 +201,9 @@ namespace UnityEngine
 			{
 				Animation a = list[i];
 				if (a.destroyed || !a.isEnabled || !a.go.activeState) continue;
-				foreach (AnimationState s in a.states.ToArray())
+				for (int k = 0; k < a.states.Count; k++)
 				{
+					AnimationState s = a.states[k];
 					if (s.enabled && !a.destroyed && a.go.activeState) s.Advance(dt);
 				}
 			}

@@ -78,7 +78,7 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					bool engineCache = (f.Attributes & FieldAttributes.NotSerialized) != 0 && f.DeclaringType.Assembly == typeof(Object).Assembly;
+					bool engineCache = f.IsDefined(typeof(NonSerializedAttribute), false) && f.DeclaringType.Assembly == typeof(Object).Assembly;
 					if (!engineCache) list.Add(f);
 				}
 			}

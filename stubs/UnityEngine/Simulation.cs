@@ -51,7 +51,7 @@ namespace UnityEngine
 		public static void Step()
 		{
 			frameCount++;
-			now = frameCount * (double)FixedStep;
+			now = frameCount * 0.02;
 			Input.BeginFrame();
 			RunStarts();
 			RunLoop(0);
@@ -71,7 +71,7 @@ namespace UnityEngine
 		// Runs frames until that much simulated time has passed.
 		public static void Advance(float seconds)
 		{
-			int frames = (int)Math.Ceiling(seconds / FixedStep - 1e-4);
+			int frames = (int)Math.Ceiling(seconds / 0.02 - 1e-3);
 			for (int i = 0; i < frames; i++) Step();
 		}
 

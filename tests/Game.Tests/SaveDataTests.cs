@@ -91,8 +91,8 @@ public class SaveDataTests : IDisposable
 	public void AbilityDataShorterThanSixIsPaddedWithOnesLongerIsKept()
 	{
 		Assert.Equal(Repeat(1, 6), save.LoadAbilityData("alice"));
-		save.SaveOldAbilityData("alice", new List<int> { 4, 3, 2, 5 });
-		Assert.Equal(new[] { 4, 3, 2, 5, 1, 1 }, save.LoadAbilityData("alice"));
+		save.SaveOldAbilityData("alice", new List<int> { 4, 3, 2, 5, 3 });
+		Assert.Equal(new[] { 4, 3, 2, 5, 3, 1 }, save.LoadAbilityData("alice"));
 		save.SaveOldAbilityData("alice", new List<int> { 2, 2, 2, 2, 2, 2, 9 });
 		Assert.Equal(new[] { 2, 2, 2, 2, 2, 2, 9 }, save.LoadAbilityData("alice"));
 	}

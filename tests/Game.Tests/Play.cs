@@ -1,0 +1,77 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using MyDataStorage;
+using UnityEngine;
+
+// The tests' host: loads the game scene the way the example does, on a fresh save folder, and feeds the
+// virtual controls. Shared by every test that plays through the scene.
+public static class Play
+{
+	/// <summary>A fresh world and save folder; saves account "tae" at the level and ability levels given
+	/// (six: boots, fly-head bombs, bomb range, bug-leg mines, spinnerets, web duration), then loads the scene.</summary>
+	public static void Start(int level = 1, int[] abilities = null, int seed = 1)
+	{
+		Simulation.Reset();
+		UnityEngine.Random.seed = seed;
+		string dir = Path.Combine(Path.GetTempPath(), "GameTests-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dir);
+		Application.persistentDataPath = dir;
+		if (level != 1 || abilities != null) {
+			MyLoadSaveDelete save = new MyLoadSaveDelete();
+			save.SaveCurrentAccount("tae");
+			save.SaveOldAccountData("tae", 0, 0, level, level, (abilities ?? new[] { 1, 1, 1, 1, 1, 1 }).ToList(),
+				Enumerable.Repeat(0, 78).ToList(), Enumerable.Repeat(0, 78).ToList());
+		}
+		Scene_Game.Load();
+	}
+
+	public static void Run(float seconds)
+	{
+		Simulation.Advance(seconds);
+	}
+
+	/// <summary>Runs until the condition holds, at most the given simulated seconds; returns whether it held.</summary>
+	public static bool RunUntil(Func<bool> condition, float seconds)
+	{
+		for (float t = 0; t < seconds; t += Simulation.FixedStep) {
+			if (condition()) {
+				return true;
+			}
+			Simulation.Step();
+		}
+		return condition();
+	}
+
+	public static void Stick(float x, float y)
+	{
+		VCAnalogJoystickBase joystick = VCAnalogJoystickBase.GetInstance("AnalogControl");
+		joystick.AxisX = x;
+		joystick.AxisY = y;
+	}
+
+	/// <summary>Presses "FlyHead", "BugLeg" or "Spinneret" for one frame and runs that frame.</summary>
+	public static void Press(string button)
+	{
+		VCButtonBase.GetInstance(button).Press();
+		Simulation.Step();
+	}
+
+	public static string Label(string name)
+	{
+		return UnityEngine.Object.FindObjectsOfType<UILabel>().First(l => l.gameObject.name == name).text;
+	}
+
+	/// <summary>The active spawned copies of a prefab ("Black(Clone)" for "Black").</summary>
+	public static List<GameObject> Spawned(string prefab)
+	{
+		return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject)
+			.Where(g => g.activeInHierarchy && g.name == prefab + "(Clone)").ToList();
+	}
+
+	public static GameObject Hero()
+	{
+		return Spawned("Hero").FirstOrDefault();
+	}
+}
