@@ -52,6 +52,10 @@ public class AI_Collider_Child : MonoBehaviour
 			{
 				InSlow();
 			}
+			else if (itemExplosionSplat.splatType == SplatType.deadly)
+			{
+				InOdor();
+			}
 		}
 		yield return new WaitForSeconds(0.1f);
 	}

@@ -47,6 +47,7 @@ public class Item_Explosion_Ant : MonoBehaviour
 	/// </summary>
 	IEnumerator OnSpawned()
 	{
+		collider.enabled = true;
 		yield return new WaitForFixedUpdate();
 		rangeCol    = mySingleton.CountCol;
 		rangeRow    = mySingleton.CountRow;

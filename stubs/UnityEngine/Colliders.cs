@@ -4,7 +4,7 @@ using System;
 
 namespace UnityEngine
 {
-	public class Collider : Component
+	public abstract class Collider : Component
 	{
 		public bool enabled { get; set; } = true;
 		public bool isTrigger;
@@ -51,12 +51,7 @@ namespace UnityEngine
 		}
 
 		// Local centre and half size, and the scale that applies to them.
-		internal virtual void LocalBox(out Vector3 center, out Vector3 half, out Vector3 scale)
-		{
-			center = Vector3.zero;
-			half = new Vector3(0.5f, 0.5f, 0.5f);
-			scale = Abs(transform.lossyScale);
-		}
+		internal abstract void LocalBox(out Vector3 center, out Vector3 half, out Vector3 scale);
 
 		internal virtual bool RotationInvariant { get { return false; } }
 

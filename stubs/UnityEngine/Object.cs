@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine's Object: the base of every engine object. A destroyed object compares
 // equal to null and converts to false, as in Unity.
+using System.Collections.Generic;
 using System.Threading;
 
 namespace UnityEngine
@@ -35,10 +36,11 @@ namespace UnityEngine
 		// Deep copy of a GameObject hierarchy (or of the hierarchy of a component, returning the copied
 		// component); see Cloner.
 		public static Object Instantiate(Object original) { return Cloner.Clone(original); }
+
 		// Components of type T on active objects, in creation order.
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{
-			System.Collections.Generic.List<T> found = new System.Collections.Generic.List<T>();
+			List<T> found = new List<T>();
 			foreach (GameObject g in Simulation.gameObjects)
 			{
 				if (g.destroyed || !g.activeState) continue;
@@ -50,6 +52,5 @@ namespace UnityEngine
 			}
 			return found.ToArray();
 		}
-
 	}
 }
