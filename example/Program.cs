@@ -43,6 +43,15 @@ public static class Program
 		}
 		Debug.Output = line => Console.WriteLine("[" + Stamp() + "] " + line);
 		Scene_Game.Load();
+		// The game logs little of its start: the hero's spawn sequence and the level start are shown here.
+		MyDataStorage.MySingleton.OnReadyTxtFx += () => Console.WriteLine("[" + Stamp() + "] hero spawn: ready");
+		MyDataStorage.MySingleton.OnGoTxtFx += () => Console.WriteLine("[" + Stamp() + "] hero spawn: go");
+		MyDataStorage.MySingleton.OnLevelStart += () => Console.WriteLine("[" + Stamp() + "] level start, " + Ants());
+		// How the hero's level ends: nothing in the game listens to these yet.
+		MyDataStorage.MySingleton.OnHeroDied += () => Console.WriteLine("[" + Stamp() + "] hero died");
+		MyDataStorage.MySingleton.OnLevelReset += deathNum => Console.WriteLine("[" + Stamp() + "] level reset " + deathNum);
+		MyDataStorage.MySingleton.OnScoreSystem += () => Console.WriteLine("[" + Stamp() + "] score system");
+		MyDataStorage.MySingleton.OnLevelFinished += () => Console.WriteLine("[" + Stamp() + "] level finished");
 
 		foreach (KeyValuePair<float, string> input in inputs) {
 			if (input.Key > seconds) {
@@ -64,9 +73,33 @@ public static class Program
 		foreach (string line in lines) {
 			Console.WriteLine(line);
 		}
+		// What the pools hold: copies spawned and still active, by prefab.
+		foreach (SpawnPool pool in PoolManager.Pools.Values) {
+			Console.WriteLine("pool " + pool.poolName + ": " + string.Join(", ", pool.transform.Cast<Transform>()
+				.Where(t => t.gameObject.activeSelf).GroupBy(t => t.name.Replace("(Clone)", ""))
+				.OrderBy(g => g.Key, StringComparer.Ordinal).Select(g => g.Key + " x" + g.Count())));
+		}
+		Console.WriteLine(Ants());
+		// The camera rig, the floor with the border whose props are hidden, and the mesh bakes.
+		Camera_Control view = UnityEngine.Object.FindObjectsOfType<Camera_Control>().First();
+		Console.WriteLine("camera: rig " + view.cameraParent.position + ", distance " + view.cameraDistance.ToString("0.00", CultureInfo.InvariantCulture)
+			+ ", fov " + Camera.main.fieldOfView.ToString("0.0", CultureInfo.InvariantCulture));
+		Console.WriteLine("floor: " + UnityEngine.Object.FindObjectsOfType<Floor_Update>().First().transform.localScale + ", props hidden: " + string.Join(", ",
+			UnityEngine.Object.FindObjectsOfType<Props_Child_Collider_All>().Where(p => p.obsRenderer.All(r => !r.enabled)).Select(p => p.transform.parent.name)));
+		Console.WriteLine("baked: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<MB2_MeshBaker>().Where(b => b.meshCombiner.GetObjectsInCombined().Count > 0)
+			.Select(b => b.name.Replace("Baker ", "") + " " + b.meshCombiner.GetObjectsInCombined().Count)));
 		// Quitting sends OnApplicationQuit (Holder_Instantiator saves there).
 		Simulation.Quit();
 		return 0;
+	}
+
+	/// <summary>The cells of the hero and of the enemy ants.</summary>
+	static string Ants()
+	{
+		MyDataStorage.MySingleton singleton = new MyDataStorage.MySingleton();
+		return "cells: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<AI_Locomotion>().Select(a => a.transform)
+			.Concat(UnityEngine.Object.FindObjectsOfType<Player_Control>().Select(p => p.transform))
+			.Where(t => t.gameObject.activeInHierarchy).Select(t => t.name.Replace("(Clone)", "") + " " + singleton.GetCellIndex(t.position)));
 	}
 
 	static string Stamp()

@@ -107,7 +107,7 @@ public partial class Holder_Instantiator : MonoBehaviour {
 		MySingleton.OnAntDied += new MySingleton.AntDied(OnAntDied);
 		MySingleton.OnBlockDestroyed += new MySingleton.BlockDestroyed(OnBlockDestroyed);
 		
-		// The grid hands its PathGridComponent over in its own start-up, so wait one frame for it.
+		// The grid registered itself in its Awake; one frame's wait lets the other Starts run first.
 		yield return null;
 		
 		pathGrid = mySingleton.GetPathGridComponent();

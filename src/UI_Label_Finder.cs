@@ -51,6 +51,17 @@ public class UI_Label_Finder : MonoBehaviour {
 	
 	}
 
+	// The hero's spawn raises Ready and then Go; each plays its own effect.
+	void OnEnable () {
+		MySingleton.OnReadyTxtFx += ReadyTxtFx;
+		MySingleton.OnGoTxtFx += GoTxtFx;
+	}
+
+	void OnDisable () {
+		MySingleton.OnReadyTxtFx -= ReadyTxtFx;
+		MySingleton.OnGoTxtFx -= GoTxtFx;
+	}
+
 	/// <summary>
 	/// Animates the results screen one section at a time (sweets, time, score, then new, old and
 	/// gained totals), yielding between steps. dataList must hold at least 12 entries in the order
@@ -466,6 +477,20 @@ public class UI_Label_Finder : MonoBehaviour {
 		highScoreTxtFx.gameObject.SetActive(true);
 		highScoreTxtFx.ResetAnimation();
 		highScoreTxtFx.PlayAnimation(0f);
+	}
+
+	public void ReadyTxtFx(){
+		readyTxtFx.transform.parent.gameObject.SetActive(true);
+		readyTxtFx.gameObject.SetActive(true);
+		readyTxtFx.ResetAnimation();
+		readyTxtFx.PlayAnimation(0f);
+	}
+
+	public void GoTxtFx(){
+		goTxtFx.transform.parent.gameObject.SetActive(true);
+		goTxtFx.gameObject.SetActive(true);
+		goTxtFx.ResetAnimation();
+		goTxtFx.PlayAnimation(0f);
 	}
 
 	public void SavedTxtFx(){

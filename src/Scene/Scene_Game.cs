@@ -156,6 +156,10 @@ public static class Scene_Game
 		EffectManager saved = Child(effects, "Saved TxtFx").AddComponent<EffectManager>();
 		highScore.gameObject.SetActive(false);
 		saved.gameObject.SetActive(false);
+		// Every awake UI_Label_Finder plays Ready and Go; the odor bar's is awake from the start.
+		UI_Label_Finder hudFinder = odor.GetComponent<UI_Label_Finder>();
+		hudFinder.readyTxtFx = ready;
+		hudFinder.goTxtFx = go;
 
 		BuildResults(uiCameraGO, ready, go, highScore, saved);
 		return odorBar;
@@ -224,8 +228,9 @@ public static class Scene_Game
 	{
 		GameObject grid = Root(roots, "Grid");
 		PathGridComponent pathGrid = grid.AddComponent<PathGridComponent>();
-		pathGrid.m_numberOfRows = 11;
-		pathGrid.m_numberOfColumns = 11;
+		// No board until the level sizes it, so the floor is fitted (and a border hidden) once.
+		pathGrid.m_numberOfRows = 0;
+		pathGrid.m_numberOfColumns = 0;
 		pathGrid.m_cellSize = 1f;
 		grid.AddComponent<PathManagerComponent>().m_pathGrid = pathGrid;
 		grid.AddComponent<Holder_Grid>().pathGridComponent = pathGrid;

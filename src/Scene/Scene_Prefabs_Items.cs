@@ -151,14 +151,13 @@ public static partial class Scene_Prefabs
 		spinneret.childGameObject = spinneret.childTransform.Find("mesh").gameObject;
 
 		// The blasts, tagged "explosion": one cell wide, stretched along their axis on spawn. The
-		// mine's blast takes its own cell only.
+		// mine's blast keeps the script's default reach, one cell each way along its (horizontal)
+		// axis, so it breaks the blocks beside it.
 		Blast<Item_Explosion_FlyHead>(pool, "Explosion Collada Hor Hero", "explosion").axis = Axis.horizontal;
 		Blast<Item_Explosion_FlyHead>(pool, "Explosion Collada Ver Hero", "explosion").axis = Axis.vertical;
 		Blast<Item_Explosion_Ant>(pool, "Explosion Collada Hor Ant", "explosion").axis = Axis.horizontal;
 		Blast<Item_Explosion_Ant>(pool, "Explosion Collada Ver Ant", "explosion").axis = Axis.vertical;
-		Item_Explosion_Ant mine = Blast<Item_Explosion_Ant>(pool, "Explosion Collada BugLeg", "explosion");
-		mine.distanceX = 0;
-		mine.distanceZ = 0;
+		Blast<Item_Explosion_Ant>(pool, "Explosion Collada BugLeg", "explosion");
 		// The splats, tagged "splat", laid the same way; their type comes with each spawn.
 		Blast<Item_Explosion_Splat>(pool, "Splat Box Hor", "splat").axis = Axis.horizontal;
 		Blast<Item_Explosion_Splat>(pool, "Splat Box Ver", "splat").axis = Axis.vertical;

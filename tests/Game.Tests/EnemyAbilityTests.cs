@@ -1,0 +1,139 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Each enemy kind's ability (after the 20 s cool-down) on level 1, with the ant placed on row 7.
+public class EnemyAbilityTests
+{
+	static AI_Locomotion PlaceOnLevel1(string kind)
+	{
+		Enemy.Start(1);
+		Play.Run(1f);
+		return Enemy.Place(kind, 5, 7, 90);
+	}
+
+	[Fact]
+	public void BulletChargesAlongTheLineToTheHeroItSeesFarAway()
+	{
+		Enemy.Start(1);
+		Play.Run(1f);
+		AI_Locomotion bullet = Enemy.Place("Bullet", 8, 7, 270);
+		Play.Run(24f);
+		// The hero leaves its spawn cell when the bullet ant heads its way from the far end of row 7.
+		Assert.True(Play.RunUntil(() => bullet.transform.position.z == 7.5f && bullet.transform.position.x > 6.4f
+			&& bullet.directionState == DirectionState.left && bullet.oldDirection == DirectionState.left, 40f));
+		Play.Stick(0, -1);
+		Play.Run(1f);
+		Play.Stick(0, 0);
+		Assert.True(Play.RunUntil(() => bullet.m_steeringAgent.bulletSpeedController == 30f, 4f));
+		Assert.Single(Play.Spawned("Bullet Bang"));
+		Assert.True(Play.RunUntil(() => !Play.Hero().transform.Find("HeroCollider").collider.enabled, 2f));
+	}
+
+	[Fact]
+	public void CrazyRunsFourTimesAsFast()
+	{
+		AI_Locomotion crazy = PlaceOnLevel1("Crazy");
+		Assert.True(Play.RunUntil(() => crazy.m_steeringAgent.runSpeedController == 4f, 30f));
+		Assert.Single(Play.Spawned("Run Yey"));
+		Assert.True(Play.RunUntil(() => crazy.m_steeringAgent.runSpeedController == 1f, 12f));
+	}
+
+	[Fact]
+	public void GhostTurnsInvisibleAndWalksOn()
+	{
+		AI_Locomotion ghost = PlaceOnLevel1("Ghost");
+		Renderer mesh = ghost.pCCollider.myMesh;
+		Assert.True(Play.RunUntil(() => ghost.aiAbility.isOnAbility, 30f));
+		Assert.True(Play.RunUntil(() => Play.Spawned("Show Hide").Count > 0, 2f));
+		Vector3 at = ghost.transform.position;
+		Play.Run(3f);
+		Assert.False(mesh.enabled);
+		Assert.NotEqual(at, ghost.transform.position);
+		Assert.True(Play.RunUntil(() => mesh.enabled && !ghost.aiAbility.isOnAbilityOnce, 10f));
+	}
+
+	static Transform Summoner()
+	{
+		return Object.FindObjectsOfType<Props_Summoner>().Where(s => s.gameObject.activeInHierarchy).Select(s => s.transform).FirstOrDefault();
+	}
+
+	[Fact]
+	public void PharaohSummonsAnAntThatRisesAndStartsUnlessABlastHitsTheSummoner()
+	{
+		PlaceOnLevel1("Pharaoh");
+		Assert.True(Play.RunUntil(() => Summoner() != null, 30f));
+		int ants = Enemy.Ants().Count;
+		Assert.True(Play.RunUntil(() => Enemy.Ants().Count == ants + 1, 8f));
+		AI_Locomotion risen = Enemy.Ants().Last();
+		Assert.True(Play.RunUntil(() => risen.behaviourState != BehaviourState.none, 4f));
+
+		PlaceOnLevel1("Pharaoh");
+		Assert.True(Play.RunUntil(() => Summoner() != null, 30f));
+		ants = Enemy.Ants().Count;
+		Enemy.Blast(Summoner().position);
+		Play.Run(8f);
+		Assert.Null(Summoner());
+		Assert.Equal(ants, Enemy.Ants().Count);
+	}
+
+	[Fact]
+	public void HoneyPotSpawnsItsSplatWhileAlive()
+	{
+		AI_Locomotion honeyPot = PlaceOnLevel1("HoneyPot");
+		Assert.True(Play.RunUntil(() => Play.Spawned("Splat Box Hor").Count > 0, 35f));
+		Assert.True(honeyPot.gameObject.activeSelf);
+		Assert.Equal(SplatType.slow, Object.FindObjectsOfType<Item_Explosion_Splat>().First(s => s.gameObject.activeInHierarchy).splatType);
+	}
+
+	[Fact]
+	public void SlaveMasterEatsBombsAndSweetsAndExplodesWithTheBombsAtDeath()
+	{
+		AI_Locomotion master = PlaceOnLevel1("SlaveMaster");
+		Play.Run(3.5f);
+		Transform bomb = Enemy.Spawn("Objects", "ProtoType Fly", 7, 7);
+		Assert.True(Play.RunUntil(() => master.aiAbility.bombsEaten == 1, 3f));
+		Assert.False(bomb.gameObject.activeSelf);
+		for (int i = 0; i < 4; i++) {
+			Enemy.Blast(master.transform.position);
+			Play.Run(1.1f);
+		}
+		Assert.True(Play.RunUntil(() => Play.Spawned("Explosion Collada Hor Ant").Count > 0, 3f));
+
+		master = PlaceOnLevel1("SlaveMaster");
+		Play.Run(3.5f);
+		Transform candy = Enemy.Spawn("Items", "Candy 1", 7, 7);
+		Assert.True(Play.RunUntil(() => master.aiAbility.sweetsList.Contains("Candy 1"), 3f));
+	}
+
+	[Fact]
+	public void ArmyFreezesABomb()
+	{
+		AI_Locomotion army = PlaceOnLevel1("Army");
+		Play.Run(3.5f);
+		Item_Bomb_FlyHead bomb = Enemy.Spawn("Objects", "ProtoType Fly", 7, 7).GetComponent<Item_Bomb_FlyHead>();
+		Assert.True(Play.RunUntil(() => bomb.renderer.sharedMaterial.name.EndsWith("Stop"), 3f));
+		Assert.True(bomb.IsStop);
+		Play.Run(2f);
+		Assert.True(bomb.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void LeafCutterCutsABombAndFreesAWebbedAnt()
+	{
+		PlaceOnLevel1("LeafCutter");
+		Play.Run(3.5f);
+		Transform bomb = Enemy.Spawn("Objects", "ProtoType Fly", 7, 7);
+		Assert.True(Play.RunUntil(() => Play.Spawned("Leaf Slash").Count > 0, 3f));
+		Assert.True(Play.RunUntil(() => !bomb.gameObject.activeSelf, 0.5f));
+
+		PlaceOnLevel1("LeafCutter");
+		Play.Run(3.5f);
+		AI_Locomotion black = Enemy.Place("Black", 7, 7, 270);
+		Play.Run(0.5f);
+		Enemy.Spawn("Objects", "ProtoType Spinneret", 7, 7);
+		Assert.True(Play.RunUntil(() => black.isOnTrap, 2f));
+		// A web lasts 5 s at web level 1; the cutter frees the ant well before.
+		Assert.True(Play.RunUntil(() => !black.isOnTrap, 4f));
+	}
+}
