@@ -83,18 +83,16 @@ public class Floor_Update : MonoBehaviour
     }
 
     /// <summary>
-    /// Hides renderers of children whose borderNum matches the border placed in the last slot.
+    /// Hides renderers of children whose borderNum matches the border placed in the last slot, and
+    /// shows the others, so a refit for a new grid size hides only the new one.
     /// </summary>
     void MeshHide(Props_Child_Collider_All[] pCCAll)
     {
         foreach (var child in pCCAll)
         {
-            if (randomBorders[3] == child.borderNum)
+            foreach (var renderer in child.obsRenderer)
             {
-                foreach (var renderer in child.obsRenderer)
-                {
-                    renderer.enabled = false;
-                }
+                renderer.enabled = randomBorders[3] != child.borderNum;
             }
         }
     }

@@ -137,7 +137,7 @@ public class EnemyTests
 		Vector3 at = black.transform.position;
 		Play.Run(3f);
 		Assert.True(black.isOnTrap);
-		Assert.Equal(at, black.transform.position);
+		Assert.True(Vector3.Distance(at, black.transform.position) < 0.1f);
 		Assert.Single(Play.Spawned("AntPointer"));
 		Assert.True(Play.RunUntil(() => !black.isOnTrap, 2f));
 

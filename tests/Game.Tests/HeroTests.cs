@@ -236,9 +236,22 @@ public class HeroTests : IDisposable
 	}
 
 	[Fact]
+	public void AnAntsTouchKillsTheHero()
+	{
+		Begin();
+		Transform prefab = PoolManager.Pools["Ants"].prefabs["Black"];
+		PoolManager.Pools["Ants"].Spawn(prefab, new Vector3(1.5f, 0f, 7.5f), prefab.rotation);
+		Play.Stick(0f, -1f);
+		Assert.True(Play.RunUntil(() => Game.IsHeroDead, 2f));
+		Play.Run(0.1f);
+		Assert.Equal(new[] { "died", "reset 0" }, events.Skip(5));
+	}
+
+	[Fact]
 	public void TheOpenExitTakesTheHeroInScoresAndFinishesTheLevel()
 	{
 		Begin();
+		// Killing the ants is the enemies' part: they count as gone, so the exit opens once it shows.
 		Game.EnemyCount = 0;
 		// The exit lies under the soft block at (7, 8): bomb it from (7, 7), wait in (5, 8).
 		Walk(0f, -1f, 1f);
