@@ -7,7 +7,7 @@ public class EnemyAbilityTests
 {
 	static AI_Locomotion PlaceOnLevel1(string kind)
 	{
-		Enemy.Start(1);
+		Play.Start(1);
 		Play.Run(1f);
 		return Enemy.Place(kind, 5, 7, 90);
 	}
@@ -15,7 +15,7 @@ public class EnemyAbilityTests
 	[Fact]
 	public void BulletChargesAlongTheLineToTheHeroItSeesFarAway()
 	{
-		Enemy.Start(1);
+		Play.Start(1);
 		Play.Run(1f);
 		AI_Locomotion bullet = Enemy.Place("Bullet", 8, 7, 270);
 		Play.Run(24f);
@@ -28,6 +28,9 @@ public class EnemyAbilityTests
 		Assert.True(Play.RunUntil(() => bullet.m_steeringAgent.bulletSpeedController == 30f, 4f));
 		Assert.Single(Play.Spawned("Bullet Bang"));
 		Assert.True(Play.RunUntil(() => !Play.Hero().transform.Find("HeroCollider").collider.enabled, 2f));
+		bool shaken = false;
+		MyDataStorage.MySingleton.OnDoShake += distance => shaken = true;
+		Assert.True(Play.RunUntil(() => shaken, 2f));
 	}
 
 	[Fact]

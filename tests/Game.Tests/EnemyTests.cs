@@ -12,7 +12,7 @@ public class EnemyTests
 	[Fact]
 	public void MapAntsStartAtTheLevelStartAndWaveAntsAfterTheirSummon()
 	{
-		Enemy.Start(1);
+		Play.Start(1);
 		Play.Run(3f);
 		List<AI_Locomotion> ants = Enemy.Ants();
 		Assert.Equal(3, ants.Count);
@@ -22,7 +22,7 @@ public class EnemyTests
 		Assert.All(ants, a => Assert.NotEqual(BehaviourState.none, a.behaviourState));
 		Assert.Contains(ants, a => !start.Contains(a.transform.position));
 
-		Enemy.Start(13);
+		Play.Start(13);
 		Play.Run(8f);
 		Assert.Empty(Enemy.Ants());
 		Assert.True(Play.RunUntil(() => Enemy.Ants().Any(a => a.behaviourState != BehaviourState.none), 20f));
@@ -31,7 +31,7 @@ public class EnemyTests
 	[Fact]
 	public void WanderingAntsKeepToOpenCellsAndTurnFromABomb()
 	{
-		Enemy.Start(1);
+		Play.Start(1);
 		Play.Run(1f);
 		AI_Locomotion black = Enemy.Place("Black", 5, 7, 90);
 		Play.Run(3.5f);
@@ -58,7 +58,7 @@ public class EnemyTests
 	[Fact]
 	public void AnAggressiveAntChasesTheHeroItSeesThenIdles()
 	{
-		Enemy.Start(1);
+		Play.Start(1);
 		Play.Run(1f);
 		AI_Locomotion fire = Enemy.Place("Fire", 6, 9, 270);
 		Play.Run(4.5f);
@@ -73,7 +73,7 @@ public class EnemyTests
 	[Fact]
 	public void AnAntTurnsBackFromABombPlantedInItsSight()
 	{
-		Enemy.Start(1);
+		Play.Start(1);
 		Play.Run(1f);
 		AI_Locomotion black = Enemy.Place("Black", 6, 9, 270);
 		Play.Run(4.5f);
@@ -88,7 +88,7 @@ public class EnemyTests
 	[Fact]
 	public void BlastsCostLivesAndKillAntsThatThenLeaveSoulAndCountOnTheHud()
 	{
-		Enemy.Start(1);
+		Play.Start(1);
 		Play.Run(1f);
 		AI_Locomotion big = Enemy.Place("BigHead", 5, 7, 90);
 		Play.Run(5f);
@@ -111,7 +111,7 @@ public class EnemyTests
 	[Fact]
 	public void HoneySlowsAnAntAndOdorKillsItAfterThreeSeconds()
 	{
-		Enemy.Start(1);
+		Play.Start(1);
 		Play.Run(1f);
 		AI_Locomotion black = Enemy.Place("Black", 5, 7, 90);
 		Play.Run(5f);
@@ -119,7 +119,7 @@ public class EnemyTests
 		Play.Run(0.5f);
 		Assert.Equal(0.5f, black.m_steeringAgent.splatSpeedController);
 
-		Enemy.Start(1);
+		Play.Start(1);
 		Play.Run(1f);
 		black = Enemy.Place("Black", 5, 7, 90);
 		Play.Run(5f);
@@ -155,18 +155,6 @@ public class EnemyTests
 static class Enemy
 {
 	public static MySingleton Singleton { get { return new MySingleton(); } }
-
-	/// <summary>Play.Start after dropping the handlers that the ants of an earlier test's world left
-	/// in MySingleton's static events: they would draw from Random at this level's start.</summary>
-	public static void Start(int level)
-	{
-		foreach (FieldInfo field in typeof(MySingleton).GetFields(BindingFlags.Static | BindingFlags.NonPublic)) {
-			if (typeof(Delegate).IsAssignableFrom(field.FieldType)) {
-				field.SetValue(null, null);
-			}
-		}
-		Play.Start(level);
-	}
 
 	public static SimpleAI.Navigation.PathGrid Grid()
 	{
@@ -215,7 +203,7 @@ static class Enemy
 	/// <summary>Level 1 with an ant of that kind walking right along row 7 into a web; returns it trapped.</summary>
 	public static AI_Locomotion Webbed(string kind)
 	{
-		Enemy.Start(1);
+		Play.Start(1);
 		Play.Run(1f);
 		AI_Locomotion ant = Place(kind, 5, 7, 90);
 		Play.Run(3.5f);

@@ -11,37 +11,21 @@ using Xunit;
 public class HeroTests : IDisposable
 {
 	readonly List<string> events = new List<string>();
-	readonly MySingleton.LevelStart onStart;
-	readonly MySingleton.HeroDied onDied;
-	readonly MySingleton.LevelReset onReset;
-	readonly MySingleton.ScoreSystem onScore;
-	readonly MySingleton.LevelFinish onFinish;
-	readonly MySingleton.ReadyTxtFx onReady;
-	readonly MySingleton.GoTxtFx onGo;
-	readonly MySingleton.DoZoom onZoom;
-
-	public HeroTests()
+	/// <summary>Listens to the level's events; Play.Start drops every earlier handler.</summary>
+	void Listen()
 	{
-		MySingleton.OnLevelStart += onStart = () => events.Add("start");
-		MySingleton.OnHeroDied += onDied = () => events.Add("died");
-		MySingleton.OnLevelReset += onReset = n => events.Add("reset " + n);
-		MySingleton.OnScoreSystem += onScore = () => events.Add("score");
-		MySingleton.OnLevelFinished += onFinish = () => events.Add("finished");
-		MySingleton.OnReadyTxtFx += onReady = () => events.Add("ready");
-		MySingleton.OnGoTxtFx += onGo = () => events.Add("go");
-		MySingleton.OnDoZoom += onZoom = zoomOut => events.Add(zoomOut ? "zoom out" : "zoom in");
+		MySingleton.OnLevelStart += () => events.Add("start");
+		MySingleton.OnHeroDied += () => events.Add("died");
+		MySingleton.OnLevelReset += n => events.Add("reset " + n);
+		MySingleton.OnScoreSystem += () => events.Add("score");
+		MySingleton.OnLevelFinished += () => events.Add("finished");
+		MySingleton.OnReadyTxtFx += () => events.Add("ready");
+		MySingleton.OnGoTxtFx += () => events.Add("go");
+		MySingleton.OnDoZoom += zoomOut => events.Add(zoomOut ? "zoom out" : "zoom in");
 	}
 
 	public void Dispose()
 	{
-		MySingleton.OnLevelStart -= onStart;
-		MySingleton.OnHeroDied -= onDied;
-		MySingleton.OnLevelReset -= onReset;
-		MySingleton.OnScoreSystem -= onScore;
-		MySingleton.OnLevelFinished -= onFinish;
-		MySingleton.OnReadyTxtFx -= onReady;
-		MySingleton.OnGoTxtFx -= onGo;
-		MySingleton.OnDoZoom -= onZoom;
 		Simulation.Reset();
 	}
 
@@ -53,6 +37,7 @@ public class HeroTests : IDisposable
 	void Begin(int level = 1, int[] abilities = null)
 	{
 		Play.Start(level, abilities);
+		Listen();
 		Assert.True(Play.RunUntil(() => events.Contains("start"), 6f));
 		Play.Run(0.1f);
 	}
@@ -78,6 +63,7 @@ public class HeroTests : IDisposable
 	public void SpawnZoomsRaisesReadyGoAndLevelStartThenGivesControl()
 	{
 		Play.Start();
+		Listen();
 		Play.Stick(1f, 0f);
 		Assert.True(Play.RunUntil(() => events.Contains("start"), 6f));
 		Assert.Equal(new[] { "zoom in", "zoom out", "ready", "go", "start" }, events);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using MyDataStorage;
 using UnityEngine;
 
@@ -14,6 +15,13 @@ public static class Play
 	public static void Start(int level = 1, int[] abilities = null, int seed = 1)
 	{
 		Simulation.Reset();
+		// MySingleton's events are static: the pooled ants of an earlier test's world never got their
+		// OnDespawned, so their handlers would still run (and draw from Random) at this level's start.
+		foreach (FieldInfo field in typeof(MySingleton).GetFields(BindingFlags.Static | BindingFlags.NonPublic)) {
+			if (typeof(Delegate).IsAssignableFrom(field.FieldType)) {
+				field.SetValue(null, null);
+			}
+		}
 		UnityEngine.Random.seed = seed;
 		string dir = Path.Combine(Path.GetTempPath(), "GameTests-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(dir);
