@@ -83,16 +83,18 @@ public class Floor_Update : MonoBehaviour
     }
 
     /// <summary>
-    /// Hides renderers of children whose borderNum matches the border placed in the last slot, and
-    /// shows the others, so a refit for a new grid size hides only the new one.
+    /// Hides renderers of children whose borderNum matches the border placed in the last slot.
     /// </summary>
     void MeshHide(Props_Child_Collider_All[] pCCAll)
     {
         foreach (var child in pCCAll)
         {
-            foreach (var renderer in child.obsRenderer)
+            if (randomBorders[3] == child.borderNum)
             {
-                renderer.enabled = randomBorders[3] != child.borderNum;
+                foreach (var renderer in child.obsRenderer)
+                {
+                    renderer.enabled = false;
+                }
             }
         }
     }

@@ -19,7 +19,8 @@ public class Holder_Grid : MonoBehaviour
 	/// <summary>
 	/// Registers itself, and the path planner beside it when there is one, before any Start runs, so
 	/// the instantiator finds the path grid and the ants stop waiting in StartAnt. The counts are
-	/// valid from here on; the floor is fitted at the first fixed step.
+	/// valid from here on; the floor is fitted at the first fixed step once the level has sized the
+	/// grid (the scene's grid starts empty).
 	/// </summary>
 	void Awake ()
 	{

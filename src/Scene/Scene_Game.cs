@@ -228,8 +228,9 @@ public static class Scene_Game
 	{
 		GameObject grid = Root(roots, "Grid");
 		PathGridComponent pathGrid = grid.AddComponent<PathGridComponent>();
-		pathGrid.m_numberOfRows = 11;
-		pathGrid.m_numberOfColumns = 11;
+		// No board until the level sizes it, so the floor is fitted (and a border hidden) once.
+		pathGrid.m_numberOfRows = 0;
+		pathGrid.m_numberOfColumns = 0;
 		pathGrid.m_cellSize = 1f;
 		grid.AddComponent<PathManagerComponent>().m_pathGrid = pathGrid;
 		grid.AddComponent<Holder_Grid>().pathGridComponent = pathGrid;
