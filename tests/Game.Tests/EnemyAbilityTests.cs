@@ -94,7 +94,7 @@ public class EnemyAbilityTests
 	{
 		AI_Locomotion master = PlaceOnLevel1("SlaveMaster");
 		Play.Run(3.5f);
-		Transform bomb = Enemy.Spawn("Objects", "ProtoType Fly", 7, 7);
+		Transform bomb = Play.Put("Objects", "ProtoType Fly", 7, 7);
 		Assert.True(Play.RunUntil(() => master.aiAbility.bombsEaten == 1, 3f));
 		Assert.False(bomb.gameObject.activeSelf);
 		for (int i = 0; i < 4; i++) {
@@ -105,7 +105,7 @@ public class EnemyAbilityTests
 
 		master = PlaceOnLevel1("SlaveMaster");
 		Play.Run(3.5f);
-		Transform candy = Enemy.Spawn("Items", "Candy 1", 7, 7);
+		Transform candy = Play.Put("Items", "Candy 1", 7, 7);
 		Assert.True(Play.RunUntil(() => master.aiAbility.sweetsList.Contains("Candy 1"), 3f));
 	}
 
@@ -114,7 +114,7 @@ public class EnemyAbilityTests
 	{
 		AI_Locomotion army = PlaceOnLevel1("Army");
 		Play.Run(3.5f);
-		Item_Bomb_FlyHead bomb = Enemy.Spawn("Objects", "ProtoType Fly", 7, 7).GetComponent<Item_Bomb_FlyHead>();
+		Item_Bomb_FlyHead bomb = Play.Put("Objects", "ProtoType Fly", 7, 7).GetComponent<Item_Bomb_FlyHead>();
 		Assert.True(Play.RunUntil(() => bomb.renderer.sharedMaterial.name.EndsWith("Stop"), 3f));
 		Assert.True(bomb.IsStop);
 		Play.Run(2f);
@@ -126,7 +126,7 @@ public class EnemyAbilityTests
 	{
 		PlaceOnLevel1("LeafCutter");
 		Play.Run(3.5f);
-		Transform bomb = Enemy.Spawn("Objects", "ProtoType Fly", 7, 7);
+		Transform bomb = Play.Put("Objects", "ProtoType Fly", 7, 7);
 		Assert.True(Play.RunUntil(() => Play.Spawned("Leaf Slash").Count > 0, 3f));
 		Assert.True(Play.RunUntil(() => !bomb.gameObject.activeSelf, 0.5f));
 
@@ -134,7 +134,7 @@ public class EnemyAbilityTests
 		Play.Run(3.5f);
 		AI_Locomotion black = Enemy.Place("Black", 7, 7, 270);
 		Play.Run(0.5f);
-		Enemy.Spawn("Objects", "ProtoType Spinneret", 7, 7);
+		Play.Put("Objects", "ProtoType Spinneret", 7, 7);
 		Assert.True(Play.RunUntil(() => black.isOnTrap, 2f));
 		// A web lasts 5 s at web level 1; the cutter frees the ant well before.
 		Assert.True(Play.RunUntil(() => !black.isOnTrap, 4f));

@@ -37,7 +37,7 @@ public class EnemyTests
 		Play.Run(3.5f);
 		HashSet<int> blocks = new HashSet<int>(UnityEngine.Object.FindObjectsOfType<Obstacle_Box>()
 			.Where(b => b.gameObject.activeInHierarchy).Select(b => Enemy.Grid().GetCellIndex(b.transform.position)));
-		Enemy.Spawn("Objects", "ProtoType Fly", 7, 7);
+		Play.Put("Objects", "ProtoType Fly", 7, 7);
 		int bombCell = Enemy.Grid().GetCellIndex(new Vector3(7.5f, 0f, 7.5f));
 		HashSet<int> visited = new HashSet<int>();
 		for (float t = 0; t < 20f; t += Simulation.FixedStep) {
@@ -166,12 +166,6 @@ static class Enemy
 		return UnityEngine.Object.FindObjectsOfType<AI_Locomotion>().Where(a => a.gameObject.activeInHierarchy).ToList();
 	}
 
-	public static Transform Spawn(string pool, string prefab, int col, int row)
-	{
-		Transform original = PoolManager.Pools[pool].prefabs[prefab];
-		return PoolManager.Pools[pool].Spawn(original, new Vector3(col + 0.5f, 0f, row + 0.5f), original.rotation);
-	}
-
 	/// <summary>Spawns an ant facing yaw; placed before the level start, the start activates it.</summary>
 	public static AI_Locomotion Place(string kind, int col, int row, float yaw)
 	{
@@ -185,7 +179,7 @@ static class Enemy
 	public static void Blast(Vector3 position)
 	{
 		Vector3 cell = Grid().GetNearestCellCenter(position);
-		Transform bomb = Spawn("Objects", "ProtoType Fly", (int)cell.x, (int)cell.z);
+		Transform bomb = Play.Put("Objects", "ProtoType Fly", (int)cell.z, (int)cell.x);
 		Play.Run(0.04f);
 		bomb.GetComponent<Item_Bomb_FlyHead>().AutoExplode();
 		Play.Run(0.1f);
@@ -195,7 +189,7 @@ static class Enemy
 	{
 		Vector3 cell = Grid().GetNearestCellCenter(position);
 		foreach (string name in new[] { "Splat Box Hor", "Splat Box Ver" }) {
-			Spawn("Objects", name, (int)cell.x, (int)cell.z).GetComponent<Item_Explosion_Splat>()
+			Play.Put("Objects", name, (int)cell.z, (int)cell.x).GetComponent<Item_Explosion_Splat>()
 				.SetDistanceAndTypeAndDurationOfSplat(3, 3, type, 10f);
 		}
 	}
@@ -207,7 +201,7 @@ static class Enemy
 		Play.Run(1f);
 		AI_Locomotion ant = Place(kind, 5, 7, 90);
 		Play.Run(3.5f);
-		Spawn("Objects", "ProtoType Spinneret", 7, 7);
+		Play.Put("Objects", "ProtoType Spinneret", 7, 7);
 		Assert.True(Play.RunUntil(() => ant.isOnTrap, 4f));
 		Play.Run(1f);
 		return ant;

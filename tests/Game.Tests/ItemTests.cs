@@ -14,17 +14,11 @@ public class ItemTests
 		return new Vector3(col + 0.5f, 0f, row + 0.5f);
 	}
 
-	static Transform Put(string pool, string prefab, int row, int col)
-	{
-		Transform p = PoolManager.Pools[pool].prefabs[prefab];
-		return PoolManager.Pools[pool].Spawn(p, At(row, col), p.rotation);
-	}
-
 	/// <summary>A fly-head blast (both arms) centred on the cell, as a bomb lays it.</summary>
 	static void Blast(int row, int col)
 	{
-		Put("Objects", "Explosion Collada Hor Hero", row, col);
-		Put("Objects", "Explosion Collada Ver Hero", row, col);
+		Play.Put("Objects", "Explosion Collada Hor Hero", row, col);
+		Play.Put("Objects", "Explosion Collada Ver Hero", row, col);
 	}
 
 	static T Active<T>(int row, int col) where T : Component
@@ -65,8 +59,8 @@ public class ItemTests
 	{
 		Play.Start();
 		Play.Run(1f);
-		Put("Blocks", "Splat Honey Block", 7, 3).GetComponent<Obstacle_Box>().SetItemOutput("Candy 1");
-		Put("Blocks", "Splat Resin Block", 5, 3);
+		Play.Put("Blocks", "Splat Honey Block", 7, 3).GetComponent<Obstacle_Box>().SetItemOutput("Candy 1");
+		Play.Put("Blocks", "Splat Resin Block", 5, 3);
 		Assert.True(Closed(7, 3));
 		Blast(7, 2);
 		Blast(5, 2);
@@ -96,10 +90,10 @@ public class ItemTests
 	{
 		Play.Start();
 		Play.Run(1f);
-		Put("Blocks", "Splat Lemon Block", 7, 3);
-		Put("Objects", "ProtoType Fly", 7, 4);
-		Put("Objects", "ProtoType Bug", 8, 3);
-		Item_Trap_Spinneret web = Put("Objects", "ProtoType Spinneret", 6, 3).GetComponent<Item_Trap_Spinneret>();
+		Play.Put("Blocks", "Splat Lemon Block", 7, 3);
+		Play.Put("Objects", "ProtoType Fly", 7, 4);
+		Play.Put("Objects", "ProtoType Bug", 8, 3);
+		Item_Trap_Spinneret web = Play.Put("Objects", "ProtoType Spinneret", 6, 3).GetComponent<Item_Trap_Spinneret>();
 		Blast(7, 2);
 		Play.Run(0.7f);
 		Assert.Empty(Play.Spawned("ProtoType Fly"));
@@ -121,7 +115,7 @@ public class ItemTests
 		Play.Stick(1, 0);
 		Play.Run(1.5f);
 		Play.Stick(0, 0);
-		Put("Blocks", "Soft Block Grass 1", 9, 2);
+		Play.Put("Blocks", "Soft Block Grass 1", 9, 2);
 		AI_Locomotion ant = Object.FindObjectsOfType<AI_Locomotion>().First(a => a.gameObject.activeInHierarchy);
 		ant.transform.position = At(9, 1);
 		Play.Run(1f);
@@ -153,7 +147,7 @@ public class ItemTests
 		Assert.False(ant.isOnTrap);
 
 		// A web takes two blast hits: the second once the first one's half-second grace is over.
-		Put("Objects", "ProtoType Spinneret", 7, 3);
+		Play.Put("Objects", "ProtoType Spinneret", 7, 3);
 		Blast(7, 2);
 		Play.Run(0.4f);
 		Assert.Single(Play.Spawned("ProtoType Spinneret"));
@@ -166,7 +160,7 @@ public class ItemTests
 	{
 		Play.Start();
 		Play.Run(4.6f);
-		Transform candy = Put("Items", "Candy 1", 9, 1); // under the hero
+		Transform candy = Play.Put("Items", "Candy 1", 9, 1); // under the hero
 		Play.Run(0.2f);
 		Assert.Equal(0, S.SweetsPickCount);
 		Play.Run(0.3f);
@@ -174,7 +168,7 @@ public class ItemTests
 		Assert.NotEqual("0", Play.Label("Sweets Label"));
 		Play.Run(1.5f);
 		Assert.False(candy.gameObject.activeSelf);
-		Assert.Same(candy, Put("Items", "Candy 1", 7, 3)); // back in the pool, spawned again
+		Assert.Same(candy, Play.Put("Items", "Candy 1", 7, 3)); // back in the pool, spawned again
 		Play.Run(0.5f);
 		Blast(7, 2);
 		Play.Run(1.2f);
@@ -191,12 +185,12 @@ public class ItemTests
 		Play.Run(5f);
 		Obstacle_Box block = Object.FindObjectsOfType<Obstacle_Box>().Single(b => b.itemOutput == "ExitHole");
 		Vector3 cell = block.transform.position;
-		Put("Objects", "Explosion Collada Hor Hero", S.GetRow(S.GetCellIndex(cell)), S.GetCol(S.GetCellIndex(cell)));
+		Play.Put("Objects", "Explosion Collada Hor Hero", S.GetRow(S.GetCellIndex(cell)), S.GetCol(S.GetCellIndex(cell)));
 		Play.Run(0.6f);
 		Floor_Exit exit = Object.FindObjectsOfType<Floor_Exit>().Single(e => e.gameObject.activeInHierarchy);
 		Assert.Equal(S.GetCellIndex(cell), S.GetCellIndex(exit.transform.position));
 		foreach (AI_Locomotion ant in Object.FindObjectsOfType<AI_Locomotion>().Where(a => a.gameObject.activeInHierarchy)) {
-			Put("Objects", "Explosion Collada Hor Hero", S.GetRow(S.GetCellIndex(ant.transform.position)), S.GetCol(S.GetCellIndex(ant.transform.position)));
+			Play.Put("Objects", "Explosion Collada Hor Hero", S.GetRow(S.GetCellIndex(ant.transform.position)), S.GetCol(S.GetCellIndex(ant.transform.position)));
 		}
 		Play.Run(1f);
 		Assert.Empty(Play.Spawned("Pointer"));
@@ -217,8 +211,8 @@ public class ItemTests
 	{
 		Play.Start(1, new[] { 1, 1, 3, 1, 1, 1 });
 		Play.Run(1f);
-		Put("Blocks", "Soft Block Grass 1", 7, 4);
-		Put("Blocks", "Soft Block Grass 1", 7, 5);
+		Play.Put("Blocks", "Soft Block Grass 1", 7, 4);
+		Play.Put("Blocks", "Soft Block Grass 1", 7, 5);
 		Blast(7, 2);
 		Blast(10, 3);
 		Play.Run(0.1f);
@@ -263,12 +257,12 @@ public class ItemTests
 	{
 		Play.Start();
 		Play.Run(1f);
-		Put("Blocks", "Soft Block Grass 1", 7, 3);
-		Transform blast = Put("Objects", "Explosion Collada BugLeg", 7, 2);
+		Play.Put("Blocks", "Soft Block Grass 1", 7, 3);
+		Transform blast = Play.Put("Objects", "Explosion Collada BugLeg", 7, 2);
 		Play.Run(1.2f);
 		Assert.Null(Active<Obstacle_Box>(7, 3));
-		Put("Blocks", "Soft Block Grass 1", 7, 5);
-		Assert.Same(blast, Put("Objects", "Explosion Collada BugLeg", 7, 4));
+		Play.Put("Blocks", "Soft Block Grass 1", 7, 5);
+		Assert.Same(blast, Play.Put("Objects", "Explosion Collada BugLeg", 7, 4));
 		Play.Run(0.6f);
 		Assert.Null(Active<Obstacle_Box>(7, 5));
 	}
@@ -281,7 +275,7 @@ public class ItemTests
 		AI_Locomotion ant = Object.FindObjectsOfType<AI_Locomotion>().First(a => a.gameObject.activeInHierarchy);
 		int cell = S.GetCellIndex(ant.transform.position);
 		DirectionState heading = ant.directionState;
-		Put("Objects", "ProtoType Fly", cell / 11, cell % 11);
+		Play.Put("Objects", "ProtoType Fly", cell / 11, cell % 11);
 		Play.Run(0.1f);
 		Assert.True(S.IfCellClose(cell));
 		Assert.NotEqual(heading, ant.directionState);

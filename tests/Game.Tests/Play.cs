@@ -71,6 +71,13 @@ public static class Play
 		return UnityEngine.Object.FindObjectsOfType<UILabel>().First(l => l.gameObject.name == name).text;
 	}
 
+	/// <summary>Spawns a pool's prefab at the centre of the cell (row, col), as the game's code does.</summary>
+	public static Transform Put(string pool, string prefab, int row, int col)
+	{
+		Transform original = PoolManager.Pools[pool].prefabs[prefab];
+		return PoolManager.Pools[pool].Spawn(original, new Vector3(col + 0.5f, 0f, row + 0.5f), original.rotation);
+	}
+
 	/// <summary>The active spawned copies of a prefab ("Black(Clone)" for "Black").</summary>
 	public static List<GameObject> Spawned(string prefab)
 	{
