@@ -23,7 +23,11 @@ public static class Play
 			}
 		}
 		UnityEngine.Random.seed = seed;
-		string dir = Path.Combine(Path.GetTempPath(), "GameTests-" + Guid.NewGuid().ToString("N"));
+		// One save folder per test process, emptied for each test.
+		string dir = Path.Combine(Path.GetTempPath(), "GameTests-" + Environment.ProcessId);
+		if (Directory.Exists(dir)) {
+			Directory.Delete(dir, true);
+		}
 		Directory.CreateDirectory(dir);
 		Application.persistentDataPath = dir;
 		if (level != 1 || abilities != null) {
