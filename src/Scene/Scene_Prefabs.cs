@@ -298,9 +298,10 @@ public static partial class Scene_Prefabs
 		hitBox.layer = LayerMask.NameToLayer("EnemyCollider");
 		Box(hitBox, 0.8f * Cell, 0.8f * Cell, true);
 		AI_Collider_Child colliderChild = hitBox.AddComponent<AI_Collider_Child>();
-		// The sensor reaches into the next cell ahead, clear of the ant's own hit box.
+		// The sensor reaches into the next cell ahead, clear of the ant's own hit box. It is not a
+		// side collider (left/rightCollider, off after a sighting): a bullet's charge needs it.
 		GameObject sensor = Child(root, "SideCollider", null, 0f, 0.65f * Cell);
-		BoxCollider sensorBox = Box(sensor, 0.4f * Cell, 0.4f * Cell, true);
+		Box(sensor, 0.4f * Cell, 0.4f * Cell, true);
 		AI_Collider_Side colliderSide = sensor.AddComponent<AI_Collider_Side>();
 
 		NavigationAgentComponent agent = root.AddComponent<NavigationAgentComponent>();
@@ -332,7 +333,6 @@ public static partial class Scene_Prefabs
 		locomotion.myTransform = root.transform;
 		locomotion.child = mesh.transform;
 		locomotion.aiCollider = colliderChild;
-		locomotion.leftCollider = sensorBox;
 		locomotion.myNormalMat = mesh.sharedMaterial;
 		locomotion.myHittedMat = new Material(enemy.name + " Hitted");
 		locomotion.myDyingMat = new Material(enemy.name + " Dying");

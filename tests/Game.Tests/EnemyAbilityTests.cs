@@ -12,8 +12,9 @@ public class EnemyAbilityTests
 		return Enemy.Place(kind, 5, 7, 90);
 	}
 
-	[Fact]
-	public void BulletChargesAlongTheLineToTheHeroItSeesFarAway()
+	/// <summary>Level 1 with a bullet ant heading left on row 7 that sees the hero come into the row's far end
+	/// and winds up its charge.</summary>
+	static AI_Locomotion BulletWindingUpAtTheHero()
 	{
 		Play.Start(1);
 		Play.Run(1f);
@@ -25,12 +26,29 @@ public class EnemyAbilityTests
 		Play.Stick(0, -1);
 		Play.Run(1f);
 		Play.Stick(0, 0);
+		Assert.True(Play.RunUntil(() => bullet.m_steeringAgent.bulletSpeedController == 0.001f, 4f));
+		return bullet;
+	}
+
+	[Fact]
+	public void BulletChargesAlongTheLineToTheHeroItSeesFarAwayAndBreaksTheFirstBlockInIt()
+	{
+		AI_Locomotion bullet = BulletWindingUpAtTheHero();
 		Assert.True(Play.RunUntil(() => bullet.m_steeringAgent.bulletSpeedController == 30f, 4f));
 		Assert.Single(Play.Spawned("Bullet Bang"));
 		Assert.True(Play.RunUntil(() => !Play.Hero().transform.Find("HeroCollider").collider.enabled, 2f));
 		bool shaken = false;
 		MyDataStorage.MySingleton.OnDoShake += distance => shaken = true;
 		Assert.True(Play.RunUntil(() => shaken, 2f));
+
+		// Two soft blocks in the line: the charge breaks the first and stops, sparing the one behind and the hero.
+		BulletWindingUpAtTheHero();
+		Transform first = Play.Put("Blocks", "Soft Block Grass 1", 7, 4);
+		Transform behind = Play.Put("Blocks", "Soft Block Grass 1", 7, 3);
+		Assert.True(Play.RunUntil(() => !first.gameObject.activeSelf, 3f));
+		Play.Run(2f);
+		Assert.True(behind.gameObject.activeSelf);
+		Assert.True(Play.Hero().transform.Find("HeroCollider").collider.enabled);
 	}
 
 	[Fact]
@@ -43,14 +61,21 @@ public class EnemyAbilityTests
 	}
 
 	[Fact]
-	public void GhostTurnsInvisibleAndWalksOn()
+	public void GhostTurnsInvisibleAndWalksOnThroughTheHero()
 	{
 		AI_Locomotion ghost = PlaceOnLevel1("Ghost");
 		Renderer mesh = ghost.pCCollider.myMesh;
 		Assert.True(Play.RunUntil(() => ghost.aiAbility.isOnAbility, 30f));
 		Assert.True(Play.RunUntil(() => Play.Spawned("Show Hide").Count > 0, 2f));
 		Vector3 at = ghost.transform.position;
-		Play.Run(3f);
+		// The hero walks down column 1 into the invisible ghost's way; the ghost passes it and the hero lives.
+		Play.Stick(0, -1);
+		Play.Run(1f);
+		Play.Stick(0, 0);
+		Collider hero = Play.Hero().transform.Find("HeroCollider").collider;
+		Assert.True(Play.RunUntil(() => Vector3.Distance(ghost.transform.position, hero.transform.position) < 0.2f, 3f));
+		Play.Run(2f);
+		Assert.True(hero.enabled);
 		Assert.False(mesh.enabled);
 		Assert.NotEqual(at, ghost.transform.position);
 		Assert.True(Play.RunUntil(() => mesh.enabled && !ghost.aiAbility.isOnAbilityOnce, 10f));
