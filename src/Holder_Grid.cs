@@ -12,10 +12,6 @@ public class Holder_Grid : MonoBehaviour
 	public PathGridComponent pathGridComponent;
 	private MySingleton mySingleton;
 
-	// The size last handed to MySingleton and the floor; 0 until the floor is first fitted.
-	private int countRow = 0;
-	private int countCol = 0;
-
 	/// <summary>
 	/// Registers itself, and the path planner beside it when there is one, before any Start runs, so
 	/// the instantiator finds the path grid and the ants stop waiting in StartAnt. The counts are
@@ -24,10 +20,6 @@ public class Holder_Grid : MonoBehaviour
 	/// </summary>
 	void Awake ()
 	{
-		if (this.pathGridComponent == null) {
-			this.pathGridComponent = this.GetComponent<PathGridComponent> ();
-		}
-
 		this.mySingleton = new MySingleton (null, this, this.GetComponent<PathManagerComponent> ());
 		this.mySingleton.SetPathGridComponent (this.pathGridComponent);
 		this.SetCounts ();
@@ -36,21 +28,14 @@ public class Holder_Grid : MonoBehaviour
 	/// <summary>
 	/// SpawnLevel resizes the PathGridComponent itself, then waits for the next fixed step before it
 	/// spawns; FixedUpdate runs before that wait ends, so the counts and the floor follow the new size
-	/// first. The floor is refitted once per size.
+	/// first. The floor is refitted once per size: MySingleton holds the size last handed on.
 	/// </summary>
 	void FixedUpdate ()
 	{
-		if (this.countRow != this.pathGridComponent.m_numberOfRows || this.countCol != this.pathGridComponent.m_numberOfColumns) {
-			this.GridUpdate ();
+		if (this.mySingleton.CountRow != this.pathGridComponent.m_numberOfRows || this.mySingleton.CountCol != this.pathGridComponent.m_numberOfColumns) {
+			this.SetCounts ();
+			this.mySingleton.RunFloorUpdate ();
 		}
-	}
-
-	private void GridUpdate ()
-	{
-		this.countRow = this.pathGridComponent.m_numberOfRows;
-		this.countCol = this.pathGridComponent.m_numberOfColumns;
-		this.SetCounts ();
-		this.mySingleton.RunFloorUpdate ();
 	}
 
 	private void SetCounts ()

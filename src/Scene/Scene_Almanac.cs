@@ -1,4 +1,5 @@
 using UnityEngine;
+using static Scene_Game;
 
 /// <summary>
 /// Builds the almanac screen in code (in Unity it is part of the menu scene), with only the objects
@@ -44,20 +45,5 @@ public static class Scene_Almanac
 
 		screen.SetActive(true);
 		return almanac;
-	}
-
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject go = new GameObject(name);
-		go.layer = parent.layer;
-		go.transform.parent = parent.transform;
-		return go;
-	}
-
-	static UILabel Label(GameObject parent, string name, string text)
-	{
-		UILabel label = Child(parent, name).AddComponent<UILabel>();
-		label.text = text;
-		return label;
 	}
 }

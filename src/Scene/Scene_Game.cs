@@ -52,9 +52,9 @@ public static class Scene_Game
 	}
 
 	/// <summary>
-	/// A child on its parent's layer, placed and turned relative to its parent.
+	/// A child on its parent's layer, placed and turned relative to its parent (the almanac's too).
 	/// </summary>
-	static GameObject Child(GameObject parent, string name, float x = 0f, float y = 0f)
+	internal static GameObject Child(GameObject parent, string name, float x = 0f, float y = 0f)
 	{
 		GameObject go = new GameObject(name);
 		go.layer = parent.layer;
@@ -64,7 +64,7 @@ public static class Scene_Game
 		return go;
 	}
 
-	static UILabel Label(GameObject parent, string name, string text, float x = 0f, float y = 0f)
+	internal static UILabel Label(GameObject parent, string name, string text, float x = 0f, float y = 0f)
 	{
 		UILabel label = Child(parent, name, x, y).AddComponent<UILabel>();
 		label.text = text;
@@ -76,10 +76,7 @@ public static class Scene_Game
 	/// </summary>
 	static void Counter(GameObject parent, string name, UIType uiType, string text, float x, float y)
 	{
-		UILabel label = Label(parent, name, text, x, y);
-		UI_Label_Update update = label.gameObject.AddComponent<UI_Label_Update>();
-		update.uiLabel = label;
-		update.uiType = uiType;
+		Label(parent, name, text, x, y).gameObject.AddComponent<UI_Label_Update>().uiType = uiType;
 	}
 	#endregion
 
@@ -97,14 +94,10 @@ public static class Scene_Game
 		GameObject cameraGO = Child(rig, "Main Camera");
 		cameraGO.tag = "MainCamera";
 		Camera camera = cameraGO.AddComponent<Camera>();
-		camera.fieldOfView = 60f;
-		camera.cullingMask = ~(1 << LayerMask.NameToLayer("UI"));
 		Camera_Control control = cameraGO.AddComponent<Camera_Control>();
 		control.cameraParent = rig.transform;
 		control.mainCamera = camera;
 		control.particleCamera = Child(cameraGO, "Particle Camera").AddComponent<Camera>();
-		control.particleCamera.fieldOfView = 60f;
-		control.particleCamera.cullingMask = 0;
 	}
 	#endregion
 
@@ -120,11 +113,9 @@ public static class Scene_Game
 		uiRoot.layer = LayerMask.NameToLayer("UI");
 		uiRoot.transform.position = new Vector3(0f, 1000f, 0f);
 		GameObject uiCameraGO = Child(uiRoot, "UI Camera");
-		Camera uiCamera = uiCameraGO.AddComponent<Camera>();
-		uiCamera.cullingMask = 1 << uiRoot.layer;
+		uiCameraGO.AddComponent<Camera>();
 
 		GameObject hud = Child(uiCameraGO, "Panel HUD");
-		hud.AddComponent<UIPanel>();
 		Counter(hud, "Ants Label", UIType.antCount, "0 / 0", -300f, 200f);
 		Counter(hud, "Sweets Label", UIType.sweetCount, "0", -100f, 200f);
 		Counter(hud, "Time Label", UIType.timeDuration, "0", 100f, 200f);
@@ -171,7 +162,7 @@ public static class Scene_Game
 		button.AddComponent<VCButtonBase>();
 		GameObject bar = Child(button, name + " Bar");
 		UI_EB_Progress_Fill fill = bar.AddComponent<UI_EB_Progress_Fill>();
-		fill.uiFPB = bar.AddComponent<UIFillProgressBar>();
+		bar.AddComponent<UIFillProgressBar>();
 		fill.uiLabel = Label(bar, name + " Count", "0");
 		fill.weaponType = weaponType;
 	}
@@ -182,7 +173,6 @@ public static class Scene_Game
 	static void BuildResults(GameObject parent, EffectManager ready, EffectManager go, EffectManager highScore, EffectManager saved)
 	{
 		GameObject panel = Child(parent, "Panel Results");
-		panel.AddComponent<UIPanel>();
 		UI_Label_Finder finder = panel.AddComponent<UI_Label_Finder>();
 		finder.readyTxtFx = ready;
 		finder.goTxtFx = go;
@@ -227,34 +217,31 @@ public static class Scene_Game
 	static void BuildFloor(List<GameObject> roots)
 	{
 		GameObject grid = Root(roots, "Grid");
+		// No board (0 by 0 cells of size 1) until the level sizes it, so the floor is fitted (and a
+		// border hidden) once.
 		PathGridComponent pathGrid = grid.AddComponent<PathGridComponent>();
-		// No board until the level sizes it, so the floor is fitted (and a border hidden) once.
-		pathGrid.m_numberOfRows = 0;
-		pathGrid.m_numberOfColumns = 0;
-		pathGrid.m_cellSize = 1f;
-		grid.AddComponent<PathManagerComponent>().m_pathGrid = pathGrid;
+		grid.AddComponent<PathManagerComponent>();
 		grid.AddComponent<Holder_Grid>().pathGridComponent = pathGrid;
 
 		GameObject floor = Child(grid, "Floor");
-		floor.AddComponent<MeshRenderer>();
 		Floor_Update floorUpdate = floor.AddComponent<Floor_Update>();
 		floorUpdate.myTransform = floor.transform;
 		floorUpdate.myParticles = Child(grid, "Floor Dust").transform;
 		floorUpdate.myParticles.gameObject.AddComponent<ParticleSystem>();
-		floorUpdate.borderLeft = Border(grid, "BorderLeft", 0);
-		floorUpdate.borderUp = Border(grid, "BorderUp", 1);
-		floorUpdate.borderRight = Border(grid, "BorderRight", 2);
-		floorUpdate.borderDown = Border(grid, "BorderDown", 3);
+		Border(grid, "BorderLeft", 0);
+		Border(grid, "BorderUp", 1);
+		Border(grid, "BorderRight", 2);
+		Border(grid, "BorderDown", 3);
 	}
 
 	/// <summary>
-	/// A border: one blank prop whose renderer Floor_Update hides on the border of the last slot, and
-	/// its wall. The ring of border hard blocks has its colliders turned off at spawn, so the walls
-	/// keep the hero on the board. Floor_Update stands a border on a board corner turned (270, yaw, 0);
+	/// A border, which Floor_Update finds by name: one blank prop whose renderer it hides on the
+	/// border of the last slot, and its wall. The ring of border hard blocks has its colliders turned
+	/// off at spawn, so the walls keep the hero on the board. Floor_Update stands a border on a board corner turned (270, yaw, 0);
 	/// the wall's own turn (90, 0, 0) undoes the 270, so it runs from the corner along the border's
 	/// x over the ring's cells, one cell deep, long enough for the widest board.
 	/// </summary>
-	static Transform Border(GameObject grid, string name, int borderNum)
+	static void Border(GameObject grid, string name, int borderNum)
 	{
 		GameObject border = Child(grid, name);
 		GameObject props = Child(border, name + " Props");
@@ -267,7 +254,6 @@ public static class Scene_Game
 		BoxCollider box = wall.AddComponent<BoxCollider>();
 		box.size = new Vector3(WallLength, 1f, 1f);
 		box.center = new Vector3(WallLength / 2f, 0.5f, 0.5f);
-		return border.transform;
 	}
 	#endregion
 

@@ -70,26 +70,12 @@ public static partial class Scene_Prefabs
 	}
 
 	/// <summary>
-	/// The prefab root an object belongs to (prefab roots sit under their pool's group).
-	/// </summary>
-	static Transform PrefabOf(GameObject go)
-	{
-		Transform transform = go.transform;
-		while (transform.parent != null && transform.parent.parent != null) {
-			transform = transform.parent;
-		}
-		return transform;
-	}
-
-	/// <summary>
-	/// A kinematic Rigidbody: the physics sends trigger and collision messages only to pairs where
-	/// one side moves, so whatever moves or is laid over others (hero, ants, blasts, splats) has one.
+	/// A Rigidbody: the physics sends trigger and collision messages only to pairs where one side
+	/// has one, so whatever moves or is laid over others (hero, ants, blasts, splats) has one.
 	/// </summary>
 	static void Body(GameObject go)
 	{
-		Rigidbody body = go.AddComponent<Rigidbody>();
-		body.isKinematic = true;
-		body.useGravity = false;
+		go.AddComponent<Rigidbody>();
 	}
 
 	/// <summary>
@@ -100,7 +86,7 @@ public static partial class Scene_Prefabs
 	{
 		GameObject go = Child(parent, "mesh", tag);
 		Renderer renderer = isSkinned ? (Renderer)go.AddComponent<SkinnedMeshRenderer>() : go.AddComponent<MeshRenderer>();
-		renderer.sharedMaterial = new Material(PrefabOf(parent).name);
+		renderer.sharedMaterial = new Material(parent.name);
 		if (isExploding) {
 			go.AddComponent<MeshExploder>();
 		}
@@ -110,7 +96,7 @@ public static partial class Scene_Prefabs
 	/// <summary>
 	/// Adds clips of one length, named as the scripts play them; looping ones repeat.
 	/// </summary>
-	static Animation Clips(GameObject go, float length, bool isLoop, params string[] names)
+	static void Clips(GameObject go, float length, bool isLoop, params string[] names)
 	{
 		Animation animation = go.GetComponent<Animation>();
 		if (animation == null) {
@@ -121,7 +107,6 @@ public static partial class Scene_Prefabs
 			clip.wrapMode = isLoop ? WrapMode.Loop : WrapMode.Once;
 			animation.AddClip(clip, clipName);
 		}
-		return animation;
 	}
 
 	/// <summary>
@@ -165,16 +150,12 @@ public static partial class Scene_Prefabs
 		Clips(animationGO, 0.8f, false, "jumpJump");
 		Renderer heroMesh = Mesh(animationGO, "mesh", true);
 		GameObject shadow = Child(root, "BlobShadow", null, 0.01f);
-		shadow.AddComponent<MeshRenderer>().sharedMaterial = new Material("Hero BlobShadow");
 
 		GameObject hitBox = Child(root, "HeroCollider", "heroCollider");
 		Box(hitBox, 0.6f * Cell, 0.6f * Cell, true);
-		Player_Collider_Child colliderChild = hitBox.AddComponent<Player_Collider_Child>();
+		hitBox.AddComponent<Player_Collider_Child>();
 
 		Player_Control control = root.AddComponent<Player_Control>();
-		control.myTransform = root.transform;
-		control.childTransform = props.transform;
-		control.animationGO = animationGO.transform;
 		control.blobShadow = shadow.transform;
 		control.heroMesh = heroMesh;
 		control.mySharedMat = heroMesh.sharedMaterial;
@@ -183,7 +164,6 @@ public static partial class Scene_Prefabs
 		control.audioEatSweets = Sounds("bite 000", "bite 001", "bite 002", "bite 003");
 		control.audioEtceteras = Sounds("fireworks burst", "drill out", "ready go", "hero death", "level clear");
 		control.audioItemTypes = Sounds("plant flyHead", "plant bugLeg", "plant spinneret");
-		colliderChild.playerControl = control;
 		// Set here: its own fallback looks on childProps, not on the hero root.
 		animationGO.AddComponent<Player_Animation>().playerControl = control;
 	}
@@ -277,8 +257,9 @@ public static partial class Scene_Prefabs
 	/// <summary>
 	/// The common enemy body: root tagged "enemyAnt" with a small solid box (bombs and webs meet it),
 	/// the "animation" child with the clips AI_Animation plays and its "mesh", the hit box tagged
-	/// "enemyCollider" (AI_Collider_Child) and the front sensor (AI_Collider_Side). References the
-	/// scripts only take from the inspector (hit box, mesh, transform) are set here.
+	/// "enemyCollider" (AI_Collider_Child) and the front sensor (AI_Collider_Side). Only references
+	/// the scripts take from the inspector (hit box, mesh, transform) are set here; the scripts find
+	/// their sibling components themselves.
 	/// </summary>
 	static void BuildEnemy(SpawnPool pool, Enemy enemy)
 	{
@@ -302,18 +283,16 @@ public static partial class Scene_Prefabs
 		// side collider (left/rightCollider, off after a sighting): a bullet's charge needs it.
 		GameObject sensor = Child(root, "SideCollider", null, 0f, 0.65f * Cell);
 		Box(sensor, 0.4f * Cell, 0.4f * Cell, true);
-		AI_Collider_Side colliderSide = sensor.AddComponent<AI_Collider_Side>();
+		sensor.AddComponent<AI_Collider_Side>();
 
-		NavigationAgentComponent agent = root.AddComponent<NavigationAgentComponent>();
-		SteeringAgentComponent steering = root.AddComponent<SteeringAgentComponent>();
+		root.AddComponent<NavigationAgentComponent>();
+		root.AddComponent<SteeringAgentComponent>();
 		AI_UponDeath uponDeath = root.AddComponent<AI_UponDeath>();
 		uponDeath.splatType = enemy.splat;
 		uponDeath.soulColor = enemy.soul;
-		Props_Child_Collider props = root.AddComponent<Props_Child_Collider>();
-		props.myMesh = mesh;
+		root.AddComponent<Props_Child_Collider>().myMesh = mesh;
 		root.AddComponent<AI_Child_Mesh>().childGameObject = mesh.gameObject;
-		AI_Ability ability = root.AddComponent<AI_Ability>();
-		ability.antAbility = enemy.ability;
+		root.AddComponent<AI_Ability>().antAbility = enemy.ability;
 		AI_Behaviour behaviour = root.AddComponent<AI_Behaviour>();
 		bool isAggressive = enemy.temper == "Aggressive";
 		behaviour.behaviourChar = isAggressive ? BehaviourChar.aggresive : BehaviourChar.none;
@@ -322,11 +301,9 @@ public static partial class Scene_Prefabs
 		behaviour.idleCountSequence = new float[] { 1f, 0.5f, 2f, 1.5f };
 		behaviour.alternateCountSequence = new bool[] { false, true, false };
 		behaviour.turnCountSequence = new bool[] { true, false, false, true, false };
-		AI_Animation animation = root.AddComponent<AI_Animation>();
+		root.AddComponent<AI_Animation>();
 
 		AI_Locomotion locomotion = root.AddComponent<AI_Locomotion>();
-		locomotion.m_navigationAgent = agent;
-		locomotion.m_steeringAgent = steering;
 		locomotion.antType = enemy.type;
 		locomotion.lifeType = LifeOf(enemy.life);
 		locomotion.m_speed = SpeedOf(enemy.speed);
@@ -342,17 +319,6 @@ public static partial class Scene_Prefabs
 		locomotion.bombAvoid = isAggressive ? AvoidType.goStopTurn : AvoidType.goTurn;
 		locomotion.trapAvoid = isAggressive ? AvoidType.none : AvoidType.goBack;
 		locomotion.spinAvoid = isAggressive ? AvoidType.none : AvoidType.goBack;
-
-		locomotion.aiBehaviour = behaviour;
-		locomotion.aiAnimation = animation;
-		locomotion.aiUponDeath = uponDeath;
-		locomotion.aiAbility = ability;
-		locomotion.pCCollider = props;
-		behaviour.aiLocomotion = locomotion;
-		animation.aiLocomotion = locomotion;
-		ability.aiLocomotion = locomotion;
-		colliderChild.aiLocomotion = locomotion;
-		colliderSide.aiAbility = ability;
 	}
 	#endregion
 }

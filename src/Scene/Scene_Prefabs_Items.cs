@@ -31,17 +31,17 @@ public static partial class Scene_Prefabs
 	}
 
 	/// <summary>
-	/// A block fills its cell: root (tagged as the blasts and sensors test) with Obstacle_Box and
-	/// Props_Child_Collider, its "childProps" child (turned at random if isRotate) and the mesh, tagged
-	/// for the baker, that breaks with a MeshExploder. Its pivot is the cell centre at half height.
+	/// A block fills its cell: root (tagged as the blasts and sensors test) with Obstacle_Box (which
+	/// finds its children by tag) and Props_Child_Collider, its "childProps" child (turned at random if
+	/// isRotate) and the mesh, tagged for the baker, that breaks with a MeshExploder. Its pivot is the
+	/// cell centre at half height.
 	/// </summary>
 	static void Block(SpawnPool pool, string name, string tag, BlockType blockType, SoftType softType, string meshTag, bool isRotate)
 	{
 		GameObject root = Root(pool, name, tag);
 		BoxCollider box = root.AddComponent<BoxCollider>();
 		box.size = new Vector3(Cell, Cell, Cell);
-		GameObject props = Child(root, "childProps", "childProps");
-		Renderer mesh = Mesh(props, meshTag, false, true);
+		Renderer mesh = Mesh(Child(root, "childProps", "childProps"), meshTag, false, true);
 		mesh.transform.localPosition = new Vector3(0f, -0.5f * Cell, 0f);
 
 		root.AddComponent<Props_Child_Collider>().myMesh = mesh;
@@ -49,9 +49,6 @@ public static partial class Scene_Prefabs
 		obstacle.blockType = blockType;
 		obstacle.softType = softType;
 		obstacle.isRotate = isRotate;
-		obstacle.myTransform = root.transform;
-		obstacle.childTransform = props.transform;
-		obstacle.childGameObject = mesh.gameObject;
 	}
 	#endregion
 
@@ -72,7 +69,7 @@ public static partial class Scene_Prefabs
 		GameObject exit = Root(pool, "ExitHole");
 		Box(exit, 0.6f * Cell, 0.6f * Cell, true, false);
 		Mesh(exit, "mesh");
-		exit.AddComponent<Floor_Exit>().myTransform = exit.transform;
+		exit.AddComponent<Floor_Exit>();
 
 		// The arrow over the open exit; Floor_Exit plays "flew up" on its "FBX_Pointer 1" child,
 		// whose Props_Anim_Control adds the loop and despawn events.
@@ -100,12 +97,10 @@ public static partial class Scene_Prefabs
 		Clips(props, 2f, true, "idle");
 		Renderer mesh = Mesh(props, "mesh", false, true);
 
-		Props_Child_Collider pCCollider = root.AddComponent<Props_Child_Collider>();
-		pCCollider.myMesh = mesh;
+		root.AddComponent<Props_Child_Collider>().myMesh = mesh;
 		Item_Attainable_Collider item = root.AddComponent<Item_Attainable_Collider>();
 		item.itemType = itemType;
 		item.itemName = name;
-		item.pCCollider = pCCollider;
 		item.iaRotation = props.AddComponent<Item_Attainable_Rotation>();
 	}
 	#endregion
@@ -121,8 +116,7 @@ public static partial class Scene_Prefabs
 		link.uiFT = hud.AddComponent<UIFollowTarget>();
 		link.hudTxt = hud.AddComponent<HUDText>();
 
-		GameObject timer = Root(pool, "Bomb Timer");
-		timer.AddComponent<MeshRenderer>().sharedMaterial = new Material("Bomb Timer");
+		Root(pool, "Bomb Timer");
 
 		// The fly-head bomb: solid (ants bump into it), with an inner trigger tagged "itemCollider"
 		// that lets whoever stands on it walk off and relays blasts and acid.
@@ -133,22 +127,16 @@ public static partial class Scene_Prefabs
 		GameObject bombTrigger = Child(bomb, "ItemCollider", "itemCollider");
 		Box(bombTrigger, 0.4f * Cell, 0.4f * Cell, true);
 		Item_Bomb_FlyHead flyHead = bomb.AddComponent<Item_Bomb_FlyHead>();
-		flyHead.myTransform = bomb.transform;
 		flyHead.myNormalMat = new Material("ProtoType Fly");
 		flyHead.myStopMat = new Material("ProtoType Fly Stop");
 		bombTrigger.AddComponent<Item_Collider_Child>().itemBombFlyHead = flyHead;
 
-		// The bug-leg mine and the web: triggers with a "childProps" child holding their "mesh".
+		// The bug-leg mine and the web: triggers with a "childProps" child holding their "mesh", which
+		// they show again on each spawn.
 		GameObject bug = Trap(pool, "ProtoType Bug");
-		Item_Trap_BugLeg bugLeg = bug.AddComponent<Item_Trap_BugLeg>();
-		bugLeg.myTransform = bug.transform;
-		bugLeg.childTransform = bug.transform.Find("childProps");
-		bugLeg.childGameObject = bugLeg.childTransform.Find("mesh").gameObject;
+		bug.AddComponent<Item_Trap_BugLeg>().childGameObject = bug.transform.Find("childProps").Find("mesh").gameObject;
 		GameObject web = Trap(pool, "ProtoType Spinneret");
-		Item_Trap_Spinneret spinneret = web.AddComponent<Item_Trap_Spinneret>();
-		spinneret.myTransform = web.transform;
-		spinneret.childTransform = web.transform.Find("childProps");
-		spinneret.childGameObject = spinneret.childTransform.Find("mesh").gameObject;
+		web.AddComponent<Item_Trap_Spinneret>().childGameObject = web.transform.Find("childProps").Find("mesh").gameObject;
 
 		// The blasts, tagged "explosion": one cell wide, stretched along their axis on spawn. The
 		// mine's blast keeps the script's default reach, one cell each way along its (horizontal)
@@ -171,7 +159,6 @@ public static partial class Scene_Prefabs
 			Props_Summoner props = summoner.AddComponent<Props_Summoner>();
 			props.antType = enemy.type;
 			props.freezeDuration = enemy.freeze;
-			props.myTransform = summoner.transform;
 		}
 	}
 

@@ -7,9 +7,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	// Loop loops; Once and Default stop at the end.
-	public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
-	public enum AnimationBlendMode { Blend = 0, Additive = 1 }
+	// Loop loops; Once stops at the end.
+	public enum WrapMode { Once, Loop }
+	public enum AnimationBlendMode { Blend, Additive }
 
 	public sealed class AnimationEvent
 	{
@@ -49,21 +49,15 @@ namespace UnityEngine
 	{
 		internal Animation owner;
 		internal bool fromStart;   // first advance after Play includes the start time itself
-		public string name;
+		internal string name;
+		internal bool enabled;
 		public AnimationClip clip;
 		public float time;
 		public float speed = 1f;
 		public int layer;
-		public bool enabled;
-		public WrapMode wrapMode;
 		public AnimationBlendMode blendMode;
 
 		public float length { get { return clip.length; } }
-		public float normalizedTime
-		{
-			get { return length > 0f ? time / length : 0f; }
-			set { time = value * length; }
-		}
 
 		internal void Play()
 		{
@@ -77,20 +71,13 @@ namespace UnityEngine
 			time = 0f;
 		}
 
-		bool Loops { get { return (wrapMode != WrapMode.Default ? wrapMode : clip.wrapMode) == WrapMode.Loop; } }
-
+		// Clips are never empty (length > 0).
 		internal void Advance(float dt)
 		{
 			float len = length, from = time, delta = dt * speed;
 			bool first = fromStart;
 			fromStart = false;
-			bool loops = Loops;
-			if (len <= 0f)
-			{
-				if (first) Fire(0f, 0f, false, false);
-				if (!loops) Stop();
-				return;
-			}
+			bool loops = clip.wrapMode == WrapMode.Loop;
 			float to = from + delta;
 			if (delta >= 0f)
 			{
@@ -145,31 +132,24 @@ namespace UnityEngine
 			}
 		}
 
+		// Each name is added once.
 		public void AddClip(AnimationClip clip, string newName)
 		{
-			AnimationState s = this[newName];
-			if (s == null)
-			{
-				s = new AnimationState { owner = this, name = newName };
-				states.Add(s);
-			}
-			s.clip = clip;
+			states.Add(new AnimationState { owner = this, name = newName, clip = clip });
 		}
 
-		public bool isPlaying { get { return states.Exists(s => s.enabled); } }
 		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
 
 		// Stops the other states of the same layer; a state already playing is not rewound.
-		public bool Play(string name)
+		public void Play(string name)
 		{
 			AnimationState s = this[name];
-			if (s == null) return false;
+			if (s == null) return;
 			foreach (AnimationState o in states)
 			{
 				if (o != s && o.layer == s.layer && o.enabled) o.Stop();
 			}
 			s.Play();
-			return true;
 		}
 
 		public void CrossFade(string name) { Play(name); }
@@ -182,12 +162,11 @@ namespace UnityEngine
 			Animation a = (Animation)copy;
 			foreach (AnimationState s in states)
 			{
-				if (s.clip != null && !map.ContainsKey(s.clip)) map[s.clip] = s.clip.Copy();
+				if (!map.ContainsKey(s.clip)) map[s.clip] = s.clip.Copy();
 				map[s] = new AnimationState
 				{
-					owner = a, name = s.name, clip = s.clip == null ? null : (AnimationClip)map[s.clip], time = s.time,
-					speed = s.speed, layer = s.layer, enabled = s.enabled, wrapMode = s.wrapMode,
-					blendMode = s.blendMode
+					owner = a, name = s.name, clip = (AnimationClip)map[s.clip], time = s.time, speed = s.speed,
+					layer = s.layer, enabled = s.enabled, blendMode = s.blendMode
 				};
 			}
 		}

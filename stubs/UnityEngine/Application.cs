@@ -30,17 +30,15 @@ namespace UnityEngine
 
 	public struct LayerMask
 	{
-		// The fixed layer table: Unity's built-in layers and the ones the game names.
+		// The fixed layer table: the layers the game names.
 		static readonly Dictionary<string, int> layers = new Dictionary<string, int>
 		{
-			{ "Default", 0 }, { "TransparentFX", 1 }, { "Ignore Raycast", 2 }, { "Water", 4 }, { "UI", 5 },
-			{ "EnemyCollider", 8 }, { "BombsCollider", 9 }
+			{ "Default", 0 }, { "UI", 5 }, { "EnemyCollider", 8 }, { "BombsCollider", 9 }, { "Particles", 10 }
 		};
 
 		public static int NameToLayer(string layerName)
 		{
-			return layerName != null && layers.TryGetValue(layerName, out int layer) ? layer : -1;
+			return layers.TryGetValue(layerName, out int layer) ? layer : -1;
 		}
-
 	}
 }

@@ -9,7 +9,6 @@ namespace UnityEngine
 	{
 		const float Aspect = 16f / 9f;
 		public float fieldOfView = 60f;
-		public int cullingMask = -1;
 
 		public static Camera main
 		{

@@ -15,11 +15,8 @@ namespace UnityEngine
 	{
 		static readonly Dictionary<Type, FieldInfo[]> fieldCache = new Dictionary<Type, FieldInfo[]>();
 
-		internal static Object Clone(Object original)
+		internal static GameObject Clone(GameObject source)
 		{
-			if (Object.IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
-			GameObject source = original as GameObject ?? (original as Component)?.gameObject;
-			if (source == null) throw new NotSupportedException("Instantiate copies GameObjects and components only.");
 			Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			List<(Component, Component)> pairs = new List<(Component, Component)>();
 			GameObject root = CopyTree(source, null, map, pairs);
@@ -34,7 +31,7 @@ namespace UnityEngine
 			}
 			root.activeSelfFlag = source.activeSelfFlag;
 			Simulation.ApplyActivation(root);
-			return original is GameObject ? root : (Object)map[original];
+			return root;
 		}
 
 		// The copy of the root starts inactive so that nothing wakes before its fields are filled.

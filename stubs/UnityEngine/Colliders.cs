@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine's colliders, Rigidbody, Collision and PhysicMaterial: plain boxes for the
-// box physics in Physics.cs (a sphere and a character capsule count as their bounding boxes).
+// box physics in Physics.cs (a character capsule counts as its bounding box).
 using System;
 
 namespace UnityEngine
@@ -19,7 +19,6 @@ namespace UnityEngine
 		public PhysicMaterial material
 		{
 			get { return physicMaterial ?? (physicMaterial = new PhysicMaterial()); }
-			set { physicMaterial = value; }
 		}
 
 		// The Rigidbody on this object or the nearest ancestor that has one.
@@ -53,15 +52,12 @@ namespace UnityEngine
 		// Local centre and half size, and the scale that applies to them.
 		internal abstract void LocalBox(out Vector3 center, out Vector3 half, out Vector3 scale);
 
-		internal virtual bool RotationInvariant { get { return false; } }
-
 		internal void WorldBox(out Vector3 center, out Vector3 extents)
 		{
 			Transform t = transform;
 			LocalBox(out Vector3 c, out Vector3 half, out Vector3 s);
 			center = t.TransformPoint(c);
 			Vector3 e = Vector3.Scale(half, s);
-			if (RotationInvariant) { extents = e; return; }
 			Quaternion r = t.rotation;
 			Vector3 ax = r * Vector3.right, ay = r * Vector3.up, az = r * Vector3.forward;
 			extents = new Vector3(
@@ -86,26 +82,6 @@ namespace UnityEngine
 		}
 	}
 
-	public class SphereCollider : Collider
-	{
-		public Vector3 center;
-		public float radius = 0.5f;
-
-		internal override bool RotationInvariant { get { return true; } }
-
-		internal override void LocalBox(out Vector3 c, out Vector3 half, out Vector3 scale)
-		{
-			Vector3 s = Abs(transform.lossyScale);
-			float m = Math.Max(s.x, Math.Max(s.y, s.z));
-			c = center;
-			half = new Vector3(radius, radius, radius);
-			scale = new Vector3(m, m, m);
-		}
-	}
-
-	[Flags]
-	public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
-
 	// An upright capsule (radius, height along y) that Move keeps out of solid colliders.
 	public class CharacterController : Collider
 	{
@@ -124,23 +100,19 @@ namespace UnityEngine
 
 		// Moves by motion, stopping at the faces of enabled solid colliders on active objects
 		// (one axis after the other); colliders it already overlaps do not hold it back.
-		public CollisionFlags Move(Vector3 motion)
+		public void Move(Vector3 motion)
 		{
-			return Physics.MoveController(this, motion);
+			Physics.MoveController(this, motion);
 		}
 	}
 
 	// Marks an object as moving for the physics: trigger and collision messages need one in the pair.
 	// Nothing is simulated (no gravity or forces).
-	public class Rigidbody : Component
-	{
-		public bool isKinematic;
-		public bool useGravity = true;
-	}
+	public class Rigidbody : Component { }
 
 	public class Collision
 	{
-		public Collider collider;
+		internal Collider collider;
 		public GameObject gameObject { get { return collider.gameObject; } }
 	}
 

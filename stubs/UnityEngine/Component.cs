@@ -11,19 +11,19 @@ namespace UnityEngine
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return go.transform; } }
 		public override string name { get { return go.name; } set { go.name = value; } }
-		public string tag { get { return go.tag; } set { go.tag = value; } }
+		public string tag { get { return go.tag; } }
 
 		public Renderer renderer { get { return go.renderer; } }
 		public Collider collider { get { return go.collider; } }
-		public Animation animation { get { return go.animation; } }
-		public ParticleSystem particleSystem { get { return go.particleSystem; } }
+		public Animation animation { get { return go.GetComponent<Animation>(); } }
+		public ParticleSystem particleSystem { get { return go.GetComponent<ParticleSystem>(); } }
 
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
 		public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(false); }
 
-		public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { go.BroadcastMessage(methodName, options); }
+		public void SendMessage(string methodName, SendMessageOptions options) { Messages.SendChecked(go, methodName, null, false, options, false); }
+		public void SendMessage(string methodName, object value, SendMessageOptions options) { Messages.SendChecked(go, methodName, value, true, options, false); }
+		public void BroadcastMessage(string methodName, SendMessageOptions options) { Messages.SendChecked(go, methodName, null, false, options, true); }
 
 		// Engine hooks: the GameObject became active / inactive in the hierarchy, or is destroyed.
 		internal virtual void Activated() { }

@@ -1,53 +1,48 @@
 // Stand-in for Unity's coroutines and yield instructions. A coroutine runs at once up to its first
 // yield; then null resumes it after Update in the next frame, WaitForSeconds once that much
-// simulated time has passed (in a later frame), WaitForFixedUpdate after the next physics step, a
-// Coroutine when that one has finished, and a yielded IEnumerator runs nested until it is done.
+// simulated time has passed (in a later frame), WaitForFixedUpdate after the next physics step.
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class YieldInstruction { }
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
+	public sealed class WaitForFixedUpdate { }
 
-	public sealed class Coroutine : YieldInstruction
+	internal sealed class Coroutine
 	{
-		enum Wait { Frame, Seconds, Fixed, Other }
+		enum Wait { Frame, Seconds, Fixed }
 
 		internal static readonly List<Coroutine> all = new List<Coroutine>();
 		static long phase;   // counts resume phases; a coroutine never resumes in the phase it yielded in
 
 		internal readonly string name;
 		readonly MonoBehaviour owner;
-		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+		readonly IEnumerator routine;
 		internal bool done;
 		Wait wait;
 		double resumeAt;
 		long yieldPhase;
 		int yieldFrame;
-		Coroutine waitFor;
 
 		Coroutine(MonoBehaviour owner, IEnumerator routine, string name)
 		{
 			this.owner = owner;
 			this.name = name;
-			stack.Push(routine);
+			this.routine = routine;
 		}
 
-		internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string name)
+		internal static void Start(MonoBehaviour owner, IEnumerator routine, string name)
 		{
 			Coroutine c = new Coroutine(owner, routine, name);
 			owner.coroutines.Add(c);
 			all.Add(c);
 			c.Run();
-			return c;
 		}
 
 		internal void Stop()
@@ -59,41 +54,22 @@ namespace UnityEngine
 
 		void Run()
 		{
-			while (!done)
-			{
-				IEnumerator top = stack.Peek();
-				bool more = top.MoveNext();
-				if (done) return; // stopped while running
-				if (!more)
-				{
-					stack.Pop();
-					if (stack.Count == 0) { Stop(); return; }
-					continue;
-				}
-				object y = top.Current;
-				if (y is IEnumerator nested) { stack.Push(nested); continue; }
-				if (y is Coroutine other && other.done) continue;
-				yieldPhase = phase;
-				yieldFrame = Simulation.frameCount;
-				waitFor = y as Coroutine;
-				if (y is WaitForSeconds w) { wait = Wait.Seconds; resumeAt = Simulation.now + w.seconds; }
-				else if (y is WaitForFixedUpdate) wait = Wait.Fixed;
-				else if (waitFor != null) wait = Wait.Other;
-				else wait = Wait.Frame;
-				return;
-			}
+			bool more = routine.MoveNext();
+			if (done) return; // stopped while running
+			if (!more) { Stop(); return; }
+			object y = routine.Current;
+			yieldPhase = phase;
+			yieldFrame = Simulation.frameCount;
+			if (y is WaitForSeconds w) { wait = Wait.Seconds; resumeAt = Simulation.now + w.seconds; }
+			else if (y is WaitForFixedUpdate) wait = Wait.Fixed;
+			else wait = Wait.Frame;
 		}
 
 		bool Ready(bool fixedPhase)
 		{
 			if (done || yieldPhase >= phase) return false;
-			switch (wait)
-			{
-				case Wait.Fixed: return fixedPhase;
-				case Wait.Frame: return !fixedPhase && Simulation.frameCount > yieldFrame;
-				case Wait.Seconds: return !fixedPhase && Simulation.frameCount > yieldFrame && Simulation.now >= resumeAt - 1e-6;
-				default: return waitFor.done;
-			}
+			if (wait == Wait.Fixed) return fixedPhase;
+			return !fixedPhase && Simulation.frameCount > yieldFrame && (wait == Wait.Frame || Simulation.now >= resumeAt - 1e-6);
 		}
 
 		// Resumes the waiting coroutines, in the order they were started. Coroutines started during

@@ -9,7 +9,6 @@ namespace UnityEngine
 		public static Action<string> Output = Console.WriteLine;
 
 		public static void Log(object message) { Output?.Invoke(message == null ? "Null" : message.ToString()); }
-		public static void LogError(object message) { Log(message); }
 	}
 
 	public static class Gizmos

@@ -15,8 +15,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name) : this(name, true) { }
 
 		internal GameObject(string name, bool active)
@@ -54,13 +52,10 @@ namespace UnityEngine
 			Simulation.ApplyActivation(this);
 		}
 
-		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-
 		// RequireComponent is not acted on: the scene code adds every component itself.
-		Component AddComponent(Type type)
+		public T AddComponent<T>() where T : Component
 		{
-			if (type == typeof(Transform)) throw new InvalidOperationException("A GameObject already has a Transform.");
-			Component c = (Component)Activator.CreateInstance(type, true);
+			T c = (T)Activator.CreateInstance(typeof(T), true);
 			Attach(c);
 			if (activeState) c.Activated();
 			return c;
@@ -133,12 +128,6 @@ namespace UnityEngine
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Animation animation { get { return GetComponent<Animation>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-
-		public void SendMessage(string methodName, SendMessageOptions options) { Messages.SendChecked(this, methodName, null, false, options, false); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { Messages.SendChecked(this, methodName, value, true, options, false); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { Messages.SendChecked(this, methodName, null, false, options, true); }
 
 		// The first active object with the tag (inactive ones are not found, as in Unity).
 		public static GameObject FindGameObjectWithTag(string tag)

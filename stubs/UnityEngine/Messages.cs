@@ -19,28 +19,25 @@ namespace UnityEngine
 	internal static class Messages
 	{
 		static readonly Dictionary<(Type, string), Handler[]> cache = new Dictionary<(Type, string), Handler[]>();
-		static readonly Handler[] none = new Handler[0];
 		const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
 		// Instance methods of that name with at most one parameter, most derived first, on the script
-		// classes above MonoBehaviour.
+		// classes above MonoBehaviour (the game's scripts override none of them).
 		internal static Handler[] Handlers(Type type, string name)
 		{
 			if (cache.TryGetValue((type, name), out Handler[] found)) return found;
 			List<Handler> list = new List<Handler>();
-			for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
+			for (Type t = type; t != typeof(MonoBehaviour); t = t.BaseType)
 			{
 				foreach (MethodInfo m in t.GetMethods(Flags))
 				{
-					if (m.Name != name || m.IsGenericMethodDefinition) continue;
+					if (m.Name != name) continue;
 					ParameterInfo[] ps = m.GetParameters();
 					if (ps.Length > 1) continue;
-					MethodInfo baseDef = m.GetBaseDefinition();
-					if (list.Exists(h => h.method.GetBaseDefinition() == baseDef)) continue; // overridden further down
 					list.Add(new Handler { method = m, parameter = ps.Length == 1 ? ps[0].ParameterType : null });
 				}
 			}
-			found = list.Count == 0 ? none : list.ToArray();
+			found = list.ToArray();
 			cache[(type, name)] = found;
 			return found;
 		}
@@ -65,8 +62,7 @@ namespace UnityEngine
 
 		static bool Accepts(Type p, object arg)
 		{
-			if (arg == null) return !p.IsValueType || Nullable.GetUnderlyingType(p) != null;
-			return p.IsInstanceOfType(arg);
+			return arg == null ? !p.IsValueType : p.IsInstanceOfType(arg);
 		}
 
 		internal static object Invoke(MonoBehaviour target, Handler h, object arg)
@@ -117,7 +113,7 @@ namespace UnityEngine
 			bool received = Send(go, name, arg, hasArg, broadcast);
 			if (!received && options == SendMessageOptions.RequireReceiver && !go.destroyed && go.activeInHierarchy)
 			{
-				Debug.LogError("SendMessage " + name + " has no receiver!");
+				Debug.Log("SendMessage " + name + " has no receiver!");
 			}
 		}
 	}

@@ -22,9 +22,7 @@ namespace UnityEngine
 				for (int i = 0; i < 3; i++)
 				{
 					Handler h = Messages.Pick(Messages.Handlers(GetType(), names[i]), null, false);
-					if (h == null) continue;
-					if (h.method.ReturnType == typeof(void)) loopCalls[i] = (Action)h.method.CreateDelegate(typeof(Action), this);
-					else loopCalls[i] = () => Messages.Invoke(this, h, null);
+					if (h != null) loopCalls[i] = (Action)h.method.CreateDelegate(typeof(Action), this);
 				}
 			}
 			return loopCalls[phase];
@@ -74,36 +72,34 @@ namespace UnityEngine
 			else BecomeIdle();
 		}
 
-		public Coroutine StartCoroutine(IEnumerator routine) { return StartCoroutineInternal(routine, null); }
-
-		public Coroutine StartCoroutine(string methodName) { return StartByName(methodName, null, false); }
+		public void StartCoroutine(string methodName) { StartByName(methodName, null, false); }
 
 		// Picks, among the methods of that name, the one whose parameter accepts the value (a method
 		// without parameters is called without it).
-		public Coroutine StartCoroutine(string methodName, object value) { return StartByName(methodName, value, true); }
+		public void StartCoroutine(string methodName, object value) { StartByName(methodName, value, true); }
 
-		Coroutine StartByName(string methodName, object value, bool hasArg)
+		void StartByName(string methodName, object value, bool hasArg)
 		{
-			if (!CanStart()) return null;
+			if (!CanStart()) return;
 			Handler h = Messages.Pick(Messages.Handlers(GetType(), methodName), value, hasArg);
 			if (h == null || !typeof(IEnumerator).IsAssignableFrom(h.method.ReturnType))
 			{
-				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-				return null;
+				Debug.Log("Coroutine '" + methodName + "' couldn't be started!");
+				return;
 			}
-			return Coroutine.Start(this, (IEnumerator)Messages.Invoke(this, h, value), methodName);
+			Coroutine.Start(this, (IEnumerator)Messages.Invoke(this, h, value), methodName);
 		}
 
-		internal Coroutine StartCoroutineInternal(IEnumerator routine, string name)
+		// A message that returns IEnumerator (Start, OnSpawned, ...) runs as a coroutine.
+		internal void StartCoroutineInternal(IEnumerator routine, string name)
 		{
-			if (routine == null || !CanStart()) return null;
-			return Coroutine.Start(this, routine, name);
+			if (CanStart()) Coroutine.Start(this, routine, name);
 		}
 
 		bool CanStart()
 		{
 			if (!destroyed && go.activeInHierarchy) return true;
-			Debug.LogError("Coroutine couldn't be started because the the game object '" + go.name + "' is inactive!");
+			Debug.Log("Coroutine couldn't be started because the the game object '" + go.name + "' is inactive!");
 			return false;
 		}
 

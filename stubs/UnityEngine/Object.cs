@@ -27,15 +27,15 @@ namespace UnityEngine
 
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
-		// Destroyed at the end of the current frame (of the next frame when called between frames).
+		// Destroyed at the end of the current frame (of the next frame when called between frames). The
+		// game destroys GameObjects only.
 		public static void Destroy(Object obj)
 		{
-			if (!IsNull(obj)) Simulation.QueueDestroy(obj);
+			if (!IsNull(obj)) Simulation.QueueDestroy((GameObject)obj);
 		}
 
-		// Deep copy of a GameObject hierarchy (or of the hierarchy of a component, returning the copied
-		// component); see Cloner.
-		public static Object Instantiate(Object original) { return Cloner.Clone(original); }
+		// Deep copy of a GameObject hierarchy (the game copies GameObjects only); see Cloner.
+		public static Object Instantiate(Object original) { return Cloner.Clone((GameObject)original); }
 
 		// Components of type T on active objects, in creation order.
 		public static T[] FindObjectsOfType<T>() where T : Object
@@ -44,7 +44,6 @@ namespace UnityEngine
 			foreach (GameObject g in Simulation.gameObjects)
 			{
 				if (g.destroyed || !g.activeState) continue;
-				if (g is T self) found.Add(self);
 				foreach (Component c in g.components)
 				{
 					if (c is T t && !c.destroyed) found.Add(t);

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine's ParticleSystem (Unity 4 API): no particles, only the play state over
-// simulated time. After Play (which plays the child systems too) or activation with playOnAwake it
-// emits for duration, for ever when looping, and stays alive startLifetime longer.
+// simulated time. After Play (which plays the child systems too) or activation it emits for
+// duration, for ever when looping, and stays alive startLifetime longer.
 namespace UnityEngine
 {
 	public sealed class ParticleSystem : Component
@@ -8,7 +8,6 @@ namespace UnityEngine
 		public float duration = 5f;
 		public float startLifetime = 5f;
 		public bool loop = true;
-		public bool playOnAwake = true;
 		bool playing;
 		double playedAt;
 
@@ -26,17 +25,17 @@ namespace UnityEngine
 			playedAt = Simulation.now;
 		}
 
+		// The game always asks with the children.
 		public bool IsAlive(bool withChildren)
 		{
-			if (!withChildren) return Emitting || (playing && Simulation.now < playedAt + duration + startLifetime);
 			foreach (ParticleSystem p in go.GetComponentsInChildren<ParticleSystem>(true))
 			{
-				if (p.IsAlive(false)) return true;
+				if (p.Emitting || (p.playing && Simulation.now < p.playedAt + p.duration + p.startLifetime)) return true;
 			}
 			return false;
 		}
 
-		internal override void Activated() { if (playOnAwake) PlayThis(); }
+		internal override void Activated() { PlayThis(); }
 		internal override void Deactivated() { playing = false; }
 	}
 }

@@ -132,10 +132,8 @@ namespace UnityEngine
 			Messages.Send(to.go, message, arg, true, false);
 		}
 
-		internal static CollisionFlags MoveController(CharacterController cc, Vector3 motion)
+		internal static void MoveController(CharacterController cc, Vector3 motion)
 		{
-			CollisionFlags flags = CollisionFlags.None;
-			if (cc.destroyed || !cc.go.activeInHierarchy) return flags;
 			List<Collider> solids = new List<Collider>();
 			foreach (Collider c in colliders)
 			{
@@ -157,13 +155,11 @@ namespace UnityEngine
 					if (d > 0f && max[axis] <= s.boxMin[axis] + 1e-5f) allowed = Math.Min(allowed, Math.Max(0f, s.boxMin[axis] - max[axis]));
 					else if (d < 0f && min[axis] >= s.boxMax[axis] - 1e-5f) allowed = Math.Max(allowed, Math.Min(0f, s.boxMax[axis] - min[axis]));
 				}
-				if (allowed != d) flags |= axis != 1 ? CollisionFlags.Sides : d > 0f ? CollisionFlags.Above : CollisionFlags.Below;
 				moved[axis] = allowed;
 				min[axis] += allowed;
 				max[axis] += allowed;
 			}
 			cc.transform.position += moved;
-			return flags;
 		}
 
 		static bool OverlapOthers(Vector3 min, Vector3 max, Collider q, int axis)

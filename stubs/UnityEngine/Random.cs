@@ -4,7 +4,6 @@ namespace UnityEngine
 	public static class Random
 	{
 		const int DefaultSeed = 0;
-		static int currentSeed;
 		static uint s0, s1, s2, s3;
 
 		static Random() { seed = DefaultSeed; }
@@ -12,15 +11,12 @@ namespace UnityEngine
 		// Unity 4 API: setting the seed restarts the sequence.
 		public static int seed
 		{
-			get { return currentSeed; }
 			set
 			{
-				currentSeed = value;
 				s0 = (uint)value;
 				s1 = s0 * 1812433253u + 1u;
 				s2 = s1 * 1812433253u + 1u;
 				s3 = s2 * 1812433253u + 1u;
-				if ((s0 | s1 | s2 | s3) == 0u) s3 = 1u;
 			}
 		}
 

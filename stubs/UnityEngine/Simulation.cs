@@ -22,7 +22,7 @@ namespace UnityEngine
 		internal static readonly List<Animation> animations = new List<Animation>();
 		internal static readonly List<Camera> cameras = new List<Camera>();
 		static readonly List<MonoBehaviour> startQueue = new List<MonoBehaviour>();
-		static readonly List<Object> destroyQueue = new List<Object>();
+		static readonly List<GameObject> destroyQueue = new List<GameObject>();
 		static bool anyDestroyed;
 
 		internal static void Register(GameObject g) { gameObjects.Add(g); }
@@ -42,7 +42,7 @@ namespace UnityEngine
 			startQueue.Add(b);
 		}
 
-		internal static void QueueDestroy(Object o)
+		internal static void QueueDestroy(GameObject o)
 		{
 			if (!destroyQueue.Contains(o)) destroyQueue.Add(o);
 		}
@@ -52,7 +52,6 @@ namespace UnityEngine
 		{
 			frameCount++;
 			now = frameCount * 0.02;
-			Input.BeginFrame();
 			RunStarts();
 			RunLoop(0);
 			Physics.Simulate();
@@ -63,7 +62,6 @@ namespace UnityEngine
 			Animation.StepAll(FixedStep);
 			RunLoop(2);
 			DestroyQueued();
-			Input.EndFrame();
 			if (anyDestroyed) Compact();
 			Coroutine.Compact();
 		}
@@ -86,12 +84,9 @@ namespace UnityEngine
 
 		// Unloads the world: live scripts get OnDisable and OnDestroy (exceptions there are ignored,
 		// the world is being thrown away), then every object counts as destroyed, time and frame go
-		// back to 0 and all registries, coroutines, input and physics state are cleared.
+		// back to 0 and all registries, coroutines and physics state are cleared.
 		public static void Reset()
 		{
-			Coroutine.Clear();
-			startQueue.Clear();
-			destroyQueue.Clear();
 			GameObject[] all = gameObjects.ToArray();
 			foreach (GameObject g in all)
 			{
@@ -116,7 +111,6 @@ namespace UnityEngine
 			animations.Clear();
 			cameras.Clear();
 			Physics.ResetWorld();
-			Input.ResetState();
 			Random.ResetSeed();
 			now = 0;
 			frameCount = 0;
@@ -182,31 +176,20 @@ namespace UnityEngine
 		{
 			while (destroyQueue.Count > 0)
 			{
-				Object[] batch = destroyQueue.ToArray();
+				GameObject[] batch = destroyQueue.ToArray();
 				destroyQueue.Clear();
-				foreach (Object o in batch) DestroyNow(o);
+				foreach (GameObject g in batch) DestroyNow(g);
 			}
 		}
 
-		static void DestroyNow(Object o)
+		static void DestroyNow(GameObject g)
 		{
-			if (o.destroyed) return;
+			if (g.destroyed) return;
 			anyDestroyed = true;
 			structureVersion++;
-			if (o is GameObject g)
-			{
-				Transform p = g.transform.parentTransform;
-				if (p != null) p.children.Remove(g.transform);
-				DestroyTree(g);
-			}
-			else if (o is Component c)
-			{
-				if (c is Transform) return; // a Transform goes with its GameObject
-				c.Destroying();
-				c.destroyed = true;
-				c.go.components.Remove(c);
-			}
-			else o.destroyed = true;
+			Transform p = g.transform.parentTransform;
+			if (p != null) p.children.Remove(g.transform);
+			DestroyTree(g);
 		}
 
 		static void DestroyTree(GameObject g)
@@ -235,7 +218,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get { return Simulation.FixedStep; } }
-		public static float fixedDeltaTime { get { return Simulation.FixedStep; } }
 		public static float time { get { return (float)Simulation.now; } }
 		public static int frameCount { get { return Simulation.frameCount; } }
 	}

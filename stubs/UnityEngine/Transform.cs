@@ -18,7 +18,7 @@ namespace UnityEngine
 		public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
 		public Quaternion localRotation { get { return localRot; } set { localRot = value.Normalized(); } }
 		public Vector3 localScale { get { return localScl; } set { localScl = value; } }
-		public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler(value); } }
+		public Vector3 localEulerAngles { set { localRot = Quaternion.Euler(value); } }
 
 		public Transform parent { get { return parentTransform; } set { SetParent(value); } }
 
@@ -26,10 +26,6 @@ namespace UnityEngine
 		void SetParent(Transform newParent)
 		{
 			if (ReferenceEquals(newParent, parentTransform)) return;
-			for (Transform t = newParent; t != null; t = t.parentTransform)
-			{
-				if (ReferenceEquals(t, this)) return; // would make a cycle
-			}
 			Vector3 wp = position, ws = lossyScale;
 			Quaternion wr = rotation;
 			if (parentTransform != null) parentTransform.children.Remove(this);
@@ -57,21 +53,14 @@ namespace UnityEngine
 			}
 		}
 
-		// Child by name, or by a path of names separated by '/'.
+		// Direct child by name (the game gives no paths).
 		public Transform Find(string name)
 		{
-			Transform current = this;
-			foreach (string part in name.Split('/'))
+			foreach (Transform c in children)
 			{
-				Transform next = null;
-				foreach (Transform c in current.children)
-				{
-					if (c.go.name == part) { next = c; break; }
-				}
-				if (next == null) return null;
-				current = next;
+				if (c.go.name == name) return c;
 			}
-			return current;
+			return null;
 		}
 
 		// Enumerates the direct children (a snapshot, so reparenting inside the loop is safe).

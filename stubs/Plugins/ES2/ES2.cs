@@ -8,8 +8,7 @@
 //   bool: true or false          int: decimal, e.g. -12
 //   string: the text, escaped    List<int>: comma-separated, e.g. 1,2,3 (empty value = empty list)
 //   List<string>: the escaped elements joined by commas (empty value = empty list)
-// Escapes in keys and strings: \\ backslash, \t tab, \n newline, \r carriage return, \, comma,
-// \" quote; a lone "" stands for an empty string (so a list of one empty string is written "").
+// Escapes in keys and strings: \\ backslash, \t tab, \n newline, \r carriage return, \, comma.
 // Keys may contain "/" (e.g. "alice/levelCurrent"). Example:
 //   currentAccountName	string	alice
 //   alice/levelCurrent	int	5
@@ -25,13 +24,14 @@ using UnityEngine;
 public static class ES2
 {
 	private const string Header = "# ES2 save store (stand-in). One entry per line: key<TAB>type<TAB>value;\n"
-		+ "# types bool, int, string, List<int>, List<string>; lists comma-separated; escapes \\\\ \\t \\n \\r \\, \\\"\n";
+		+ "# types bool, int, string, List<int>, List<string>; lists comma-separated; escapes \\\\ \\t \\n \\r \\,\n";
 
 	private static string FilePath
 	{
 		get { return Path.Combine(Application.persistentDataPath, "ES2.txt"); }
 	}
 
+	/// <summary>Saves a bool, int, string, List&lt;int&gt; or List&lt;string&gt; under key.</summary>
 	public static void Save<T>(T value, string key)
 	{
 		string type, text;
@@ -41,16 +41,10 @@ public static class ES2
 		else if (typeof(T) == typeof(string)) { type = "string"; text = Escape((string)v ?? ""); }
 		else if (typeof(T) == typeof(List<int>)) {
 			type = "List<int>";
-			List<string> parts = new List<string>();
-			foreach (int i in (List<int>)v ?? new List<int>()) parts.Add(i.ToString(CultureInfo.InvariantCulture));
-			text = string.Join(",", parts);
-		} else if (typeof(T) == typeof(List<string>)) {
-			type = "List<string>";
-			List<string> parts = new List<string>();
-			foreach (string s in (List<string>)v ?? new List<string>()) parts.Add(Escape(s ?? ""));
-			text = string.Join(",", parts);
+			text = string.Join(",", ((List<int>)v ?? new List<int>()).ConvertAll(i => i.ToString(CultureInfo.InvariantCulture)));
 		} else {
-			throw new NotSupportedException("ES2 stand-in cannot save " + typeof(T).Name);
+			type = "List<string>";
+			text = string.Join(",", ((List<string>)v ?? new List<string>()).ConvertAll(e => Escape(e ?? "")));
 		}
 		List<string[]> entries = Read();
 		string[] entry = Find(entries, key);
@@ -59,24 +53,20 @@ public static class ES2
 		Write(entries);
 	}
 
+	/// <summary>The value under key, read as T (bool, int or string).</summary>
 	public static T Load<T>(string key)
 	{
-		string[] entry = Get(key);
-		object value;
-		if (typeof(T) == typeof(bool) && entry[1] == "bool") value = bool.Parse(entry[2]);
-		else if (typeof(T) == typeof(int) && entry[1] == "int") value = int.Parse(entry[2], CultureInfo.InvariantCulture);
-		else if (typeof(T) == typeof(string) && entry[1] == "string") value = Unescape(entry[2]);
-		else throw new InvalidCastException("ES2 key \"" + key + "\" holds " + entry[1] + ", not " + typeof(T).Name);
-		return (T)value;
+		string text = Get(key)[2];
+		if (typeof(T) == typeof(bool)) return (T)(object)bool.Parse(text);
+		if (typeof(T) == typeof(int)) return (T)(object)int.Parse(text, CultureInfo.InvariantCulture);
+		return (T)(object)Unescape(text);
 	}
 
+	/// <summary>The list under key, read as a list of T (int or string).</summary>
 	public static List<T> LoadList<T>(string key)
 	{
-		string[] entry = Get(key);
 		List<T> list = new List<T>();
-		string type = typeof(T) == typeof(int) ? "List<int>" : typeof(T) == typeof(string) ? "List<string>" : "List<" + typeof(T).Name + ">";
-		if (entry[1] != type) throw new InvalidCastException("ES2 key \"" + key + "\" holds " + entry[1] + ", not " + type);
-		foreach (string part in SplitList(entry[2])) {
+		foreach (string part in SplitList(Get(key)[2])) {
 			if (typeof(T) == typeof(int)) list.Add((T)(object)int.Parse(part, CultureInfo.InvariantCulture));
 			else list.Add((T)(object)Unescape(part));
 		}
@@ -135,14 +125,12 @@ public static class ES2
 
 	private static string Escape(string s)
 	{
-		if (s.Length == 0) return "\"\"";
 		return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r")
-			.Replace(",", "\\,").Replace("\"", "\\\"");
+			.Replace(",", "\\,");
 	}
 
 	private static string Unescape(string s)
 	{
-		if (s == "\"\"") return "";
 		StringBuilder b = new StringBuilder();
 		for (int i = 0; i < s.Length; i++) {
 			char c = s[i];

@@ -1,6 +1,6 @@
 // Stand-in for the energy-bar package's UIProgressBarBase, UIFillProgressBar, UIRepeatProgressBar and
 // EnergyBar: the asset-store package is not available here. Nothing is drawn; the bars keep the values
-// the game sets (ValueF clamped to 0..1) and give them back.
+// the game sets (a progress bar's ValueF clamped to 0..1) and give them back.
 using UnityEngine;
 
 public class UIProgressBarBase : MonoBehaviour
@@ -8,13 +8,6 @@ public class UIProgressBarBase : MonoBehaviour
 	/// <summary>The object the bar would stay over on screen, seen through anchorCamera.</summary>
 	public GameObject anchorObject;
 	public Camera anchorCamera;
-}
-
-public class UIFillProgressBar : UIProgressBarBase
-{
-	public int valueMax = 100;
-	public Color colorVisible = Color.white;
-	public float effectBlinkRatePerSecond;
 	private float m_value;
 
 	public float ValueF
@@ -22,27 +15,22 @@ public class UIFillProgressBar : UIProgressBarBase
 		get { return m_value; }
 		set { m_value = Mathf.Clamp01(value); }
 	}
+}
+
+public class UIFillProgressBar : UIProgressBarBase
+{
+	public int valueMax;
+	public Color colorVisible;
+	public float effectBlinkRatePerSecond;
 }
 
 /// <summary>Would show repeated icons (stars) in proportion to ValueF.</summary>
 public class UIRepeatProgressBar : UIProgressBarBase
 {
-	private float m_value;
-
-	public float ValueF
-	{
-		get { return m_value; }
-		set { m_value = Mathf.Clamp01(value); }
-	}
 }
 
+/// <summary>Follows a slider, whose value is already 0..1.</summary>
 public class EnergyBar : MonoBehaviour
 {
-	private float m_value;
-
-	public float ValueF
-	{
-		get { return m_value; }
-		set { m_value = Mathf.Clamp01(value); }
-	}
+	public float ValueF { get; set; }
 }

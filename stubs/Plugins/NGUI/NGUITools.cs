@@ -4,12 +4,10 @@ using UnityEngine;
 
 public static class NGUITools
 {
-	/// <summary>An enabled camera on that layer, else one whose culling mask draws the layer, else null.</summary>
+	/// <summary>An enabled camera on that layer, or null.</summary>
 	public static Camera FindCameraForLayer(int layer)
 	{
-		Camera[] cameras = Camera.allCameras;
-		foreach (Camera cam in cameras) if (cam.gameObject.layer == layer) return cam;
-		foreach (Camera cam in cameras) if ((cam.cullingMask & (1 << layer)) != 0) return cam;
+		foreach (Camera cam in Camera.allCameras) if (cam.gameObject.layer == layer) return cam;
 		return null;
 	}
 }

@@ -4,29 +4,26 @@ using UnityEngine;
 
 public class TweenScale : MonoBehaviour
 {
-	public Vector3 from, to;
-	public float duration;
-	private float m_elapsed;
+	private Vector3 m_from, m_to;
+	private float m_duration, m_elapsed;
 
-	/// <summary>Starts (or restarts) the tween on go and returns it.</summary>
-	public static TweenScale Begin(GameObject go, float duration, Vector3 scale)
+	/// <summary>Starts (or restarts) the tween on go.</summary>
+	public static void Begin(GameObject go, float duration, Vector3 scale)
 	{
 		TweenScale tween = go.GetComponent<TweenScale>();
 		if (tween == null) tween = go.AddComponent<TweenScale>();
-		tween.from = go.transform.localScale;
-		tween.to = scale;
-		tween.duration = duration;
+		tween.m_from = go.transform.localScale;
+		tween.m_to = scale;
+		tween.m_duration = duration;
 		tween.m_elapsed = 0f;
 		tween.enabled = true;
-		if (duration <= 0f) tween.Update();
-		return tween;
 	}
 
 	void Update()
 	{
 		m_elapsed += Time.deltaTime;
-		float t = duration > 0f ? Mathf.Clamp01(m_elapsed / duration) : 1f;
-		transform.localScale = Vector3.Lerp(from, to, t);
+		float t = Mathf.Clamp01(m_elapsed / m_duration);
+		transform.localScale = Vector3.Lerp(m_from, m_to, t);
 		if (t >= 1f) enabled = false;
 	}
 }

@@ -1,19 +1,15 @@
-// Stand-in for NGUI's widgets (UIWidget, UILabel, UISprite): the asset-store package is not available
-// here. Nothing is drawn; the widgets keep the text, colour and sprite name the game sets (enabled and
+// Stand-in for NGUI's widgets (UILabel, UISprite): the asset-store package is not available here.
+// Nothing is drawn; the widgets keep the text, colour and sprite name the game sets (enabled and
 // transform.localScale come from the engine).
 using UnityEngine;
 
-public class UIWidget : MonoBehaviour
+public class UILabel : MonoBehaviour
 {
+	public string text = "";
 	public Color color = Color.white;
 }
 
-public class UILabel : UIWidget
-{
-	public string text = "";
-}
-
-public class UISprite : UIWidget
+public class UISprite : MonoBehaviour
 {
 	public string spriteName;
 

@@ -59,17 +59,10 @@ public class SpawnPool : MonoBehaviour
 	/// under the group at pos/rot, activates it and broadcasts OnSpawned to its hierarchy.</summary>
 	public Transform Spawn(Transform prefab, Vector3 pos, Quaternion rot)
 	{
-		Transform inst = null;
-		for (int i = 0; i < despawned.Count; i++) {
-			if (despawned[i] == null) {
-				despawned.RemoveAt(i--);
-			} else if (prefabOf[despawned[i]] == prefab) {
-				inst = despawned[i];
-				despawned.RemoveAt(i);
-				break;
-			}
-		}
-		if (inst == null) {
+		Transform inst = despawned.Find(d => prefabOf[d] == prefab);
+		if (inst != null) {
+			despawned.Remove(inst);
+		} else {
 			GameObject copy = (GameObject)Object.Instantiate(prefab.gameObject);
 			copy.name = prefab.name + "(Clone)";
 			inst = copy.transform;
@@ -87,10 +80,10 @@ public class SpawnPool : MonoBehaviour
 	/// reuse. An instance of another pool is handed to that pool.</summary>
 	public void Despawn(Transform inst)
 	{
-		if (inst == null || despawned.Contains(inst)) return;
+		if (despawned.Contains(inst)) return;
 		if (!prefabOf.ContainsKey(inst)) {
 			foreach (SpawnPool pool in PoolManager.Pools.Values) {
-				if (pool != null && pool != this && pool.IsSpawned(inst)) {
+				if (pool != this && pool.IsSpawned(inst)) {
 					pool.Despawn(inst);
 					return;
 				}
@@ -105,6 +98,6 @@ public class SpawnPool : MonoBehaviour
 	/// <summary>True for an instance this pool spawned and that is not despawned.</summary>
 	public bool IsSpawned(Transform inst)
 	{
-		return inst != null && prefabOf.ContainsKey(inst) && !despawned.Contains(inst);
+		return prefabOf.ContainsKey(inst) && !despawned.Contains(inst);
 	}
 }

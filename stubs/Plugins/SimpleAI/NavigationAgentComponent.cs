@@ -11,19 +11,19 @@ namespace SimpleAI.Navigation
 	[RequireComponent(typeof(SteeringAgentComponent))]
 	public class NavigationAgentComponent : MonoBehaviour
 	{
-		/// <summary>The planner (and through it the grid); when empty, the PathManagerComponent that woke last.</summary>
-		public PathManagerComponent m_pathManager;
+		// the planner (and through it the grid): the PathManagerComponent that woke last
+		private PathManagerComponent m_pathManager;
 
 		private bool m_active;               // a request is running
 		private List<int> m_cells;           // cells of a planned request, one per waypoint
 		private int m_goalCell;
 		private float m_replanInterval, m_replanTimer;
 
-		public IPathTerrain PathTerrain
+		public PathGrid PathTerrain
 		{
 			get {
 				if (m_pathManager == null) m_pathManager = PathManagerComponent.Latest;
-				return m_pathManager != null ? m_pathManager.PathTerrain : null;
+				return m_pathManager.PathTerrain;
 			}
 		}
 
@@ -37,8 +37,7 @@ namespace SimpleAI.Navigation
 		/// solid. Returns false, and sends nothing, when there is no path.</summary>
 		public bool MoveToPosition(Vector3 target, float replanInterval)
 		{
-			PathGrid grid = PathTerrain as PathGrid;
-			if (grid == null) return false;
+			PathGrid grid = PathTerrain;
 			m_goalCell = grid.GetCellIndex(target);
 			if (!Plan(grid)) return false;
 			m_replanInterval = replanInterval;
@@ -62,8 +61,7 @@ namespace SimpleAI.Navigation
 		{
 			m_active = false;
 			m_cells = null;
-			SteeringAgentComponent steering = Steering;
-			if (steering != null) steering.Stop();
+			Steering.Stop();
 		}
 
 		private bool Plan(PathGrid grid)
@@ -83,7 +81,7 @@ namespace SimpleAI.Navigation
 			m_replanTimer -= Time.deltaTime;
 			if (m_replanTimer > 0f) return;
 			m_replanTimer = m_replanInterval;
-			PathGrid grid = PathTerrain as PathGrid;
+			PathGrid grid = PathTerrain;
 			bool blocked = false;
 			for (int i = Mathf.Max(1, Steering.WaypointIndex); i < m_cells.Count; i++) blocked |= grid.IsBlocked(m_cells[i]);
 			if (blocked && !Plan(grid)) {

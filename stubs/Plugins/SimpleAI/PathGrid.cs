@@ -1,25 +1,13 @@
-// Stand-in for SimpleAI's path grid (SimpleAI.Navigation.PathGrid and the SimpleAI.IPathTerrain it is
-// reached through): the asset-store package is not available here. A row-major grid of square cells
-// with solidity, written from the game's calls.
+// Stand-in for SimpleAI's path grid (SimpleAI.Navigation.PathGrid, which a navigation agent plans
+// over): the asset-store package is not available here. A row-major grid of square cells with
+// solidity, written from the game's calls.
 using UnityEngine;
-
-namespace SimpleAI
-{
-	/// <summary>What a navigation agent plans over; the game casts it to PathGrid.</summary>
-	public interface IPathTerrain
-	{
-		int NumberOfCells { get; }
-		int GetCellIndex(Vector3 position);
-		Vector3 GetCellCenter(int cell);
-		bool IsBlocked(int cell);
-	}
-}
 
 namespace SimpleAI.Navigation
 {
 	/// <summary>Cell index = row * columns + column; columns run along +x, rows along +z, starting at
 	/// the origin. Indices outside the grid count as blocked.</summary>
-	public class PathGrid : SimpleAI.IPathTerrain
+	public class PathGrid
 	{
 		private Vector3 m_origin;
 		private int m_rows, m_columns;

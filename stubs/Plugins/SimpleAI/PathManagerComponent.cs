@@ -6,30 +6,23 @@ using SimpleAI.Navigation;
 
 public class PathManagerComponent : MonoBehaviour
 {
-	/// <summary>The grid to plan over; when empty, the PathGridComponent on this GameObject.</summary>
-	public PathGridComponent m_pathGrid;
-
-	private static PathManagerComponent s_latest;
-
 	static PathManagerComponent()
 	{
-		Simulation.OnReset += () => s_latest = null;
+		Simulation.OnReset += () => Latest = null;
 	}
 
-	/// <summary>Stand-in only: the manager that woke last (what an agent without one uses), or null.</summary>
-	public static PathManagerComponent Latest { get { return s_latest != null ? s_latest : null; } }
+	/// <summary>Stand-in only: the manager that woke last (the one the agents plan with).</summary>
+	public static PathManagerComponent Latest { get; private set; }
 
 	void Awake()
 	{
-		s_latest = this;
+		Latest = this;
 	}
 
+	/// <summary>The grid of the PathGridComponent beside it.</summary>
 	public PathGrid PathTerrain
 	{
-		get {
-			if (m_pathGrid == null) m_pathGrid = GetComponent<PathGridComponent>();
-			return m_pathGrid != null ? m_pathGrid.PathGrid : null;
-		}
+		get { return GetComponent<PathGridComponent>().PathGrid; }
 	}
 
 	/// <summary>Stand-in only: the cells of a shortest path from startCell to goalCell, both included,
@@ -38,7 +31,7 @@ public class PathManagerComponent : MonoBehaviour
 	public List<int> PlanPath(int startCell, int goalCell)
 	{
 		PathGrid grid = PathTerrain;
-		if (grid == null || startCell < 0 || startCell >= grid.NumberOfCells) return null;
+		if (startCell < 0 || startCell >= grid.NumberOfCells) return null;
 		if (goalCell != startCell && grid.IsBlocked(goalCell)) return null;
 		int cols = grid.NumberOfColumns;
 		int[] cameFrom = new int[grid.NumberOfCells];

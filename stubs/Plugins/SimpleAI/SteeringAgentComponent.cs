@@ -66,10 +66,5 @@ namespace SimpleAI.Navigation
 			}
 			m_path = null;
 		}
-
-		void OnDisable()
-		{
-			m_path = null;
-		}
 	}
 }

@@ -19,7 +19,7 @@ public static class SoundManager
 	public static AudioClip Load(string name)
 	{
 		AudioClip clip;
-		if (!s_clips.TryGetValue(name, out clip) || clip == null) {
+		if (!s_clips.TryGetValue(name, out clip)) {
 			clip = new AudioClip();
 			clip.name = name;
 			s_clips[name] = clip;
