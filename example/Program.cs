@@ -107,7 +107,7 @@ public static class Program
 		return Time.time.ToString("0.00", CultureInfo.InvariantCulture);
 	}
 
-	/// <summary>Sets the joystick's axes or presses a button, and prints the input.</summary>
+	/// <summary>Sets the joystick's axes, presses a button or the key A, and prints the input.</summary>
 	static void Apply(string action)
 	{
 		Console.WriteLine("[" + Stamp() + "] input: " + action);
@@ -121,6 +121,7 @@ public static class Program
 		case "flyhead": Press("FlyHead"); break;
 		case "bugleg": Press("BugLeg"); break;
 		case "spinneret": Press("Spinneret"); break;
+		case "a": Input.PressKey(KeyCode.A); break;
 		default: Console.WriteLine("unknown input: " + action); break;
 		}
 	}

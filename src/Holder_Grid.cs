@@ -1,16 +1,20 @@
+using System.Collections.Generic;
 using UnityEngine;
 using SimpleAI.Navigation;
 using MyDataStorage;
 
 /// <summary>
 /// Sits beside the PathGridComponent (on the floor's parent) and answers MySingleton's cell questions through
-/// the PathGrid the ants plan on: cells run row by row (row = cell / columns, col = cell % columns),
-/// and a closed cell is a solid cell of that grid, so enemies route around blocks and bombs.
+/// the PathGrid the ants plan on: cells run row by row (row = cell / columns, col = cell % columns).
+/// A cell closed through it (a block, a bomb, a trap) is made solid in that grid, so enemies route
+/// around it, and is kept in its own record, which IfCellClose answers from: the cells that the
+/// instantiator makes solid for placement (where ants and the hero started) stay open to blasts.
 /// </summary>
 public class Holder_Grid : MonoBehaviour
 {
 	public PathGridComponent pathGridComponent;
 	private MySingleton mySingleton;
+	private HashSet<int> closedCells = new HashSet<int> ();
 
 	/// <summary>
 	/// Registers itself, and the path planner beside it when there is one, before any Start runs, so
@@ -77,17 +81,19 @@ public class Holder_Grid : MonoBehaviour
 
 	public void SetCellClose (int cell)
 	{
+		this.closedCells.Add (cell);
 		this.Grid.SetSolidity (cell, true);
 	}
 
 	public void SetCellOpen (int cell)
 	{
+		this.closedCells.Remove (cell);
 		this.Grid.SetSolidity (cell, false);
 	}
 
 	public bool IfCellClose (int cell)
 	{
-		return this.Grid.IsBlocked (cell);
+		return this.closedCells.Contains (cell);
 	}
 
 	public int GetCol (int cell)

@@ -339,67 +339,66 @@ public partial class Holder_Instantiator : MonoBehaviour {
 			exitPlaced = true;
 		}
 
-		// When the exit goes into a block, it uses the pass with i == 0 and index 0. The candy
-		// count in SweetsBlocksList[0] is then not handed out for blocks on that level.
+		// When the exit goes into a block, it takes the first shuffled block in the first pass; the
+		// sweets of every kind follow on the next blocks.
 		for (i = 0; i < count; i++) {
 			if (index < blockList.Count && !exitPlaced) {
 				blockList[index].GetComponent<Obstacle_Box>().SetItemOutput("ExitHole");
 				Debug.Log("blockList\t" + blockList[index].name);
 				exitPlaced = true;
 				index++;
-			} else {
-				switch (i) {
-				case 0:
-					while (levelInfo.SweetsBlocksList[0] > 0) {
-						if (index < blockList.Count) {
-							blockList[index].GetComponent<Obstacle_Box>().SetItemOutput(ChooseCandyType());
-							mySingleton.SweetsPickMax++;
-							levelInfo.SweetsBlocksList[0]--;
-							index++;
-						} else {
-							levelInfo.SweetsBlocksList[0] = 0;
-						}
+			}
+			switch (i) {
+			case 0:
+				while (levelInfo.SweetsBlocksList[0] > 0) {
+					if (index < blockList.Count) {
+						blockList[index].GetComponent<Obstacle_Box>().SetItemOutput(ChooseCandyType());
+						mySingleton.SweetsPickMax++;
+						levelInfo.SweetsBlocksList[0]--;
+						index++;
+					} else {
+						levelInfo.SweetsBlocksList[0] = 0;
 					}
-					break;
-				case 1:
-					while (levelInfo.SweetsBlocksList[1] > 0) {
-						if (index < blockList.Count) {
-							blockList[index].GetComponent<Obstacle_Box>().SetItemOutput(ChooseCookieType());
-							mySingleton.SweetsPickMax++;
-							levelInfo.SweetsBlocksList[1]--;
-							index++;
-						} else {
-							levelInfo.SweetsBlocksList[1] = 0;
-						}
-					}
-					break;
-				case 2:
-					while (levelInfo.SweetsBlocksList[2] > 0) {
-						if (index < blockList.Count) {
-							blockList[index].GetComponent<Obstacle_Box>().SetItemOutput(ChooseChocoType());
-							mySingleton.SweetsPickMax++;
-							levelInfo.SweetsBlocksList[2]--;
-							index++;
-						} else {
-							levelInfo.SweetsBlocksList[2] = 0;
-						}
-					}
-					break;
-				case 3:
-					while (levelInfo.SweetsBlocksList[3] > 0) {
-						if (index < blockList.Count) {
-							blockList[index].GetComponent<Obstacle_Box>().SetItemOutput(ChooseCakeType());
-							mySingleton.SweetsPickMax++;
-							levelInfo.SweetsBlocksList[3]--;
-							index++;
-						} else {
-							levelInfo.SweetsBlocksList[3] = 0;
-						}
-					}
-					break;
-				default:
-					break;
 				}
+				break;
+			case 1:
+				while (levelInfo.SweetsBlocksList[1] > 0) {
+					if (index < blockList.Count) {
+						blockList[index].GetComponent<Obstacle_Box>().SetItemOutput(ChooseCookieType());
+						mySingleton.SweetsPickMax++;
+						levelInfo.SweetsBlocksList[1]--;
+						index++;
+					} else {
+						levelInfo.SweetsBlocksList[1] = 0;
+					}
+				}
+				break;
+			case 2:
+				while (levelInfo.SweetsBlocksList[2] > 0) {
+					if (index < blockList.Count) {
+						blockList[index].GetComponent<Obstacle_Box>().SetItemOutput(ChooseChocoType());
+						mySingleton.SweetsPickMax++;
+						levelInfo.SweetsBlocksList[2]--;
+						index++;
+					} else {
+						levelInfo.SweetsBlocksList[2] = 0;
+					}
+				}
+				break;
+			case 3:
+				while (levelInfo.SweetsBlocksList[3] > 0) {
+					if (index < blockList.Count) {
+						blockList[index].GetComponent<Obstacle_Box>().SetItemOutput(ChooseCakeType());
+						mySingleton.SweetsPickMax++;
+						levelInfo.SweetsBlocksList[3]--;
+						index++;
+					} else {
+						levelInfo.SweetsBlocksList[3] = 0;
+					}
+				}
+				break;
+			default:
+				break;
 			}
 		}
 
@@ -423,59 +422,58 @@ public partial class Holder_Instantiator : MonoBehaviour {
 				Debug.Log("antList\t" + antList[index].name);
 				exitPlaced = true;
 				index++;
-			} else {
-				switch (i) {
-				case 0:
-					while (levelInfo.SweetsAntsList[0] > 0) {
-						if (index < antList.Count) {
-							antList[index].GetComponent<AI_UponDeath>().SetItemOutput(ChooseCandyType());
-							mySingleton.SweetsPickMax++;
-							levelInfo.SweetsAntsList[0]--;
-							index++;
-						} else {
-							levelInfo.SweetsAntsList[0] = 0;
-						}
+			}
+			switch (i) {
+			case 0:
+				while (levelInfo.SweetsAntsList[0] > 0) {
+					if (index < antList.Count) {
+						antList[index].GetComponent<AI_UponDeath>().SetItemOutput(ChooseCandyType());
+						mySingleton.SweetsPickMax++;
+						levelInfo.SweetsAntsList[0]--;
+						index++;
+					} else {
+						levelInfo.SweetsAntsList[0] = 0;
 					}
-					break;
-				case 1:
-					while (levelInfo.SweetsAntsList[1] > 0) {
-						if (index < antList.Count) {
-							antList[index].GetComponent<AI_UponDeath>().SetItemOutput(ChooseCookieType());
-							mySingleton.SweetsPickMax++;
-							levelInfo.SweetsAntsList[1]--;
-							index++;
-						} else {
-							levelInfo.SweetsAntsList[1] = 0;
-						}
-					}
-					break;
-				case 2:
-					while (levelInfo.SweetsAntsList[2] > 0) {
-						if (index < antList.Count) {
-							antList[index].GetComponent<AI_UponDeath>().SetItemOutput(ChooseChocoType());
-							mySingleton.SweetsPickMax++;
-							levelInfo.SweetsAntsList[2]--;
-							index++;
-						} else {
-							levelInfo.SweetsAntsList[2] = 0;
-						}
-					}
-					break;
-				case 3:
-					while (levelInfo.SweetsAntsList[3] > 0) {
-						if (index < antList.Count) {
-							antList[index].GetComponent<AI_UponDeath>().SetItemOutput(ChooseCakeType());
-							mySingleton.SweetsPickMax++;
-							levelInfo.SweetsAntsList[3]--;
-							index++;
-						} else {
-							levelInfo.SweetsAntsList[3] = 0;
-						}
-					}
-					break;
-				default:
-					break;
 				}
+				break;
+			case 1:
+				while (levelInfo.SweetsAntsList[1] > 0) {
+					if (index < antList.Count) {
+						antList[index].GetComponent<AI_UponDeath>().SetItemOutput(ChooseCookieType());
+						mySingleton.SweetsPickMax++;
+						levelInfo.SweetsAntsList[1]--;
+						index++;
+					} else {
+						levelInfo.SweetsAntsList[1] = 0;
+					}
+				}
+				break;
+			case 2:
+				while (levelInfo.SweetsAntsList[2] > 0) {
+					if (index < antList.Count) {
+						antList[index].GetComponent<AI_UponDeath>().SetItemOutput(ChooseChocoType());
+						mySingleton.SweetsPickMax++;
+						levelInfo.SweetsAntsList[2]--;
+						index++;
+					} else {
+						levelInfo.SweetsAntsList[2] = 0;
+					}
+				}
+				break;
+			case 3:
+				while (levelInfo.SweetsAntsList[3] > 0) {
+					if (index < antList.Count) {
+						antList[index].GetComponent<AI_UponDeath>().SetItemOutput(ChooseCakeType());
+						mySingleton.SweetsPickMax++;
+						levelInfo.SweetsAntsList[3]--;
+						index++;
+					} else {
+						levelInfo.SweetsAntsList[3] = 0;
+					}
+				}
+				break;
+			default:
+				break;
 			}
 		}
 

@@ -83,6 +83,9 @@ public partial class Holder_Instantiator : MonoBehaviour {
 		mySingleton.TrapBugLegMax = abilityData[3];
 		mySingleton.SpinneretMax = abilityData[4];
 		mySingleton.SpinneretDuration = abilityData[5];
+		// The HUD shows the saved totals from the start
+		mySingleton.SweetsAndDataUpdate();
+		mySingleton.RunTScoreUpdate();
 		
 		// The level code only adds to these, so each level starts them from nothing
 		mySingleton.EnemyCount = 0;

@@ -196,6 +196,7 @@ public class Player_Collider_Child : MonoBehaviour
 					break;
 				}
 			} else {
+				this.playerControl.OffOdor ();
 				break;
 			}
 		}

@@ -90,9 +90,9 @@ public class UI_Label_Finder : MonoBehaviour {
 		
 		int numlevel = dataList[11];
 
-		// Levels are grouped 13 to a world, using the 1-based level number. For example, numlevel
-		// 14 gives 15 / 13 = 1, so the label reads "Level : 2-2".
-		int div = (numlevel+1) / 13;
+		// Levels are grouped 13 to a world, numlevel counting from 0. For example, numlevel 14
+		// gives 14 / 13 = 1, so the label reads "Level : 2-2", and numlevel 12 reads "Level : 1-13".
+		int div = numlevel / 13;
 
 		uiLabelCrtLvl.text = "Level : " + (div + 1) + "-" + ((numlevel+1) - (div*13));
 

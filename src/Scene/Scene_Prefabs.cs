@@ -271,6 +271,10 @@ public static partial class Scene_Prefabs
 		Clips(animationGO, 2f, true, "idle1", "idle2", "idle3");
 		Clips(animationGO, 1f, true, "walk1", "walk2", "walk3", "chase");
 		Clips(animationGO, 1f, false, "prepare", "ability", "cease", "startle");
+		// A bullet charges once "prepare" ends, and aims for AI_Ability.abilityYield (2 s) first.
+		if (enemy.ability == AntAbility.bulletFire) {
+			animationGO.GetComponent<Animation>()["prepare"].clip.length = 2f;
+		}
 		// Under 2.9 s, so the death blast and the dropped sweets come before the despawn.
 		Clips(animationGO, 1.5f, false, "death1", "death2", "death3");
 		Renderer mesh = Mesh(animationGO, "mesh", true);

@@ -78,6 +78,9 @@ public static partial class Scene_Prefabs
 		Clips(arrow, 1f, false, "spawn");
 		Clips(arrow, 1.5f, false, "flew up");
 		Clips(arrow, 2f, true, "idle");
+		// "spawn" plays by itself when the pointer is spawned; its end starts the loop.
+		Animation animation = arrow.GetComponent<Animation>();
+		animation.clip = animation["spawn"].clip;
 		Mesh(arrow, "mesh");
 		arrow.AddComponent<Props_Anim_Control>();
 	}

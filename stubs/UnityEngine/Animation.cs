@@ -119,6 +119,14 @@ namespace UnityEngine
 	public sealed class Animation : Behaviour
 	{
 		internal readonly List<AnimationState> states = new List<AnimationState>();
+		// The default clip: played when the object becomes active, if playAutomatically.
+		public AnimationClip clip;
+		public bool playAutomatically = true;
+
+		internal override void Activated()
+		{
+			if (playAutomatically && clip != null) Play(clip.name);
+		}
 
 		public AnimationState this[string name]
 		{

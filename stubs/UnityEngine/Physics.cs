@@ -1,8 +1,8 @@
 // Stand-in for UnityEngine's Physics: plain box physics. Each fixed step, overlapping enabled
 // colliders on active objects send OnTriggerEnter/Stay/Exit (when either is a trigger) or
 // OnCollisionEnter (both solid) to the scripts of both objects. As in Unity a pair needs a
-// Rigidbody (or, for triggers, a CharacterController) on one side; colliders of one object or of an
-// object and its ancestors never touch; Physics.IgnoreCollision pairs are left out. A collider
+// Rigidbody (or, for triggers, a CharacterController) on one side; colliders of one object, of an
+// object and its ancestors, or of one Rigidbody never touch; Physics.IgnoreCollision pairs are left out. A collider
 // that is disabled or deactivated while touching leaves without OnTriggerExit, as in Unity.
 using System;
 using System.Collections.Generic;
@@ -94,7 +94,7 @@ namespace UnityEngine
 					bool trigger = p.isTrigger || q.isTrigger;
 					if (!trigger && !p.hasBody && !q.hasBody) continue;
 					(int, int) key = Key(p, q);
-					if (ignored.Contains(key) || Related(p, q)) continue;
+					if (ignored.Contains(key) || Related(p, q) || (p.hasBody && ReferenceEquals(p.attachedRigidbody, q.attachedRigidbody))) continue;
 					if (contacts.TryGetValue(key, out Contact old) && old.trigger == trigger)
 					{
 						nextContacts[key] = old;

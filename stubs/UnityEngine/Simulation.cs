@@ -111,6 +111,7 @@ namespace UnityEngine
 			animations.Clear();
 			cameras.Clear();
 			Physics.ResetWorld();
+			Input.pressFrame = -1;
 			Random.ResetSeed();
 			now = 0;
 			frameCount = 0;

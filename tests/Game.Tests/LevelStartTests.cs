@@ -55,12 +55,12 @@ public class LevelStartTests
 		Assert.Equal(new[] { ants, ants, ants }, new[] { ms.EnemyCount, ms.EnemyNumRef, ms.EnemyCap });
 		Assert.Equal("0 / " + ants, Play.Label("Ants Label"));
 
-		// Sweets {1, 1} in blocks (the exit takes the candy's turn), {1} in ants, {1} on the floor.
-		Assert.Equal(new[] { "Cookie", "ExitHole" }, Hidden<Obstacle_Box>(b => b.itemOutput));
+		// Sweets {1, 1} in blocks beside the exit, {1} in ants, {1} on the floor.
+		Assert.Equal(new[] { "Candy", "Cookie", "ExitHole" }, Hidden<Obstacle_Box>(b => b.itemOutput));
 		Assert.Equal(new[] { "Candy" }, Hidden<AI_UponDeath>(a => a.itemOutput));
 		Assert.Single(Play.Spawned("Candy 1"));
 		Assert.Empty(Play.Spawned("ExitHole"));
-		Assert.Equal(3, ms.SweetsPickMax);
+		Assert.Equal(4, ms.SweetsPickMax);
 	}
 
 	[Fact]
