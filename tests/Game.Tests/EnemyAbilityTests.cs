@@ -99,7 +99,9 @@ public class EnemyAbilityTests
 		PlaceOnLevel1("Pharaoh");
 		Assert.True(Play.RunUntil(() => Summoner() != null, 30f));
 		ants = Enemy.Ants().Count;
-		Enemy.Blast(Summoner().position);
+		// A blast reaches the summoner once it starts to rise out of the ground.
+		Assert.True(Play.RunUntil(() => Summoner().position.y > -1f, 2f));
+		Play.Blast(Summoner().position);
 		Play.Run(8f);
 		Assert.Null(Summoner());
 		Assert.Equal(ants, Enemy.Ants().Count);
@@ -123,7 +125,7 @@ public class EnemyAbilityTests
 		Assert.True(Play.RunUntil(() => master.aiAbility.bombsEaten == 1, 3f));
 		Assert.False(bomb.gameObject.activeSelf);
 		for (int i = 0; i < 4; i++) {
-			Enemy.Blast(master.transform.position);
+			Play.Blast(master.transform.position);
 			Play.Run(1.1f);
 		}
 		Assert.True(Play.RunUntil(() => Play.Spawned("Explosion Collada Hor Ant").Count > 0, 3f));

@@ -92,14 +92,17 @@ public class EnemyTests
 		Play.Run(1f);
 		AI_Locomotion big = Enemy.Place("BigHead", 5, 7, 90);
 		Play.Run(5f);
-		Enemy.Blast(big.transform.position);
+		Play.Blast(big.transform.position);
+		Play.Run(0.1f);
 		Assert.Equal(3, big.life);
-		Enemy.Blast(big.transform.position);
+		Play.Blast(big.transform.position);
+		Play.Run(0.1f);
 		Assert.Equal(3, big.life);
 
 		AI_Locomotion black = Enemy.Ants().Where(a => a.name == "Black(Clone)").OrderBy(a => a.transform.position.z).First();
 		int count = Enemy.Singleton.EnemyCount;
-		Enemy.Blast(black.transform.position);
+		Play.Blast(black.transform.position);
+		Play.Run(0.1f);
 		Assert.Equal(0, black.life);
 		Assert.True(Play.RunUntil(() => !black.gameObject.activeSelf, 4f));
 		Assert.Equal(count - 1, Enemy.Singleton.EnemyCount);
@@ -145,13 +148,14 @@ public class EnemyTests
 		Assert.True(Play.RunUntil(() => !cutter.isOnTrap, 2.5f));
 
 		AI_Locomotion big = Enemy.Webbed("BigHead");
-		Enemy.Blast(big.transform.position);
+		Play.Blast(big.transform.position);
+		Play.Run(0.1f);
 		Assert.False(big.isOnTrap);
 		Assert.Equal(2, big.life);
 	}
 }
 
-// Helpers for the enemy tests: place ants, bombs, blasts, splats and webs on level cells.
+// Helpers for the enemy tests: place ants, splats and webs on level cells.
 static class Enemy
 {
 	public static MySingleton Singleton { get { return new MySingleton(); } }
@@ -173,16 +177,6 @@ static class Enemy
 			new Vector3(col + 0.5f, 0f, row + 0.5f), Quaternion.Euler(0f, yaw, 0f));
 		Singleton.EnemyCount++;
 		return ant.GetComponent<AI_Locomotion>();
-	}
-
-	/// <summary>Sets off a fly-head bomb on the cell of position and runs a few frames.</summary>
-	public static void Blast(Vector3 position)
-	{
-		Vector3 cell = Grid().GetNearestCellCenter(position);
-		Transform bomb = Play.Put("Objects", "ProtoType Fly", (int)cell.z, (int)cell.x);
-		Play.Run(0.04f);
-		bomb.GetComponent<Item_Bomb_FlyHead>().AutoExplode();
-		Play.Run(0.1f);
 	}
 
 	public static void Splat(Vector3 position, SplatType type)

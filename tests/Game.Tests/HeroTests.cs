@@ -167,12 +167,17 @@ public class HeroTests : IDisposable
 	{
 		Begin();
 		Splat(SplatType.deadly, 1.5f, 7.5f);
+		UILabel odor = UnityEngine.Object.FindObjectsOfType<UILabel>().First(l => l.name == "Odor Label");
+		UIFillProgressBar bar = odor.transform.parent.GetComponent<UIFillProgressBar>();
 		Walk(0f, -1f, 1f);
-		Play.Run(1f);
-		Assert.Equal("1", Play.Label("Odor Label"));
+		Assert.True(Play.RunUntil(() => odor.text == "1", 1f));
+		Assert.Equal(Color.green, odor.color);
+		Assert.Equal(1f, bar.ValueF);
+		Assert.True(Play.RunUntil(() => odor.color.Equals(Color.yellow), 0.6f));
 		Walk(0f, 1f, 1f);
 		Play.Run(2f);
-		Assert.Equal("", Play.Label("Odor Label"));
+		Assert.Equal("", odor.text);
+		Assert.Equal(0f, bar.ValueF);
 		Walk(0f, -1f, 1f);
 		Assert.True(Play.RunUntil(() => Game.IsHeroDead, 3f));
 		Play.Run(0.1f);
@@ -250,9 +255,13 @@ public class HeroTests : IDisposable
 		Walk(0f, -1f, 0.5f);
 		Walk(1f, 0f, 1f);
 		Play.Stick(0f, 1f);
-		Assert.True(Play.RunUntil(() => events.Contains("finished"), 15f));
+		Assert.True(Play.RunUntil(() => events.Contains("score"), 15f));
+		string clock = Play.Label("Time Label");
+		Assert.True(Play.RunUntil(() => events.Contains("finished"), 10f));
+		Assert.Equal(clock, Play.Label("Time Label"));
 		Assert.Equal(new[] { "score", "finished" }, events.Skip(5));
 		Assert.Single(Play.Spawned("Fireworks 3"));
+		Assert.Empty(Play.Spawned("Pointer"));
 		Assert.Equal(0, Game.SweetsPickCount);
 		Assert.False(Game.IsHeroDead);
 	}

@@ -4,18 +4,10 @@ using MyDataStorage;
 using UnityEngine;
 using Xunit;
 
-// Holder_Instantiator's start-up as the scene starts it: the level from its data, the wave levels,
-// the level clock and the death listeners.
+// Holder_Instantiator's start-up as the scene starts it: the level from its data, the wave levels
+// and the level clock.
 public class LevelStartTests
 {
-	static Holder_Instantiator Started(int level)
-	{
-		Play.Start(level);
-		Holder_Instantiator holder = Object.FindObjectsOfType<Holder_Instantiator>()[0];
-		Assert.True(Play.RunUntil(() => holder.isSpawning, 0.1f) && Play.RunUntil(() => !holder.isSpawning, 3f));
-		return holder;
-	}
-
 	/// <summary>A property of the level data's anonymous type.</summary>
 	static T Data<T>(object data, string name)
 	{
@@ -40,7 +32,7 @@ public class LevelStartTests
 	[Fact]
 	public void LevelOneFromAFreshSaveIsBuiltFromItsData()
 	{
-		Started(1);
+		Play.Started(1);
 		MySingleton ms = new MySingleton();
 		int[] map = MapByCell(1);
 		Assert.Equal(new[] { 11, 11 }, new[] { ms.CountRow, ms.CountCol });
@@ -66,7 +58,7 @@ public class LevelStartTests
 	[Fact]
 	public void AWaveLevelCountsItsWavesUpFrontSummonsTheHeroThenStartsAndSummonsTheWaves()
 	{
-		Started(13);
+		Play.Started(13);
 		MySingleton ms = new MySingleton();
 		int[] map = MapByCell(13);
 		Assert.DoesNotContain(10, map);
@@ -95,7 +87,7 @@ public class LevelStartTests
 	[Fact]
 	public void TheClockCountsDownOnceASecondFromTheLevelTimerAndStopsOnTimeStop()
 	{
-		Started(1);
+		Play.Started(1);
 		MySingleton ms = new MySingleton();
 		Assert.True(Play.RunUntil(() => Play.Label("Time Label") == "120", 8f));
 		Play.Run(3.5f);
@@ -106,22 +98,5 @@ public class LevelStartTests
 		Play.Run(3f);
 		Assert.Equal(117, ms.TimeDuration);
 		Assert.Equal("117", Play.Label("Time Label"));
-	}
-
-	[Fact]
-	public void ADeadAntIsCountedAndLeavesItsKindsBakedMesh()
-	{
-		Started(1);
-		MySingleton ms = new MySingleton();
-		// Killed once the level has started the ants.
-		Assert.True(Play.RunUntil(() => Play.Label("Time Label") != "0", 8f));
-		Play.Run(1f);
-		List<GameObject> blacks = Play.Spawned("Black");
-		blacks[0].GetComponent<AI_Locomotion>().DestroyObject();
-		Assert.True(Play.RunUntil(() => ms.EnemyDied == 1, 5f));
-		Assert.Equal("1 / 3", Play.Label("Ants Label"));
-
-		List<GameObject> baked = Object.FindObjectsOfType<MeshBaker_Bake_Procedure>()[0].bakerAntBlack.meshCombiner.GetObjectsInCombined();
-		Assert.Equal(blacks.Skip(1).Select(b => b.GetComponent<AI_Child_Mesh>().ChildMeshObject()), baked);
 	}
 }

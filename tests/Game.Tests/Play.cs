@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using MyDataStorage;
 using UnityEngine;
+using Xunit;
 
 // The tests' host: loads the game scene the way the example does, on a fresh save folder, and feeds the
 // virtual controls. Shared by every test that plays through the scene.
@@ -37,6 +38,15 @@ public static class Play
 				Enumerable.Repeat(0, 78).ToList(), Enumerable.Repeat(0, 78).ToList());
 		}
 		Scene_Game.Load();
+	}
+
+	/// <summary>Starts the level and runs until SpawnLevel has spawned it.</summary>
+	public static MySingleton Started(int level)
+	{
+		Start(level);
+		Holder_Instantiator holder = UnityEngine.Object.FindObjectsOfType<Holder_Instantiator>()[0];
+		Assert.True(RunUntil(() => holder.isSpawning, 0.1f) && RunUntil(() => !holder.isSpawning, 3f));
+		return new MySingleton();
 	}
 
 	public static void Run(float seconds)
@@ -80,6 +90,13 @@ public static class Play
 	{
 		Transform original = PoolManager.Pools[pool].prefabs[prefab];
 		return PoolManager.Pools[pool].Spawn(original, new Vector3(col + 0.5f, 0f, row + 0.5f), original.rotation);
+	}
+
+	/// <summary>A fly-head blast (both arms) centred on the cell of the position, as a bomb lays it.</summary>
+	public static void Blast(Vector3 position)
+	{
+		Put("Objects", "Explosion Collada Hor Hero", (int)position.z, (int)position.x);
+		Put("Objects", "Explosion Collada Ver Hero", (int)position.z, (int)position.x);
 	}
 
 	/// <summary>The active spawned copies of a prefab ("Black(Clone)" for "Black").</summary>

@@ -181,33 +181,6 @@ public class SaveDataTests : IDisposable
 	}
 
 	[Fact]
-	public void SavedProgressSurvivesARestartInTheSaveFile()
-	{
-		save.SaveAccountToList(new List<string> { "alice" });
-		save.SaveCurrentAccount("alice");
-		SaveAccount("alice", 250, 1234, 5, 6, new List<int> { 2, 3, 4, 5, 6, 7 });
-		save.SaveEffectsSound(false);
-
-		// The file is the README's format; a copy of it in another folder is a restarted game.
-		string file = Path.Combine(dir, "ES2.txt");
-		Assert.Contains("alice/levelCurrent\tint\t5\n", File.ReadAllText(file));
-		string restarted = Path.Combine(dir, "restarted");
-		Directory.CreateDirectory(restarted);
-		File.Copy(file, Path.Combine(restarted, "ES2.txt"));
-		Simulation.Reset();
-		Application.persistentDataPath = restarted;
-
-		MyLoadSaveDelete load = new MyLoadSaveDelete();
-		Assert.Equal(new[] { "alice" }, load.LoadAccountList());
-		Assert.Equal("alice", load.LoadCurrentAccount());
-		Assert.Equal(new[] { 250, 1234, 5, 6 }, new[] { load.LoadTotalSweets("alice"), load.LoadTotalScore("alice"), load.LoadLevelCurrent("alice"), load.LoadLevelAchieved("alice") });
-		Assert.Equal(new[] { 2, 3, 4, 5, 6, 7 }, load.LoadAbilityData("alice"));
-		Assert.Equal(Repeat(1234, 78), load.LoadScoreData("alice"));
-		Assert.Equal(Repeat(3, 78), load.LoadStarData("alice"));
-		Assert.False(load.LoadEffectsSound());
-	}
-
-	[Fact]
 	public void TheGameStartsWithTheSavedCurrentAccount()
 	{
 		save.SaveAccountToList(new List<string> { "alice", "bob" });

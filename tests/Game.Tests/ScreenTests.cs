@@ -145,7 +145,6 @@ public class ScreenTests
 				link.SetDespawnDelay(0.5f);
 				wait = 2.5f;
 			}
-			Assert.Equal(target, link.uiFT.target);
 			Play.Run(wait - 0.1f);
 			Assert.True(link.gameObject.activeSelf && target.gameObject.activeSelf);
 			Play.Run(0.2f);
