@@ -32,10 +32,6 @@ public static class Scene_Game
 		Holder_Instantiator instantiator = holder.AddComponent<Holder_Instantiator>();
 		instantiator.meshBakerProcedure = meshBaker;
 		instantiator.uiFPBar = odorBar;
-		instantiator.candyBlock = instantiator.candyAnt = "Candy 1";
-		instantiator.cakeBlock = instantiator.cakeAnt = "Cake 1";
-		instantiator.chocoBlock = instantiator.chocoAnt = "Choco 1";
-		instantiator.cookieBlock = instantiator.cookieAnt = "Cookie 1";
 
 		foreach (GameObject root in roots) {
 			root.SetActive(true);

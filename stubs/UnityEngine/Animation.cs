@@ -9,7 +9,7 @@ namespace UnityEngine
 {
 	// Loop loops; Once stops at the end.
 	public enum WrapMode { Once, Loop }
-	public enum AnimationBlendMode { Blend, Additive }
+	public enum AnimationBlendMode { Additive }
 
 	public sealed class AnimationEvent
 	{

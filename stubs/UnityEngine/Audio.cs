@@ -7,8 +7,6 @@ namespace UnityEngine
 	public sealed class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f;
-		public float pitch = 1f;
 		public bool loop;
 		public float minDistance = 1f;
 

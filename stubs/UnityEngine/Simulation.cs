@@ -82,9 +82,9 @@ namespace UnityEngine
 			}
 		}
 
-		// Unloads the world: live scripts get OnDisable and OnDestroy (exceptions there are ignored,
-		// the world is being thrown away), then every object counts as destroyed, time and frame go
-		// back to 0 and all registries, coroutines and physics state are cleared.
+		// Unloads the world: live scripts get OnDisable and OnDestroy, then every object counts as
+		// destroyed, time and frame go back to 0 and all registries, coroutines and physics state are
+		// cleared.
 		public static void Reset()
 		{
 			GameObject[] all = gameObjects.ToArray();
@@ -94,7 +94,7 @@ namespace UnityEngine
 				{
 					if (c is MonoBehaviour b && !b.destroyed)
 					{
-						try { b.Destroying(); } catch (Exception) { }
+						b.Destroying();
 					}
 				}
 			}

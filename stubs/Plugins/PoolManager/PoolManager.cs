@@ -77,22 +77,13 @@ public class SpawnPool : MonoBehaviour
 	}
 
 	/// <summary>Broadcasts OnDespawned, deactivates the instance and parks it under the group for
-	/// reuse. An instance of another pool is handed to that pool.</summary>
+	/// reuse.</summary>
 	public void Despawn(Transform inst)
 	{
-		if (despawned.Contains(inst)) return;
-		if (!prefabOf.ContainsKey(inst)) {
-			foreach (SpawnPool pool in PoolManager.Pools.Values) {
-				if (pool != this && pool.IsSpawned(inst)) {
-					pool.Despawn(inst);
-					return;
-				}
-			}
-		}
 		inst.BroadcastMessage("OnDespawned", SendMessageOptions.DontRequireReceiver);
 		inst.gameObject.SetActive(false);
 		inst.parent = transform;
-		if (prefabOf.ContainsKey(inst)) despawned.Add(inst);
+		despawned.Add(inst);
 	}
 
 	/// <summary>True for an instance this pool spawned and that is not despawned.</summary>

@@ -1,6 +1,6 @@
 // Stand-in for the sound manager package's SoundManager: the asset-store package is not available
 // here. A device that plays nothing: clips are named placeholders, and every play hands back a live
-// AudioSource set up as asked (clip, volume, pitch, loop, position) so the game can adjust it.
+// AudioSource set up as asked (clip, loop, position) so the game can adjust it.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -34,7 +34,7 @@ public static class SoundManager
 		AudioSource source = s_oneShots[s_next];
 		if (source == null) s_oneShots[s_next] = source = new GameObject("SoundManager SFX").AddComponent<AudioSource>();
 		source.transform.position = position;
-		return Play(source, clip, false, volume, pitch);
+		return Play(source, clip, false);
 	}
 
 	public static AudioSource PlaySFX(AudioClip clip)
@@ -47,7 +47,7 @@ public static class SoundManager
 	{
 		AudioSource source = target.GetComponent<AudioSource>();
 		if (source == null) source = target.AddComponent<AudioSource>();
-		return Play(source, clip, loop, volume, pitch);
+		return Play(source, clip, loop);
 	}
 
 	/// <summary>Would cap overlapping plays per capName; nothing is heard, so it plays like PlaySFX.</summary>
@@ -62,12 +62,10 @@ public static class SoundManager
 		foreach (AudioSource source in target.GetComponents<AudioSource>()) source.Stop();
 	}
 
-	private static AudioSource Play(AudioSource source, AudioClip clip, bool loop, float volume, float pitch)
+	private static AudioSource Play(AudioSource source, AudioClip clip, bool loop)
 	{
 		source.clip = clip;
 		source.loop = loop;
-		source.volume = volume;
-		source.pitch = pitch;
 		source.Play();
 		return source;
 	}
