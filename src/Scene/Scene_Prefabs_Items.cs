@@ -53,8 +53,7 @@ public static partial class Scene_Prefabs
 	#endregion
 
 	#region Items
-	// The sweets, named as Holder_Instantiator's Choose*Type and the scene's candyBlock... fields
-	// name them.
+	// The sweets, named as Holder_Instantiator's Choose*Type name them.
 	static readonly string[] SweetNames = { "Candy 1", "Cookie 1", "Choco 1", "Cake 1" };
 	static readonly ItemType[] SweetTypes = { ItemType.candy, ItemType.cookie, ItemType.choco, ItemType.cake };
 

@@ -42,12 +42,14 @@ public class EnemyAbilityTests
 		Assert.True(Play.RunUntil(() => shaken, 2f));
 
 		// Two soft blocks in the line: the charge breaks the first and stops, sparing the one behind and the hero.
-		BulletWindingUpAtTheHero();
+		bullet = BulletWindingUpAtTheHero();
 		Transform first = Play.Put("Blocks", "Soft Block Grass 1", 7, 4);
 		Transform behind = Play.Put("Blocks", "Soft Block Grass 1", 7, 3);
 		Assert.True(Play.RunUntil(() => !first.gameObject.activeSelf, 3f));
 		Play.Run(2f);
 		Assert.True(behind.gameObject.activeSelf);
+		// Its aim is over before the charge, so nothing pulls it back to where it aimed from.
+		Assert.InRange(bullet.transform.position.x, 5f, 6f);
 		Assert.True(Play.Hero().transform.Find("HeroCollider").collider.enabled);
 	}
 
@@ -165,5 +167,9 @@ public class EnemyAbilityTests
 		Assert.True(Play.RunUntil(() => black.isOnTrap, 2f));
 		// A web lasts 5 s at web level 1; the cutter frees the ant well before.
 		Assert.True(Play.RunUntil(() => !black.isOnTrap, 4f));
+
+		// With nothing to cut, its turns past the cool-down never put its own sensor on itself.
+		PlaceOnLevel1("LeafCutter");
+		Assert.False(Play.RunUntil(() => Play.Spawned("Leaf Slash").Count > 0, 35f));
 	}
 }

@@ -178,6 +178,7 @@ public class HeroTests : IDisposable
 		Play.Run(2f);
 		Assert.Equal("", odor.text);
 		Assert.Equal(0f, bar.ValueF);
+		Assert.Equal("walk1", Play.Hero().GetComponent<Player_Control>().animationWalk);
 		Walk(0f, -1f, 1f);
 		Assert.True(Play.RunUntil(() => Game.IsHeroDead, 3f));
 		Play.Run(0.1f);

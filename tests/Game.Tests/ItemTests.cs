@@ -183,6 +183,10 @@ public class ItemTests
 		Play.Run(0.6f);
 		Assert.Single(Play.Spawned("Pointer"));
 		Assert.Single(Play.Spawned("Hole Aura"));
+		// The pointer plays its spawn clip by itself, then loops idle on the Particles layer.
+		Transform arrow = Play.Spawned("Pointer")[0].transform.Find("FBX_Pointer 1");
+		Assert.True(Play.RunUntil(() => arrow.animation.IsPlaying("idle"), 1f));
+		Assert.Equal(LayerMask.NameToLayer("Particles"), arrow.gameObject.layer);
 	}
 
 	[Fact]
@@ -208,6 +212,12 @@ public class ItemTests
 		Play.Run(0.6f);
 		Assert.Null(Active<Obstacle_Box>(7, 4));
 		Assert.NotNull(Active<Obstacle_Box>(7, 5));
+
+		// Column 9 passes cells 53 and 86, where two ants started, once they have walked off.
+		Assert.True(Play.RunUntil(() => Active<AI_Locomotion>(4, 9) == null && Active<AI_Locomotion>(7, 9) == null, 10f));
+		Play.Blast(At(6, 9));
+		Play.Run(0.1f);
+		Assert.Equal(7f, Play.Spawned("Explosion Collada Ver Hero").Single(g => g.transform.position.x == 9.5f).transform.localScale.z);
 	}
 
 	[Fact]

@@ -11,9 +11,9 @@ using Xunit;
 // virtual controls. Shared by every test that plays through the scene.
 public static class Play
 {
-	/// <summary>A fresh world and save folder; saves account "tae" at the level and ability levels given
-	/// (six: boots, fly-head bombs, bomb range, bug-leg mines, spinnerets, web duration), then loads the scene.</summary>
-	public static void Start(int level = 1, int[] abilities = null, int seed = 1)
+	/// <summary>A fresh world and save folder; saves account "tae" at the level, ability levels (six: boots,
+	/// fly-head bombs, bomb range, bug-leg mines, spinnerets, web duration) and totals given, then loads the scene.</summary>
+	public static void Start(int level = 1, int[] abilities = null, int seed = 1, int sweets = 0, int score = 0)
 	{
 		Simulation.Reset();
 		// MySingleton's events are static: the pooled ants of an earlier test's world never got their
@@ -31,10 +31,10 @@ public static class Play
 		}
 		Directory.CreateDirectory(dir);
 		Application.persistentDataPath = dir;
-		if (level != 1 || abilities != null) {
+		if (level != 1 || abilities != null || sweets != 0 || score != 0) {
 			MyLoadSaveDelete save = new MyLoadSaveDelete();
 			save.SaveCurrentAccount("tae");
-			save.SaveOldAccountData("tae", 0, 0, level, level, (abilities ?? new[] { 1, 1, 1, 1, 1, 1 }).ToList(),
+			save.SaveOldAccountData("tae", sweets, score, level, level, (abilities ?? new[] { 1, 1, 1, 1, 1, 1 }).ToList(),
 				Enumerable.Repeat(0, 78).ToList(), Enumerable.Repeat(0, 78).ToList());
 		}
 		Scene_Game.Load();

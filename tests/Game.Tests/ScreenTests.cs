@@ -75,6 +75,21 @@ public class ScreenTests
 		Assert.Equal(("800 P", "0 P", true, 1), (f.uiLabelNScore.text, f.uiLabelDScore.text, f.pointsBarrier.activeSelf, f.highScoreTxtFx.PlayCount));
 	}
 
+
+	[Fact]
+	public void ResultsLevelLabelNamesEveryThirteenthLevelTheLastOfItsStage()
+	{
+		Play.Start();
+		GameObject panel = Object.FindObjectsOfType<Camera>().First(c => c.name == "UI Camera").transform.Find("Panel Results").gameObject;
+		panel.SetActive(true);
+		UI_Label_Finder f = panel.GetComponent<UI_Label_Finder>();
+		List<string> labels = new List<string>();
+		foreach (int numlevel in new[] { 12, 77 }) {
+			Send(f, "ScoreUpdate", new List<int> { 0, 0, 0, 60, 60, 600, 1000, 1000, 1000, 800, 1000, numlevel });
+			labels.Add(f.uiLabelCrtLvl.text);
+		}
+		Assert.Equal(new[] { "Level : 1-13", "Level : 6-13" }, labels);
+	}
 	[Fact]
 	public void PanelFadeTurnsCollidersOffFirstAndBackOnLastAndANewFadeStopsTheRunningOne()
 	{
