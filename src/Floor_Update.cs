@@ -36,9 +36,7 @@ public class Floor_Update : MonoBehaviour
     void Awake()
     {
         this.randomBorders = new List<int>();
-        // Reads myTransform.parent before myTransform is assigned below, so myTransform must
-        // already be set in the inspector.
-        this.pathGrid      = myTransform.parent.GetComponent<PathGridComponent>();
+        this.pathGrid      = this.transform.parent.GetComponent<PathGridComponent>();
         this.myTransform   = this.transform;
         CheckBorders();
     }

@@ -198,7 +198,7 @@ public class Props_Random_Movement : MonoBehaviour
 			else
 			{
 				// 如果太左邊
-				if(myTransform.position.x <= -myParent.localScale.z/3)
+				if(myTransform.position.x <= -myParent.localScale.x/3)
 					MeshRender(false);
 			
 				// 如果太右邊
@@ -315,7 +315,7 @@ public class Props_Random_Movement : MonoBehaviour
 		else
 		return new Vector3(Random.Range(-myParent.localScale.x/2, myParent.localScale.x/2), 
 			Random.Range(0.125f, myParent.localScale.y + 3), 
-			Random.Range(-myParent.localScale.z/2, myParent.localScale.z));
+			Random.Range(-myParent.localScale.z/2, myParent.localScale.z/2));
 	}
 
 	int ResetSec()

@@ -60,8 +60,8 @@ public class UI_EB_Progress_Fill : MonoBehaviour
 			// back to zero.
 			if(mySingleton.TrapBugLegMax > 2) uiFPB.valueMax = mySingleton.TrapBugLegMax-1;
 			else uiFPB.valueMax = 1;
-			// weaponMax keeps the raw max minus one, so with a max of 1 it is 0 and the division
-			// in OutputValue has a zero divisor.
+			// weaponMax keeps the raw max minus one, so with a max of 1 it is 0 and OutputValue
+			// shows an empty bar.
 			weaponMax = mySingleton.TrapBugLegMax-1;
 			weaponCount = mySingleton.BugLegPlanted;
 			
@@ -85,7 +85,7 @@ public class UI_EB_Progress_Fill : MonoBehaviour
 	void OutputValue()
 	{
 		// Fill is the remaining fraction: max 4, planted 1 gives 0.75 and a label of 3.
-		uiFPB.ValueF = 1f-weaponCount/weaponMax;
+		uiFPB.ValueF = weaponMax > 0 ? 1f-weaponCount/weaponMax : 0f;
 		uiLabel.text = (weaponMax-weaponCount).ToString();
 		if(weaponMax-weaponCount != 0f) uiLabel.color = Color.green;
 		else  uiLabel.color = Color.red;

@@ -123,6 +123,7 @@ public class UI_Label_Update : MonoBehaviour {
 
 		EventDeActivateBaseOnUIType();
 		StopAllCoroutines();
+		StopBlinking();
 
 	}
 

@@ -25,6 +25,7 @@ public class UI_Sprite_Rotation : MonoBehaviour {
 		myTransform = transform;
 		myTransform.rotation = Quaternion.identity;
 		StopAllCoroutines();
+		StartCoroutine("SpinSprite");
 	}
 	// Use this for initialization
 	void Start () {
@@ -32,8 +33,6 @@ public class UI_Sprite_Rotation : MonoBehaviour {
 		// Spin speed starts from rest and builds up by rotAccel each fixed update until it reaches
 		// damp.
 		damping = 0;
-
-		StartCoroutine("SpinSprite");
 	}
 
 	IEnumerator SpinSprite(){
@@ -66,7 +65,7 @@ public class UI_Sprite_Rotation : MonoBehaviour {
 
 			yield return new WaitForFixedUpdate();
 
-			} else if (moveType == MoveType.none && target != null && uiSprite != null){
+			} else if (moveType == MoveType.aim && target != null && uiSprite != null){
 
 				if (uiSprite.enabled){
 

@@ -191,15 +191,28 @@ public class ScreenTests
 		z = go.transform.eulerAngles.z;
 		Simulation.Advance(1f);
 		Assert.Equal((0f, z), (spin.damping, go.transform.eulerAngles.z));
+		// Hidden and shown again, it spins up again.
+		sprite.enabled = true;
+		go.SetActive(false);
+		go.SetActive(true);
+		Simulation.Advance(0.2f);
+		Assert.InRange(spin.damping, 0.9f, 1.2f);
 
 		GameObject arrow = Inactive("Arrow");
 		UI_Sprite_Rotation aim = arrow.AddComponent<UI_Sprite_Rotation>();
 		aim.uiSprite = arrow.AddComponent<UISprite>();
 		aim.target = new GameObject("Target").transform;
 		aim.target.position = new Vector3(3, 0, -1);
+		aim.moveType = MoveType.aim;
 		arrow.SetActive(true);
 		Simulation.Step();
 		Near(Vector3.right, arrow.transform.forward);
+		// With no move type it stays as it is.
+		aim.moveType = MoveType.none;
+		arrow.SetActive(false);
+		arrow.SetActive(true);
+		Simulation.Step();
+		Near(Vector3.forward, arrow.transform.forward);
 	}
 
 	[Fact]
@@ -225,6 +238,14 @@ public class ScreenTests
 			Simulation.Step();
 			Assert.Equal((shown, shown), (flare.enabled, mover.myMesh1.enabled));
 		}
+
+		// The main prop wanders within half its parent's area about the parent's origin.
+		area.transform.localScale = new Vector3(100, 2, 100);
+		fly.transform.position = new Vector3(0, 2, 0);
+		mover.isMain = true;
+		float far = 0f;
+		Play.RunUntil(() => { far = Mathf.Max(far, fly.transform.position.z); return false; }, 200f);
+		Assert.InRange(far, 0f, 50f);
 	}
 
 	[Fact]
