@@ -74,6 +74,12 @@ public class Item_Bomb_FlyHead : MonoBehaviour
 		
 		if(prefabName != null)
 		{
+			// A restarted countdown replaces the timer of the one before.
+			if(prefabTimer != null)
+			{
+				PoolManager.Pools["Objects"].Despawn(prefabTimer);
+			}
+
 			prefabTimer = PoolManager.Pools["Objects"].Spawn(prefabName, myTransform.position, prefabName.rotation);
 		}
 	}

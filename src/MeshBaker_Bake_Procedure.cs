@@ -94,12 +94,11 @@ public class MeshBaker_Bake_Procedure : MonoBehaviour {
 
 	/// <summary>
 	/// Finds and caches the skinned renderer under the baker's combined result. The lookup runs
-	/// only while the cached field is null. Precondition: the baker's resultSceneObject must exist,
-	/// or the lookup throws. The bake branches check this before calling; the clear branch does
-	/// not.
+	/// only while the cached field is null and the baker's resultSceneObject exists; a clear before
+	/// the first bake has none, and the field stays null.
 	/// </summary>
 	public void FindSMRArmyAnt() {
-		if (this.smrArmyAnt == null) {
+		if (this.smrArmyAnt == null && this.bakerAntArmy.resultSceneObject != null) {
 			this.smrArmyAnt = this.bakerAntArmy.resultSceneObject.GetComponentInChildren<SkinnedMeshRenderer>();
 			// The combined ant mesh is skinned, so its bounds move with the animated figures.
 			// Updating while off screen keeps Unity from culling the whole group based on bounds
@@ -111,7 +110,7 @@ public class MeshBaker_Bake_Procedure : MonoBehaviour {
 	/// Same lookup and caching rule as FindSMRArmyAnt, for the big-head baker.
 	/// </summary>
 	public void FindSMRBigHeadAnt() {
-		if (this.smrBigHeadAnt == null) {
+		if (this.smrBigHeadAnt == null && this.bakerAntBigHead.resultSceneObject != null) {
 			this.smrBigHeadAnt = this.bakerAntBigHead.resultSceneObject.GetComponentInChildren<SkinnedMeshRenderer>();
 			this.smrBigHeadAnt.updateWhenOffscreen = true;
 		}
@@ -120,7 +119,7 @@ public class MeshBaker_Bake_Procedure : MonoBehaviour {
 	/// Same lookup and caching rule as FindSMRArmyAnt, for the black ant baker.
 	/// </summary>
 	public void FindSMRBlackAnt() {
-		if (this.smrBlackAnt == null) {
+		if (this.smrBlackAnt == null && this.bakerAntBlack.resultSceneObject != null) {
 			this.smrBlackAnt = this.bakerAntBlack.resultSceneObject.GetComponentInChildren<SkinnedMeshRenderer>();
 			this.smrBlackAnt.updateWhenOffscreen = true;
 		}
@@ -129,7 +128,7 @@ public class MeshBaker_Bake_Procedure : MonoBehaviour {
 	/// Same lookup and caching rule as FindSMRArmyAnt, for the bullet ant baker.
 	/// </summary>
 	public void FindSMRBulletAnt() {
-		if (this.smrBulletAnt == null) {
+		if (this.smrBulletAnt == null && this.bakerAntBullet.resultSceneObject != null) {
 			this.smrBulletAnt = this.bakerAntBullet.resultSceneObject.GetComponentInChildren<SkinnedMeshRenderer>();
 			this.smrBulletAnt.updateWhenOffscreen = true;
 		}
@@ -138,7 +137,7 @@ public class MeshBaker_Bake_Procedure : MonoBehaviour {
 	/// Same lookup and caching rule as FindSMRArmyAnt, for the crazy ant baker.
 	/// </summary>
 	public void FindSMRCrazyAnt() {
-		if (this.smrCrazyAnt == null) {
+		if (this.smrCrazyAnt == null && this.bakerAntCrazy.resultSceneObject != null) {
 			this.smrCrazyAnt = this.bakerAntCrazy.resultSceneObject.GetComponentInChildren<SkinnedMeshRenderer>();
 			this.smrCrazyAnt.updateWhenOffscreen = true;
 		}
@@ -147,7 +146,7 @@ public class MeshBaker_Bake_Procedure : MonoBehaviour {
 	/// Same lookup and caching rule as FindSMRArmyAnt, for the fire ant baker.
 	/// </summary>
 	public void FindSMRFireAnt() {
-		if (this.smrFireAnt == null) {
+		if (this.smrFireAnt == null && this.bakerAntFire.resultSceneObject != null) {
 			this.smrFireAnt = this.bakerAntFire.resultSceneObject.GetComponentInChildren<SkinnedMeshRenderer>();
 			this.smrFireAnt.updateWhenOffscreen = true;
 		}
@@ -156,7 +155,7 @@ public class MeshBaker_Bake_Procedure : MonoBehaviour {
 	/// Same lookup and caching rule as FindSMRArmyAnt, for the ghost ant baker.
 	/// </summary>
 	public void FindSMRGhostAnt() {
-		if (this.smrGhostAnt == null) {
+		if (this.smrGhostAnt == null && this.bakerAntGhost.resultSceneObject != null) {
 			this.smrGhostAnt = this.bakerAntGhost.resultSceneObject.GetComponentInChildren<SkinnedMeshRenderer>();
 			this.smrGhostAnt.updateWhenOffscreen = true;
 		}
@@ -165,7 +164,7 @@ public class MeshBaker_Bake_Procedure : MonoBehaviour {
 	/// Same lookup and caching rule as FindSMRArmyAnt, for the honey-pot ant baker.
 	/// </summary>
 	public void FindSMRHoneyPotAnt() {
-		if (this.smrHoneyPotAnt == null) {
+		if (this.smrHoneyPotAnt == null && this.bakerAntHoneyPot.resultSceneObject != null) {
 			this.smrHoneyPotAnt = this.bakerAntHoneyPot.resultSceneObject.GetComponentInChildren<SkinnedMeshRenderer>();
 			this.smrHoneyPotAnt.updateWhenOffscreen = true;
 		}
@@ -174,7 +173,7 @@ public class MeshBaker_Bake_Procedure : MonoBehaviour {
 	/// Same lookup and caching rule as FindSMRArmyAnt, for the leaf-cutter ant baker.
 	/// </summary>
 	public void FindSMRLeafCutterAnt() {
-		if (this.smrLeafCutterAnt == null) {
+		if (this.smrLeafCutterAnt == null && this.bakerAntLeafCutter.resultSceneObject != null) {
 			this.smrLeafCutterAnt = this.bakerAntLeafCutter.resultSceneObject.GetComponentInChildren<SkinnedMeshRenderer>();
 			this.smrLeafCutterAnt.updateWhenOffscreen = true;
 		}
@@ -183,7 +182,7 @@ public class MeshBaker_Bake_Procedure : MonoBehaviour {
 	/// Same lookup and caching rule as FindSMRArmyAnt, for the lemon ant baker.
 	/// </summary>
 	public void FindSMRLemonAnt() {
-		if (this.smrLemonAnt == null) {
+		if (this.smrLemonAnt == null && this.bakerAntLemon.resultSceneObject != null) {
 			this.smrLemonAnt = this.bakerAntLemon.resultSceneObject.GetComponentInChildren<SkinnedMeshRenderer>();
 			this.smrLemonAnt.updateWhenOffscreen = true;
 		}
@@ -192,7 +191,7 @@ public class MeshBaker_Bake_Procedure : MonoBehaviour {
 	/// Same lookup and caching rule as FindSMRArmyAnt, for the odor ant baker.
 	/// </summary>
 	public void FindSMROdorAnt() {
-		if (this.smrOdorAnt == null) {
+		if (this.smrOdorAnt == null && this.bakerAntOdor.resultSceneObject != null) {
 			this.smrOdorAnt = this.bakerAntOdor.resultSceneObject.GetComponentInChildren<SkinnedMeshRenderer>();
 			this.smrOdorAnt.updateWhenOffscreen = true;
 		}
@@ -201,7 +200,7 @@ public class MeshBaker_Bake_Procedure : MonoBehaviour {
 	/// Same lookup and caching rule as FindSMRArmyAnt, for the pharaoh ant baker.
 	/// </summary>
 	public void FindSMRPharaohAnt() {
-		if (this.smrPharaohAnt == null) {
+		if (this.smrPharaohAnt == null && this.bakerAntPharaoh.resultSceneObject != null) {
 			this.smrPharaohAnt = this.bakerAntPharaoh.resultSceneObject.GetComponentInChildren<SkinnedMeshRenderer>();
 			this.smrPharaohAnt.updateWhenOffscreen = true;
 		}
@@ -210,7 +209,7 @@ public class MeshBaker_Bake_Procedure : MonoBehaviour {
 	/// Same lookup and caching rule as FindSMRArmyAnt, for the slave-master ant baker.
 	/// </summary>
 	public void FindSMRSlaveMasterAnt() {
-		if (this.smrSlaveMasterAnt == null) {
+		if (this.smrSlaveMasterAnt == null && this.bakerAntSlaveMaster.resultSceneObject != null) {
 			this.smrSlaveMasterAnt = this.bakerAntSlaveMaster.resultSceneObject.GetComponentInChildren<SkinnedMeshRenderer>();
 			this.smrSlaveMasterAnt.updateWhenOffscreen = true;
 		}

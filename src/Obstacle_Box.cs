@@ -200,7 +200,8 @@ public class Obstacle_Box : MonoBehaviour
 	{
 		this.SpawnAudio ("explosion");
 
-		// Stored in prefabParticle so SlowDestruction can despawn this burning effect later.
+		// Stored in prefabParticle so SlowDestruction or OnDespawned can despawn this burning effect
+		// later.
 		this.prefabSpawn = PoolManager.Pools ["Particles"].prefabs ["Burning"];
 		this.prefabParticle = PoolManager.Pools ["Particles"].Spawn (this.prefabSpawn, this.myTransform.position + new Vector3 (0f, 0.25f, 0f), this.prefabSpawn.rotation);
 
@@ -367,7 +368,10 @@ public class Obstacle_Box : MonoBehaviour
 		this.StopAllCoroutines ();
 
 		this.itemOutput = string.Empty;
-		this.prefabParticle = null;
+		if (this.prefabParticle != null) {
+			PoolManager.Pools ["Particles"].Despawn (this.prefabParticle);
+			this.prefabParticle = null;
+		}
 
 		this.mySingleton.RemoveToGridList (this.myTransform.position, true);
 

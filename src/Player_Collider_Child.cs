@@ -17,8 +17,8 @@ public class Player_Collider_Child : MonoBehaviour
 	private Item_Explosion_Splat itemExplosionSplat;
 
 	/// <summary>
-	/// Refills the odor gauge and turns the trigger back on, since deaths and level finishes switch
-	/// it off.
+	/// Refills the odor gauge, clears the slow and odor a death left set, and turns the trigger back
+	/// on, since deaths and level finishes switch it off.
 	/// </summary>
 	public void OnSpawned ()
 	{
@@ -27,6 +27,8 @@ public class Player_Collider_Child : MonoBehaviour
 		}
 
 		this.odorTime = this.odorDuration;
+		this.isInSlow = false;
+		this.isInOdor = false;
 		this.collider.enabled = true;
 	}
 

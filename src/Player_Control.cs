@@ -172,10 +172,11 @@ public class Player_Control : MonoBehaviour {
 	
 	/// <summary>
 	/// fill is a 0..1 ratio. At or below 0.5 the blink rate is 0.5/fill, e.g. fill 0.25 gives 2
-	/// blinks/s; fill 0 gives infinity. count -1 empties the bar and clears the label.
+	/// blinks/s; fill 0 gives infinity. count -1 empties the bar and clears the label. Does nothing
+	/// until the spawn intro has found the label.
 	/// </summary>
 	public void UIFPBarUpdate(float fill, int count) {
-		if (uiFPBar != null) {
+		if (uiFPBar != null && uiLabel != null) {
 			if(fill <= 0.5f) {
 				uiFPBar.effectBlinkRatePerSecond = (0.5f/fill);
 			}
@@ -628,8 +629,11 @@ public class Player_Control : MonoBehaviour {
 	}
 
 	public void DestroyObject() {
-		// joy is set only in MyControlUpdate, so a death before input starts would find it null.
-		joy.movingPart.collider.enabled = false;
+		// joy is set only in MyControlUpdate; a death before input starts finds it null, with the
+		// knob still off.
+		if (joy != null) {
+			joy.movingPart.collider.enabled = false;
+		}
 		collider.enabled = false;
 		SpawnAudioMyOwn (audioEtceteras [3]);
 		mySingleton.RunTimeStop();

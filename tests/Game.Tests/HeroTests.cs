@@ -160,6 +160,15 @@ public class HeroTests : IDisposable
 		Assert.Contains(UnityEngine.Object.FindObjectsOfType<AudioSource>(), source => source.clip.name == "footStep acid");
 		Walk(0f, 1f, 1f);
 		Assert.False(hero.isOnAcid);
+		// Killed while slowed and spawned again, the hero is slowed by honey once more.
+		Walk(1f, 0f, 1f);
+		Play.Blast(At);
+		Assert.True(Play.RunUntil(() => Game.IsHeroDead, 1f));
+		PoolManager.Pools["Ants"].Despawn(hero.transform);
+		Play.Put("Ants", "Hero", 9, 1);
+		Assert.True(Play.RunUntil(() => events.Count(e => e == "start") == 2, 6f));
+		Walk(1f, 0f, 1f);
+		Assert.Equal(0.5f, hero.speedController);
 	}
 
 	[Fact]
@@ -225,6 +234,14 @@ public class HeroTests : IDisposable
 		Assert.Equal(dead, At);
 		Assert.Equal(clock, Play.Label("Time Label"));
 		Assert.Equal(new[] { "died", "reset 0" }, events.Skip(5));
+		// A blast in the first spawn's intro, before the input loop starts, kills as well.
+		Play.Start();
+		events.Clear();
+		Listen();
+		Assert.True(Play.RunUntil(() => events.Contains("zoom in"), 1f));
+		Play.Blast(At);
+		Play.Run(0.1f);
+		Assert.Equal(new[] { "zoom in", "died", "reset 0" }, events);
 	}
 
 	[Fact]

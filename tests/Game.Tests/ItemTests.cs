@@ -74,6 +74,13 @@ public class ItemTests
 		Play.Run(0.6f);
 		Assert.Null(Active<Obstacle_Box>(5, 3));
 		Assert.Empty(Play.Spawned("Burning"));
+		// Reused, the broken block shows again; burning, then broken at once (a charging ant), its fire goes.
+		Obstacle_Box resin = Play.Put("Blocks", "Splat Resin Block", 7, 3).GetComponent<Obstacle_Box>();
+		Assert.True(resin.ChildMeshObject().renderer.enabled);
+		Play.Blast(At(7, 2));
+		Play.Run(0.6f);
+		resin.InstantDestroyObject();
+		Assert.Empty(Play.Spawned("Burning"));
 	}
 
 	[Fact]
