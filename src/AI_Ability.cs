@@ -345,6 +345,8 @@ public class AI_Ability : MonoBehaviour
 		// Cancels a pending cooldown so it cannot clear isOnAbility while this invisibility is
 		// running.
 		StopCoroutine("AbilityCoolDown");
+		isOnAbilityOnce = true;
+		aiLocomotion.StopCoroutine("LocomotionUpdate");
 		SetBeforeAbilityParameters();
 		ActivateTurnInvicible();
 		yield return new WaitForSeconds(abilityDuration);
@@ -765,6 +767,8 @@ public class AI_Ability : MonoBehaviour
 	
 	public void SetBeforeAbilityParameters()
 	{
+		// A cooldown still pending from an earlier move would clear isOnAbility mid-sequence.
+		StopCoroutine("AbilityCoolDown");
 		isOnAbility = true;
 		aiLocomotion.StopAndChangeBehaviour(BehaviourState.ability);
 	}

@@ -294,8 +294,9 @@ public class AI_Locomotion : MonoBehaviour {
     {
         Vector3 temp = myTransform.eulerAngles;
         // The heading is snapped to the nearest of the four grid directions. A y angle of 0 means
-        // up and 90 means right.
-        if (temp.y > -45 && temp.y <= 45)
+        // up and 90 means right. eulerAngles run from 0 to 360, so up also takes the angles
+        // above 315.
+        if (temp.y > 315 || temp.y <= 45)
         {
             directionState = DirectionState.up;
         }
@@ -1407,14 +1408,14 @@ public class AI_Locomotion : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// This clamps a walk distance to limit and turns 0 into 1, so Random.Range never receives an
-	/// empty range from a zero span.
+	/// This clamps a walk distance to limit. A zero span stays 0, so an ant in column or row 0
+	/// never draws column or row -1; the span above it is at least 1, so the range is never empty.
 	/// </summary>
 	public int TestIfGreaterThan (int limit, int testValue) {
 		if (testValue>limit) {
 			return limit;
 		} else if (testValue==0) {
-			return 1;
+			return 0;
 		} else {
 			return testValue;
 		}

@@ -261,12 +261,12 @@ public class Props_Summoner : MonoBehaviour
 		if(uiCamera == null)
 			uiCamera = NGUITools.FindCameraForLayer(LayerMask.NameToLayer("UI"));
 		
-		// prefabPart is used without a null check, so every summonable type needs a particle with
-		// an "AntPointer" child.
+		// The pointer follows the particle's "AntPointer" child, or the summoner itself for a type
+		// with no summon particle.
 		UI_HudText_Link uiHUD = hudTxt.GetComponent<UI_HudText_Link>();
 		
 		// 尋找爆炸間隔 等於 4572.NGUI.cs
-		uiHUD.GUICountDown(prefabPart.Find("AntPointer"),	Camera.main,	uiCamera,	(int)freezeDuration,	hudTxt.parent);
+		uiHUD.GUICountDown(prefabPart != null ? prefabPart.Find("AntPointer") : myTransform,	Camera.main,	uiCamera,	(int)freezeDuration,	hudTxt.parent);
 		//				爆炸間隔								 主Camera 										USR Camera 							召喚蟲蟲無敵時間		
 		
 		// 歸於UI CAMERA之下

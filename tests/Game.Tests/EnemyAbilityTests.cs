@@ -81,6 +81,18 @@ public class EnemyAbilityTests
 		Assert.False(mesh.enabled);
 		Assert.NotEqual(at, ghost.transform.position);
 		Assert.True(Play.RunUntil(() => mesh.enabled && !ghost.aiAbility.isOnAbilityOnce, 10f));
+
+		// A hit turns it invisible at once and it walks back along row 7 into a web, which shows it
+		// again as it ends.
+		ghost = PlaceOnLevel1("Ghost");
+		Play.Run(5f);
+		Play.Blast(ghost.transform.position);
+		Play.Run(0.5f);
+		Assert.False(ghost.pCCollider.myMesh.enabled);
+		Play.Put("Objects", "ProtoType Spinneret", 7, 3);
+		Assert.True(Play.RunUntil(() => ghost.isOnTrap, 4f));
+		Assert.True(Play.RunUntil(() => !ghost.isOnTrap, 6f));
+		Assert.True(ghost.pCCollider.myMesh.enabled);
 	}
 
 	static Transform Summoner()
@@ -136,6 +148,13 @@ public class EnemyAbilityTests
 		Play.Run(3.5f);
 		Transform candy = Play.Put("Items", "Candy 1", 7, 7);
 		Assert.True(Play.RunUntil(() => master.aiAbility.sweetsList.Contains("Candy 1"), 3f));
+		// A second meal as the first one's cool-down runs out starts a new cool-down at its end.
+		Assert.True(Play.RunUntil(() => master.behaviourState != BehaviourState.ability, 3f));
+		Play.Run(16.3f);
+		Play.Put("Items", "Candy 1", 7, 3);
+		Assert.True(Play.RunUntil(() => master.aiAbility.sweetsList.Count == 2, 3f));
+		Play.Run(3f);
+		Assert.True(master.aiAbility.isOnAbility);
 	}
 
 	[Fact]

@@ -26,6 +26,13 @@ public class EnemyTests
 		Play.Run(8f);
 		Assert.Empty(Enemy.Ants());
 		Assert.True(Play.RunUntil(() => Enemy.Ants().Any(a => a.behaviourState != BehaviourState.none), 20f));
+
+		// An ant turned a little short of a full turn starts heading up.
+		Play.Start(1);
+		Play.Run(1f);
+		AI_Locomotion ant = Enemy.Place("Black", 5, 7, 330);
+		Assert.True(Play.RunUntil(() => ant.behaviourState != BehaviourState.none, 5f));
+		Assert.Equal(DirectionState.up, ant.directionState);
 	}
 
 	[Fact]
