@@ -152,16 +152,11 @@ public partial class Holder_Instantiator : MonoBehaviour
             }
             else
             {
-                // On the last wave, the crowded branch neither waits nor retries. The loop then
-                // ends and that wave's ants are not started.
-                if (i != myLevelData.BigHeadAntList.Count - 1)
-                {
-                    yield return new WaitForSeconds(15f);
-                    // Stepping i back makes the for loop's increment land on the same wave again.
-                    // The loop keeps polling every 15 seconds until the field has 15 or fewer
-                    // enemies.
-                    i--;
-                }
+                yield return new WaitForSeconds(15f);
+                // Stepping i back makes the for loop's increment land on the same wave again.
+                // The loop keeps polling every 15 seconds until the field has 15 or fewer
+                // enemies.
+                i--;
             }
         }
         yield return new WaitForSeconds(15f);
@@ -239,8 +234,7 @@ public partial class Holder_Instantiator : MonoBehaviour
                 }
             }
 
-            // Above 15 live enemies, the wave is held back. It is retried after 15 seconds unless
-            // it is the last wave.
+            // Above 15 live enemies, the wave is held back. It is retried after 15 seconds.
             if (mySingleton.EnemyCount <= 15)
             {
                 #region BigHeadAnt
@@ -317,11 +311,8 @@ public partial class Holder_Instantiator : MonoBehaviour
             }
             else
             {
-                if (i != myLevelData.OdorAntList.Count - 1)
-                {
-                    yield return new WaitForSeconds(15f);
-                    i--;
-                }
+                yield return new WaitForSeconds(15f);
+                i--;
             }
         }
         yield return new WaitForSeconds(15f);
@@ -492,11 +483,8 @@ public partial class Holder_Instantiator : MonoBehaviour
             }
             else
             {
-                if (i != myLevelData.BulletAntList.Count - 1)
-                {
-                    yield return new WaitForSeconds(15f);
-                    i--;
-                }
+                yield return new WaitForSeconds(15f);
+                i--;
             }
 
         }
@@ -742,13 +730,8 @@ public partial class Holder_Instantiator : MonoBehaviour
             }
             else
             {
-                // As in the other levels, a crowded last wave is not retried and its ants are not
-                // started.
-                if (i != myLevelData.PharaohAntList.Count - 1)
-                {
-                    yield return new WaitForSeconds(15f);
-                    i--;
-                }
+                yield return new WaitForSeconds(15f);
+                i--;
             }
 
         }

@@ -505,14 +505,10 @@ public partial class Holder_Instantiator : MonoBehaviour {
 				
 				else 
 				{
-					if(i != fileCurrent.BlackAntList.Count-1)
-					{
-						yield return new WaitForSeconds(15);
-						// The index steps back so the same wave is tried again after 15 seconds.
-						// This repeats until the count drops to 15 or fewer.
-						i--; //if catching up it resets this "i" so it can try again.
-					}
-					else break;
+					yield return new WaitForSeconds(15);
+					// The index steps back so the same wave is tried again after 15 seconds.
+					// This repeats until the count drops to 15 or fewer.
+					i--; //if catching up it resets this "i" so it can try again.
 				}
 			}
 			
@@ -616,12 +612,8 @@ public partial class Holder_Instantiator : MonoBehaviour {
 				
 				else 
 				{
-					if(i != fileCurrent.HoneyPotAntList.Count-1)
-					{
-						yield return new WaitForSeconds(15);
-						i--; //if catching up it resets this "i" so it can try again.
-					}
-					else break;
+					yield return new WaitForSeconds(15);
+					i--; //if catching up it resets this "i" so it can try again.
 				}
 			}
 			
@@ -715,8 +707,6 @@ public partial class Holder_Instantiator : MonoBehaviour {
 			}
 				
 			AddToRefAndCountAndSetSolidity(position);
-
-			countThings++;
 		}
 		
 		meshToBakeGO = null; 

@@ -903,7 +903,7 @@ public class MySingleton
 			int cell = GetCellIndex (position);
 
 			if (isBlock) {
-				holderGrid.SetCellOpen (cell);
+				holderGrid.GetCellAndBlockIt (cell);
 			}
 		}
 	}

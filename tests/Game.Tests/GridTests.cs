@@ -24,6 +24,10 @@ public class GridTests
 		blocks.Despawn(block);
 		Assert.False(antGrid.IsBlocked(cell));
 		Assert.False(ms.IfCellClose(cell));
+		// A block added by position closes its cell, as one added by index does.
+		ms.AddToGridList(antGrid.GetCellCenter(cell), true);
+		Assert.True(antGrid.IsBlocked(cell));
+		Assert.True(ms.IfCellClose(cell));
 	}
 
 	[Fact]

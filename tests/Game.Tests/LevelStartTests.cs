@@ -29,6 +29,33 @@ public class LevelStartTests
 			.Where(s => s != "").Select(s => s.Split(' ')[0]).OrderBy(s => s).ToArray();
 	}
 
+	/// <summary>Blasts the weakest ants until 15 or fewer are alive.</summary>
+	static void Thin(MySingleton ms)
+	{
+		for (int n = 0; n < 30 && ms.EnemyCount > 15; n++) {
+			Play.Blast(Object.FindObjectsOfType<AI_Locomotion>().Where(a => a.gameObject.activeInHierarchy && a.life > 0).OrderBy(a => a.life).First().transform.position);
+			Play.Run(5f);
+		}
+	}
+
+	/// <summary>With the hero idle, the waves before the last come (thinned by blasts whenever more than 15 ants
+	/// hold one back) and leave more than 15 alive, so the last wave is held back; it is tried again until blasts
+	/// thin them out. Whether it then comes.</summary>
+	static bool LastWaveComesWhenAntsDie(object waves)
+	{
+		MySingleton ms = new MySingleton();
+		List<List<int>> ants = waves.GetType().GetProperties().Where(p => p.Name != "LitterList").Select(p => (List<int>)p.GetValue(waves)).ToList();
+		int last = ants.Sum(l => l.Last()), held = ants.Sum(l => l.Sum()) - last;
+		for (int n = 0; n < 10 && !Play.RunUntil(() => ms.EnemyCount + ms.EnemyDied == held, 60f); n++) {
+			Thin(ms);
+		}
+		Assert.True(ms.EnemyCount > 15);
+		Play.Run(30f);
+		Thin(ms);
+		int alive = ms.EnemyCount;
+		return Play.RunUntil(() => ms.EnemyCount == alive + last, 45f);
+	}
+
 	[Fact]
 	public void LevelOneFromAFreshSaveIsBuiltFromItsData()
 	{
@@ -82,6 +109,13 @@ public class LevelStartTests
 		Assert.True(Play.RunUntil(() => ms.EnemyCount == mapAnts + black[0], 15f));
 		Assert.Equal(mapBlack + black[0], Play.Spawned("Black").Count);
 		Assert.Empty(Play.Spawned("ExitHole"));
+
+		Assert.True(LastWaveComesWhenAntsDie(waves));
+		// Not 78: its pharaohs summon ants the waves do not count.
+		foreach (int level in new[] { 26, 39, 52, 65 }) {
+			Play.Started(level);
+			Assert.True(LastWaveComesWhenAntsDie(new MyLevelData().LoadLevelInfo("RoadRage0" + level)), "level " + level);
+		}
 	}
 
 	[Fact]
