@@ -188,9 +188,9 @@ public class Item_Trap_Spinneret : MonoBehaviour
 		}
 	}
 	
-	void SpawnAudio(string prefabName, float volume = 1 )
+	void SpawnAudio(string clipName, float volume = 1 )
 	{
-		AudioSource source 										= SoundManager.PlaySFX(SoundManager.Load(prefabName), volume , Random.Range(0.8f, 1f), myTransform.position);
+		AudioSource source 										= SoundManager.PlaySFX(SoundManager.Load(clipName), volume , Random.Range(0.8f, 1f), myTransform.position);
 		source.minDistance 										= 2;
 	}
 	

@@ -326,10 +326,10 @@ public class Obstacle_Box : MonoBehaviour
 		}
 	}
 
-	private void SpawnAudio (string prefabName)
+	private void SpawnAudio (string clipName)
 	{
 		// The pitch varies between 0.8 and 1 so that repeated sounds differ.
-		AudioSource source = SoundManager.PlaySFX (SoundManager.Load (prefabName), 1, UnityEngine.Random.Range (0.8f, 1), this.myTransform.position);
+		AudioSource source = SoundManager.PlaySFX (SoundManager.Load (clipName), 1, UnityEngine.Random.Range (0.8f, 1), this.myTransform.position);
 		source.minDistance = 2;
 	}
 
