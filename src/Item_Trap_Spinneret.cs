@@ -213,7 +213,7 @@ public class Item_Trap_Spinneret : MonoBehaviour
 	}
 	
 	// Web Spawning
-	IEnumerator SpawnParticle (Transform transformName)
+	IEnumerator SpawnParticle (Transform target)
 	{
 		// Turn off the collider, so others can passthrough it while webbing
 		// the Player or any others.
@@ -227,7 +227,7 @@ public class Item_Trap_Spinneret : MonoBehaviour
 			prefabClone 							= PoolManager.Pools["Particles"].Spawn(prefabName, myTransform.position+new Vector3(0,0.25f,0), prefabName.rotation);
 			
 			// to know the direction of the enemy
-			angle 									= transformName.eulerAngles;
+			angle 									= target.eulerAngles;
 			prefabPos								= prefabClone.position;
 			
 			// The target's yaw picks the offset direction: near 0 moves back on Z, near 90 moves
@@ -268,11 +268,11 @@ public class Item_Trap_Spinneret : MonoBehaviour
 				// Zoom enemy up to the point
 				if (timeElapse >= duration/3)
 				{
-					transformName.position 			= Vector3.MoveTowards(transformName.position, prefabPos, Time.deltaTime);	
+					target.position 			= Vector3.MoveTowards(target.position, prefabPos, Time.deltaTime);	
 				}
 				
 				// Get the prefab to face onto the enemy
-				prefabClone.LookAt(transformName.position + Vector3.down);
+				prefabClone.LookAt(target.position + Vector3.down);
 				
 				// Because the orientation is wrong, so we have to flip the
 				// angle 180 degrees
