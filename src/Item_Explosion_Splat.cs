@@ -413,9 +413,9 @@ public class Item_Explosion_Splat : MonoBehaviour
 	
 	
 	// Set the distances
-	public void SetDistanceAndTypeAndDurationOfSplat(int horizontal, int vertical, SplatType type, float durClone)
+	public void SetDistanceAndTypeAndDurationOfSplat(int horizontal, int vertical, SplatType type, float splatDuration)
 	{
-		duration									= durClone;
+		duration									= splatDuration;
 		distanceX									= horizontal;
 		distanceZ									= vertical;
 		splatType									= type;
