@@ -35,7 +35,7 @@ public class Item_Explosion_Splat : MonoBehaviour
 		// Create a class instance for our singleton
 		mySingleton							 = new MySingleton();
 		
-		// Check if any pluggins are empty
+		// Check if any plugins are empty
 		TransformFinder();
 	}
 	

@@ -16,7 +16,7 @@ public class Item_Trap_BugLeg : MonoBehaviour
 	public bool						isVulnerable;
 	private MySingleton				mySingleton;
 	
-	// PLUGGINS
+	// PLUGINS
 	public Transform				myTransform;
 	public Transform				childTransform;
 	public GameObject				childGameObject;
