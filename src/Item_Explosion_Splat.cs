@@ -35,7 +35,7 @@ public class Item_Explosion_Splat : MonoBehaviour
 		// Create a class instance for our singleton
 		mySingleton							 = new MySingleton();
 		
-		// Check if any pluggins are empty
+		// Check if any plugins are empty
 		TransformFinder();
 	}
 	
@@ -413,9 +413,9 @@ public class Item_Explosion_Splat : MonoBehaviour
 	
 	
 	// Set the distances
-	public void SetDistanceAndTypeAndDurationOfSplat(int horizontal, int vertical, SplatType type, float durClone)
+	public void SetDistanceAndTypeAndDurationOfSplat(int horizontal, int vertical, SplatType type, float splatDuration)
 	{
-		duration									= durClone;
+		duration									= splatDuration;
 		distanceX									= horizontal;
 		distanceZ									= vertical;
 		splatType									= type;
