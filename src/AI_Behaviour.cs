@@ -209,9 +209,9 @@ public class AI_Behaviour : MonoBehaviour
 	public void ChaseFunction()
 	{
 		// Fast halves both the tick and the replan interval (0.5 instead of 1).
-		TickSpeed tickSpeed = (this.tickSpeed = TickSpeed.fast);
+		tickSpeed = TickSpeed.fast;
 		SetTickController(tickSpeed);
-		SetAiReplanController(this.tickSpeed);
+		SetAiReplanController(tickSpeed);
 		SetAsChaser(BehaviourState.chaser);
 		SetIsChasing(true);
 		StartCoroutine("ChaseDuration");
@@ -285,9 +285,9 @@ public class AI_Behaviour : MonoBehaviour
 
 	public void IdleFunction()
 	{
-		TickSpeed tickSpeed = (this.tickSpeed = TickSpeed.normal);
+		tickSpeed = TickSpeed.normal;
 		SetTickController(tickSpeed);
-		SetAiReplanController(this.tickSpeed);
+		SetAiReplanController(tickSpeed);
 		IdleAiLocomotion();
 	}
 
@@ -321,9 +321,9 @@ public class AI_Behaviour : MonoBehaviour
 
 	public void WanderFunction()
 	{
-		TickSpeed tickSpeed = (this.tickSpeed = TickSpeed.normal);
+		tickSpeed = TickSpeed.normal;
 		SetTickController(tickSpeed);
-		SetAiReplanController(this.tickSpeed);
+		SetAiReplanController(tickSpeed);
 		WanderAiLocomotion();
 	}
 
