@@ -192,7 +192,7 @@ public class AI_Behaviour : MonoBehaviour
 			// Scales deltaTime by the frames elapsed since the last wake-up to approximate real
 			// time across the wait.
 			frameCount = Time.frameCount - frameCount;
-			chaseTime -= Time.deltaTime * (float)frameCount;
+			chaseTime -= Time.deltaTime * frameCount;
 			if (chaseTime <= 0f)
 			{
 				IdleFunction();

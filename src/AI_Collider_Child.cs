@@ -112,7 +112,7 @@ public class AI_Collider_Child : MonoBehaviour
 		while (looper)
 		{
 			tFrameCount = Time.frameCount - tFrameCount;
-			slowTime -= Time.deltaTime * (float)tFrameCount;
+			slowTime -= Time.deltaTime * tFrameCount;
 			if (slowTime <= 0f)
 			{
 				looper = false;
@@ -138,7 +138,7 @@ public class AI_Collider_Child : MonoBehaviour
 			if (isOnOdor)
 			{
 				tFrameCount = Time.frameCount - tFrameCount;
-				odorTime -= Time.deltaTime * (float)tFrameCount;
+				odorTime -= Time.deltaTime * tFrameCount;
 				if (odorTime <= 0f)
 				{
 					looper = false;

@@ -90,7 +90,7 @@ public class AI_Collider_Side : MonoBehaviour
 	public void SpawnParticle()
 	{
 		Transform transform = PoolManager.Pools["Particles"].prefabs["Bullet Hit"];
-		if ((bool)transform)
+		if (transform)
 		{
 			PoolManager.Pools["Particles"].Spawn(transform, base.transform.position, base.transform.rotation);
 		}
