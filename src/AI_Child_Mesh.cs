@@ -20,16 +20,16 @@ public class AI_Child_Mesh : MonoBehaviour
 		{
 			return;
 		}
-		foreach (Transform item in base.transform)
+		foreach (Transform child in base.transform)
 		{
-			if (item.tag == "animation")
+			if (child.tag == "animation")
 			{
 				{
-					foreach (Transform item2 in item)
+					foreach (Transform grandChild in child)
 					{
-						if (item2.tag == "mesh")
+						if (grandChild.tag == "mesh")
 						{
-							childGameObject = item2.gameObject;
+							childGameObject = grandChild.gameObject;
 						}
 					}
 					// Stops after the first "animation" child even if it had no "mesh" child.

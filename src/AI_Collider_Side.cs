@@ -89,10 +89,10 @@ public class AI_Collider_Side : MonoBehaviour
 
 	public void SpawnParticle()
 	{
-		Transform transform = PoolManager.Pools["Particles"].prefabs["Bullet Hit"];
-		if (transform)
+		Transform prefab = PoolManager.Pools["Particles"].prefabs["Bullet Hit"];
+		if (prefab)
 		{
-			PoolManager.Pools["Particles"].Spawn(transform, base.transform.position, base.transform.rotation);
+			PoolManager.Pools["Particles"].Spawn(prefab, base.transform.position, base.transform.rotation);
 		}
 	}
 
