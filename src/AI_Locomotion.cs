@@ -71,7 +71,7 @@ public class AI_Locomotion : MonoBehaviour {
 	public Transform jetParticle;
 	public Transform runParticle;
     public Transform webHUD;
-    Transform prefabName;
+    Transform prefab;
     Transform prefabClone;
 	
 	//***  [Sidepanel collider for Bomb Ability] ***
@@ -712,19 +712,19 @@ public class AI_Locomotion : MonoBehaviour {
 
     public void SpawnParticle()
     {
-        prefabName = PoolManager.Pools["Particles"].prefabs["Ant Spawn"];
-        if (prefabName != null)
+        prefab = PoolManager.Pools["Particles"].prefabs["Ant Spawn"];
+        if (prefab != null)
         {
-            PoolManager.Pools["Particles"].Spawn(prefabName, myTransform.position + new Vector3(0,0.5f,0), myTransform.rotation);
+            PoolManager.Pools["Particles"].Spawn(prefab, myTransform.position + new Vector3(0,0.5f,0), myTransform.rotation);
         }
     }
 
     public void HudSpawn()
     {
-        prefabName = PoolManager.Pools["Objects"].prefabs["AntPointer"];
+        prefab = PoolManager.Pools["Objects"].prefabs["AntPointer"];
         // The HUD spawns below the scene and is only moved under the UI camera after the countdown
         // is given its old parent.
-        webHUD = PoolManager.Pools["Objects"].Spawn(prefabName, new Vector3(-5,-5,-5), prefabName.rotation);
+        webHUD = PoolManager.Pools["Objects"].Spawn(prefab, new Vector3(-5,-5,-5), prefab.rotation);
         Camera uiCam = NGUITools.FindCameraForLayer(LayerMask.NameToLayer("UI"));
         UI_HudText_Link temp = webHUD.GetComponent<UI_HudText_Link>();
         temp.GUITrapCountDown(myTransform, Camera.main, uiCam, (int)((mySingleton.SpinneretDuration + 1) * (trapDuration / 2)), webHUD.parent);
@@ -1433,12 +1433,12 @@ public class AI_Locomotion : MonoBehaviour {
 	
     public void ActivateRunParticle()
     {
-        prefabName = null;
+        prefab = null;
         runParticle = null;
-        prefabName = PoolManager.Pools["Particles"].prefabs["Run Trail"];
-        if (prefabName != null)
+        prefab = PoolManager.Pools["Particles"].prefabs["Run Trail"];
+        if (prefab != null)
         {
-            runParticle = PoolManager.Pools["Particles"].Spawn(prefabName, child.position - new Vector3(0,1.5f,0), child.rotation);
+            runParticle = PoolManager.Pools["Particles"].Spawn(prefab, child.position - new Vector3(0,1.5f,0), child.rotation);
             runParticle.parent = child;
             runParticle.localPosition = new Vector3(0,0.5f,-0.2f);
             foreach (Transform childRunParticle in runParticle)
@@ -1450,12 +1450,12 @@ public class AI_Locomotion : MonoBehaviour {
     
     public void ActivateJetParticle()
     {
-        prefabName = null;
+        prefab = null;
         jetParticle = null;
-        prefabName = PoolManager.Pools["Particles"].prefabs["Bullet Fire"];
-        if (prefabName != null)
+        prefab = PoolManager.Pools["Particles"].prefabs["Bullet Fire"];
+        if (prefab != null)
         {
-            jetParticle = PoolManager.Pools["Particles"].Spawn(prefabName, child.position + new Vector3(0,0.6f,0), child.rotation);
+            jetParticle = PoolManager.Pools["Particles"].Spawn(prefab, child.position + new Vector3(0,0.6f,0), child.rotation);
 			jetParticle.parent = child;
             foreach (Transform childRunParticle in jetParticle)
             {
@@ -1466,66 +1466,66 @@ public class AI_Locomotion : MonoBehaviour {
 	
 	public void ActivateCutParticle()
 	{
-		prefabName = null;
+		prefab = null;
         prefabClone = null;
-        prefabName = PoolManager.Pools["Particles"].prefabs["Leaf Slash"];
-        if (prefabName != null)
+        prefab = PoolManager.Pools["Particles"].prefabs["Leaf Slash"];
+        if (prefab != null)
         {
-			prefabClone = PoolManager.Pools["Particles"].Spawn(prefabName, myTransform.position + new Vector3(0,0.5f,0), myTransform.rotation);
+			prefabClone = PoolManager.Pools["Particles"].Spawn(prefab, myTransform.position + new Vector3(0,0.5f,0), myTransform.rotation);
 			prefabClone.position += (myTransform.forward*0.3f);
         }
 	}
 	
 	public void ActivatePoofParticle()
 	{
-        prefabName = null;
-        prefabName = PoolManager.Pools["Particles"].prefabs["Show Hide"];
-        if (prefabName != null)
+        prefab = null;
+        prefab = PoolManager.Pools["Particles"].prefabs["Show Hide"];
+        if (prefab != null)
         {
-            PoolManager.Pools["Particles"].Spawn(prefabName, myTransform.position + new Vector3(0,0.5f,0), myTransform.rotation);
+            PoolManager.Pools["Particles"].Spawn(prefab, myTransform.position + new Vector3(0,0.5f,0), myTransform.rotation);
         }
 	}
 	
 	public void ActivateEatParticle(Vector3 position) {
-		prefabName = null;
-        prefabName = PoolManager.Pools["Particles"].prefabs["Eat Shit"];
-        if (prefabName != null)
+		prefab = null;
+        prefab = PoolManager.Pools["Particles"].prefabs["Eat Shit"];
+        if (prefab != null)
         {
-            PoolManager.Pools["Particles"].Spawn(prefabName, position + new Vector3(0,0.5f,0), myTransform.rotation);
+            PoolManager.Pools["Particles"].Spawn(prefab, position + new Vector3(0,0.5f,0), myTransform.rotation);
         }
 		SpawnAudio("activate eatBomb");
 	}
 
     public void ActivateAuraParticle()
     {
-        prefabName = null;
-        prefabName = PoolManager.Pools["Particles"].prefabs["Pharaoh Aura"];
-        if (prefabName != null)
+        prefab = null;
+        prefab = PoolManager.Pools["Particles"].prefabs["Pharaoh Aura"];
+        if (prefab != null)
         {
-            PoolManager.Pools["Particles"].Spawn(prefabName, myTransform.position + new Vector3(0,0.5f,0), myTransform.rotation);
+            PoolManager.Pools["Particles"].Spawn(prefab, myTransform.position + new Vector3(0,0.5f,0), myTransform.rotation);
         }
     }
 
     public void ActivateAlertParticle()
     {
-        prefabName = null;
-        prefabName = PoolManager.Pools["Particles"].prefabs["Alert Ant"];
-        if (prefabName != null)
+        prefab = null;
+        prefab = PoolManager.Pools["Particles"].prefabs["Alert Ant"];
+        if (prefab != null)
         {
-            PoolManager.Pools["Particles"].Spawn(prefabName, myTransform.position + new Vector3(0,1f,0), myTransform.rotation);
+            PoolManager.Pools["Particles"].Spawn(prefab, myTransform.position + new Vector3(0,1f,0), myTransform.rotation);
         }
     }
 
     public void ActivateBloodParticle(Vector3 position)
     {
-        prefabName = null;
+        prefab = null;
         prefabClone = null;
-        prefabName = PoolManager.Pools["Particles"].prefabs["Blood Spurt"];
+        prefab = PoolManager.Pools["Particles"].prefabs["Blood Spurt"];
         // Only the height of the hit point is replaced.
         position.y = 0.5f;
-        if (prefabName != null)
+        if (prefab != null)
         {
-            prefabClone = PoolManager.Pools["Particles"].Spawn(prefabName, myTransform.position + new Vector3(0,0.5f,0), Quaternion.identity);
+            prefabClone = PoolManager.Pools["Particles"].Spawn(prefab, myTransform.position + new Vector3(0,0.5f,0), Quaternion.identity);
             prefabClone.LookAt(position);
             Vector3 lookAngle = prefabClone.eulerAngles;
             // LookAt points the spurt at the hit point, and the extra 180 degrees makes it spray
@@ -1537,28 +1537,28 @@ public class AI_Locomotion : MonoBehaviour {
 
     public void ActivateStopParticle(Vector3 position)
     {
-        prefabName = null;
-        prefabName = PoolManager.Pools["Particles"].prefabs["Stop It"];
-        if (prefabName != null)
+        prefab = null;
+        prefab = PoolManager.Pools["Particles"].prefabs["Stop It"];
+        if (prefab != null)
         {
-            PoolManager.Pools["Particles"].Spawn(prefabName, position + new Vector3(0,0.5f,0), myTransform.rotation);
+            PoolManager.Pools["Particles"].Spawn(prefab, position + new Vector3(0,0.5f,0), myTransform.rotation);
         }
     }
 
     public void ActivateBangParticle()
     {
-        prefabName = null;
-        prefabName = PoolManager.Pools["Particles"].prefabs["Bullet Bang"];
-        if (prefabName != null)
-            PoolManager.Pools["Particles"].Spawn(prefabName, myTransform.position + new Vector3(0,0.6f,0), myTransform.rotation);
+        prefab = null;
+        prefab = PoolManager.Pools["Particles"].prefabs["Bullet Bang"];
+        if (prefab != null)
+            PoolManager.Pools["Particles"].Spawn(prefab, myTransform.position + new Vector3(0,0.6f,0), myTransform.rotation);
     }
     public void ActivateYeyParticle()
     {
-        prefabName = null;
-        prefabName = PoolManager.Pools["Particles"].prefabs["Run Yey"];
-        if (prefabName != null)
+        prefab = null;
+        prefab = PoolManager.Pools["Particles"].prefabs["Run Yey"];
+        if (prefab != null)
         {
-            PoolManager.Pools["Particles"].Spawn(prefabName, myTransform.position + new Vector3(0,0.5f,0), myTransform.rotation);
+            PoolManager.Pools["Particles"].Spawn(prefab, myTransform.position + new Vector3(0,0.5f,0), myTransform.rotation);
         }
     }
 	
@@ -1582,27 +1582,27 @@ public class AI_Locomotion : MonoBehaviour {
         }
 		SpawnAudio("explosion");
 
-        prefabName = null;
+        prefab = null;
         prefabClone = null;
-        prefabName = PoolManager.Pools["Particles"].prefabs["Bomb Explode"];
-        if (prefabName != null)
+        prefab = PoolManager.Pools["Particles"].prefabs["Bomb Explode"];
+        if (prefab != null)
         {
-            PoolManager.Pools["Particles"].Spawn(prefabName, myTransform.position + new Vector3(0, 0.5f, 0), prefabName.rotation);
+            PoolManager.Pools["Particles"].Spawn(prefab, myTransform.position + new Vector3(0, 0.5f, 0), prefab.rotation);
         }
-        prefabName = null;
+        prefab = null;
         prefabClone = null;
-        prefabName = PoolManager.Pools["Objects"].prefabs["Explosion Collada Hor Ant"];
-        if (prefabName != null)
+        prefab = PoolManager.Pools["Objects"].prefabs["Explosion Collada Hor Ant"];
+        if (prefab != null)
         {
-            prefabClone = PoolManager.Pools["Objects"].Spawn(prefabName, myTransform.position, prefabName.rotation);
+            prefabClone = PoolManager.Pools["Objects"].Spawn(prefab, myTransform.position, prefab.rotation);
 			prefabClone.GetComponent<Item_Explosion_Ant>().SetDistanceAndDuration(num+1,1);
         }
-        prefabName = null;
+        prefab = null;
         prefabClone = null;
-        prefabName = PoolManager.Pools["Objects"].prefabs["Explosion Collada Ver Ant"];
-        if (prefabName != null)
+        prefab = PoolManager.Pools["Objects"].prefabs["Explosion Collada Ver Ant"];
+        if (prefab != null)
         {
-            prefabClone = PoolManager.Pools["Objects"].Spawn(prefabName, myTransform.position, prefabName.rotation);
+            prefabClone = PoolManager.Pools["Objects"].Spawn(prefab, myTransform.position, prefab.rotation);
 			prefabClone.GetComponent<Item_Explosion_Ant>().SetDistanceAndDuration(1,num+1);
         }
     }
@@ -1757,12 +1757,12 @@ public class AI_Locomotion : MonoBehaviour {
 	}
 	
 	public void ObjectSpawner (string word, Vector3 angle, Vector3 position)  {
-		prefabName = null;
+		prefab = null;
 		prefabClone = null;
-		prefabName = PoolManager.Pools["Objects"].prefabs[word];
-        if (prefabName != null)
+		prefab = PoolManager.Pools["Objects"].prefabs[word];
+        if (prefab != null)
         {
-            prefabClone = PoolManager.Pools["Objects"].Spawn(prefabName, position, prefabName.rotation);
+            prefabClone = PoolManager.Pools["Objects"].Spawn(prefab, position, prefab.rotation);
             prefabClone.eulerAngles = angle;
             // The new ant receives this one as its summoner, which lets it register in firstSummon
             // or secondSummon.

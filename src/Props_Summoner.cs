@@ -16,7 +16,7 @@ public class Props_Summoner : MonoBehaviour
 	public float speed = 0.5f;
 	public Transform myTransform;
 	
-	private Transform prefabName;
+	private Transform prefab;
 	private Transform prefabclone;
 	private Transform prefabPart;
 	private Transform hudTxt;
@@ -218,14 +218,14 @@ public class Props_Summoner : MonoBehaviour
 	public void AntSpawnParticle()
 	{
 		// 防止國家破
-		prefabName = null;
+		prefab = null;
 		
 		// 召喚蟲蟲粒子效果 出生
-		prefabName = PoolManager.Pools["Particles"].prefabs["Ant Spawn"];
+		prefab = PoolManager.Pools["Particles"].prefabs["Ant Spawn"];
 
 		// The spawn burst is created only if the pool has the "Ant Spawn" prefab.
-		if(prefabName != null)
-			PoolManager.Pools["Particles"].Spawn(prefabName, 
+		if(prefab != null)
+			PoolManager.Pools["Particles"].Spawn(prefab, 
 				myTransform.position + new Vector3(0, 0.5f, 0), 
 				myTransform.rotation);
 		
@@ -236,7 +236,7 @@ public class Props_Summoner : MonoBehaviour
 	public void SummonAntParticle()
 	{
 		// 防止國家破
-		prefabName = null;
+		prefab = null;
 		// Reset before lookup so an antType with no summon particle leaves both references null.
 		prefabPart = null;
 		
@@ -244,18 +244,18 @@ public class Props_Summoner : MonoBehaviour
 		PrefabNameAsParticle();
 		
 		//召喚蟲蟲粒子效果 出現中
-		if(prefabName != null)
-			prefabPart = PoolManager.Pools["Particles"].Spawn(prefabName, 
+		if(prefab != null)
+			prefabPart = PoolManager.Pools["Particles"].Spawn(prefab, 
 				myTransform.position + new Vector3(0, 0.05f, 0), 
 				myTransform.rotation);
 		
 		// 逆向UI 工作倒數
-		prefabName = PoolManager.Pools["Objects"].prefabs["AntPointer"];
+		prefab = PoolManager.Pools["Objects"].prefabs["AntPointer"];
 		
 		// 逆向UI 工作倒數
-		hudTxt = PoolManager.Pools["Objects"].Spawn(prefabName, 
+		hudTxt = PoolManager.Pools["Objects"].Spawn(prefab, 
 			new Vector3(-5, -5, -5), 
-			prefabName.rotation);
+			prefab.rotation);
 		
 		// 尋找UI Camera位置
 		if(uiCamera == null)
@@ -279,17 +279,17 @@ public class Props_Summoner : MonoBehaviour
 		AntSpawnParticle();
 		
 		// 防止國家破
-		prefabName =  null;
+		prefab =  null;
 		prefabclone =  null;
 		
 		// 自動決定名稱 以蟲蟲來說
 		PrefabNameAsAnt();
 		
 		
-		if(prefabName != null)
+		if(prefab != null)
 		{
 			// 召喚蟲蟲
-			prefabclone = PoolManager.Pools["Ants"].Spawn(prefabName, 
+			prefabclone = PoolManager.Pools["Ants"].Spawn(prefab, 
 				new Vector3(myTransform.position.x, 0, myTransform.position.z), 
 				myTransform.rotation);
 			
@@ -376,55 +376,55 @@ public class Props_Summoner : MonoBehaviour
 		switch(antType)
 		{
 			case AntType.army:
-				prefabName = PoolManager.Pools["Particles"].prefabs["Summon Army"];
+				prefab = PoolManager.Pools["Particles"].prefabs["Summon Army"];
 			break;
 			
 			case AntType.bigHead:
-				prefabName = PoolManager.Pools["Particles"].prefabs["Summon BigHead"];
+				prefab = PoolManager.Pools["Particles"].prefabs["Summon BigHead"];
 			break;
 			
 			case AntType.black:
-				prefabName = PoolManager.Pools["Particles"].prefabs["Summon Black"];
+				prefab = PoolManager.Pools["Particles"].prefabs["Summon Black"];
 			break;
 			
 			case AntType.bullet:
-				prefabName = PoolManager.Pools["Particles"].prefabs["Summon Bullet"];
+				prefab = PoolManager.Pools["Particles"].prefabs["Summon Bullet"];
 			break;
 			
 			case AntType.crazy:
-				prefabName = PoolManager.Pools["Particles"].prefabs["Summon Crazy"];
+				prefab = PoolManager.Pools["Particles"].prefabs["Summon Crazy"];
 			break;
 			
 			case AntType.fire:
-				prefabName = PoolManager.Pools["Particles"].prefabs["Summon Fire"];
+				prefab = PoolManager.Pools["Particles"].prefabs["Summon Fire"];
 			break;
 			
 			case AntType.ghost:
-				prefabName = PoolManager.Pools["Particles"].prefabs["Summon Ghost"];
+				prefab = PoolManager.Pools["Particles"].prefabs["Summon Ghost"];
 			break;
 			
 			case AntType.honeyPot:
-				prefabName = PoolManager.Pools["Particles"].prefabs["Summon Honey"];
+				prefab = PoolManager.Pools["Particles"].prefabs["Summon Honey"];
 			break;
 			
 			case AntType.leafCutter:
-				prefabName = PoolManager.Pools["Particles"].prefabs["Summon Leaf"];
+				prefab = PoolManager.Pools["Particles"].prefabs["Summon Leaf"];
 			break;
 			
 			case AntType.lemon:
-				prefabName = PoolManager.Pools["Particles"].prefabs["Summon Lemon"];
+				prefab = PoolManager.Pools["Particles"].prefabs["Summon Lemon"];
 			break;
 			
 			case AntType.odor:
-				prefabName = PoolManager.Pools["Particles"].prefabs["Summon Odor"];
+				prefab = PoolManager.Pools["Particles"].prefabs["Summon Odor"];
 			break;
 			
 			case AntType.pharaoh:
-				prefabName = PoolManager.Pools["Particles"].prefabs["Summon Pharaoh"];
+				prefab = PoolManager.Pools["Particles"].prefabs["Summon Pharaoh"];
 			break;
 			
 			case AntType.slaveMaster:
-				prefabName = PoolManager.Pools["Particles"].prefabs["Summon Slave"];
+				prefab = PoolManager.Pools["Particles"].prefabs["Summon Slave"];
 			break;
 			
 			default:
@@ -438,58 +438,58 @@ public class Props_Summoner : MonoBehaviour
 		switch(antType)
 		{
 			case AntType.army:
-				prefabName = PoolManager.Pools["Ants"].prefabs["Army"];
+				prefab = PoolManager.Pools["Ants"].prefabs["Army"];
 			break;
 			
 			case AntType.bigHead:
-				prefabName = PoolManager.Pools["Ants"].prefabs["BigHead"];
+				prefab = PoolManager.Pools["Ants"].prefabs["BigHead"];
 			break;
 			
 			case AntType.black:
-				prefabName = PoolManager.Pools["Ants"].prefabs["Black"];
+				prefab = PoolManager.Pools["Ants"].prefabs["Black"];
 			break;
 			
 			case AntType.bullet:
-				prefabName = PoolManager.Pools["Ants"].prefabs["Bullet"];
+				prefab = PoolManager.Pools["Ants"].prefabs["Bullet"];
 			break;
 			
 			case AntType.crazy:
-				prefabName = PoolManager.Pools["Ants"].prefabs["Crazy"];
+				prefab = PoolManager.Pools["Ants"].prefabs["Crazy"];
 			break;
 			
 			case AntType.fire:
-				prefabName = PoolManager.Pools["Ants"].prefabs["Fire"];
+				prefab = PoolManager.Pools["Ants"].prefabs["Fire"];
 			break;
 			
 			case AntType.ghost:
-				prefabName = PoolManager.Pools["Ants"].prefabs["Ghost"];
+				prefab = PoolManager.Pools["Ants"].prefabs["Ghost"];
 			break;
 			
 			case AntType.honeyPot:
-				prefabName = PoolManager.Pools["Ants"].prefabs["HoneyPot"];
+				prefab = PoolManager.Pools["Ants"].prefabs["HoneyPot"];
 			break;
 			
 			case AntType.leafCutter:
-				prefabName = PoolManager.Pools["Ants"].prefabs["LeafCutter"];
+				prefab = PoolManager.Pools["Ants"].prefabs["LeafCutter"];
 			break;
 			
 			case AntType.lemon:
-				prefabName = PoolManager.Pools["Ants"].prefabs["Lemon"];
+				prefab = PoolManager.Pools["Ants"].prefabs["Lemon"];
 			break;
 			
 			case AntType.odor:
-				prefabName = PoolManager.Pools["Ants"].prefabs["Odor"];
+				prefab = PoolManager.Pools["Ants"].prefabs["Odor"];
 			break;
 			
 			case AntType.pharaoh:
-				prefabName = PoolManager.Pools["Ants"].prefabs["Pharaoh"];
+				prefab = PoolManager.Pools["Ants"].prefabs["Pharaoh"];
 			
 				// 蟲蟲上限增加
 				mySingleton.EnemyCap += 2;
 			break;
 			
 			case AntType.slaveMaster:
-				prefabName = PoolManager.Pools["Ants"].prefabs["SlaveMaster"];
+				prefab = PoolManager.Pools["Ants"].prefabs["SlaveMaster"];
 			break;
 			
 			default:
