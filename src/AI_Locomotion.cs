@@ -292,23 +292,23 @@ public class AI_Locomotion : MonoBehaviour {
     //***  [the prefab direction is force to fixed to the nearest x, and y] ***
     public void DirectionOnLookAt()
     {
-        Vector3 temp = myTransform.eulerAngles;
+        Vector3 angles = myTransform.eulerAngles;
         // The heading is snapped to the nearest of the four grid directions. A y angle of 0 means
         // up and 90 means right. eulerAngles run from 0 to 360, so up also takes the angles
         // above 315.
-        if (temp.y > 315 || temp.y <= 45)
+        if (angles.y > 315 || angles.y <= 45)
         {
             directionState = DirectionState.up;
         }
-        else if (temp.y > 45 && temp.y <= 135)
+        else if (angles.y > 45 && angles.y <= 135)
         {
             directionState = DirectionState.right;
         }
-        else if (temp.y > 135 && temp.y <= 225)
+        else if (angles.y > 135 && angles.y <= 225)
         {
             directionState = DirectionState.down;
         }
-        else if (temp.y > 225 && temp.y <= 315)
+        else if (angles.y > 225 && angles.y <= 315)
         {
             directionState = DirectionState.left;
         }
@@ -726,8 +726,8 @@ public class AI_Locomotion : MonoBehaviour {
         // is given its old parent.
         webHUD = PoolManager.Pools["Objects"].Spawn(prefab, new Vector3(-5,-5,-5), prefab.rotation);
         Camera uiCam = NGUITools.FindCameraForLayer(LayerMask.NameToLayer("UI"));
-        UI_HudText_Link temp = webHUD.GetComponent<UI_HudText_Link>();
-        temp.GUITrapCountDown(myTransform, Camera.main, uiCam, (int)((mySingleton.SpinneretDuration + 1) * (trapDuration / 2)), webHUD.parent);
+        UI_HudText_Link hudLink = webHUD.GetComponent<UI_HudText_Link>();
+        hudLink.GUITrapCountDown(myTransform, Camera.main, uiCam, (int)((mySingleton.SpinneretDuration + 1) * (trapDuration / 2)), webHUD.parent);
         webHUD.parent = uiCam.transform;
     }
 	
@@ -1648,69 +1648,69 @@ public class AI_Locomotion : MonoBehaviour {
     }
 
     /// <summary>
-    /// idTemp ranges over 0 to 12 to match the cases of SpawnAntByType, because the int
+    /// antTypeIndex ranges over 0 to 12 to match the cases of SpawnAntByType, because the int
     /// Random.Range upper bound is exclusive.
     /// </summary>
     public void SummonAnt()
     {
-        int idTemp = Random.Range(0,13);
+        int antTypeIndex = Random.Range(0,13);
         myCell = GetCellIndex(myTransform.position);
-        List<int> randomNumber = new List<int>();
-        randomNumber.Add(0);
-        randomNumber.Add(1);
-        randomNumber.Add(2);
-        randomNumber.Add(3);
+        List<int> directionOrder = new List<int>();
+        directionOrder.Add(0);
+        directionOrder.Add(1);
+        directionOrder.Add(2);
+        directionOrder.Add(3);
         int temp = 0;
         int random = 0;
         // This shuffles the four directions so the spawn side is random without bias.
         for (int i = 0; i < 4;i++) {
-            temp = randomNumber[i];
+            temp = directionOrder[i];
             random = Random.Range(i,4);
-            randomNumber[i] = randomNumber[random];
-            randomNumber[random] = temp;
+            directionOrder[i] = directionOrder[random];
+            directionOrder[random] = temp;
         }
         bool isFirstSet = false;
         // Only the first open direction in shuffled order spawns an ant. No spawn happens while
         // firstSummon is still set.
         for (int i = 0; i < 4; i++) {
-            if (IsOpen(myCell - 1) && randomNumber[i]==0)
+            if (IsOpen(myCell - 1) && directionOrder[i]==0)
             {
 				if (!isFirstSet && firstSummon == null)
 				{
-                	SpawnAntByType(idTemp,new Vector3(0,270,0),GetCellPosition(myCell - 1));
+                	SpawnAntByType(antTypeIndex,new Vector3(0,270,0),GetCellPosition(myCell - 1));
 					isFirstSet = true;
 				}
             }
-            else if (IsOpen(myCell + horCell) && randomNumber[i]==1)
+            else if (IsOpen(myCell + horCell) && directionOrder[i]==1)
             {
 				if (!isFirstSet && firstSummon == null)
 				{
-                	SpawnAntByType(idTemp,new Vector3(0,0,0),GetCellPosition(myCell + horCell));
+                	SpawnAntByType(antTypeIndex,new Vector3(0,0,0),GetCellPosition(myCell + horCell));
 					isFirstSet = true;
 				}
             }
-            else if (IsOpen(myCell + 1) && randomNumber[i]==2)
+            else if (IsOpen(myCell + 1) && directionOrder[i]==2)
             {
 				if (!isFirstSet && firstSummon == null)
 				{
-                	SpawnAntByType(idTemp,new Vector3(0,90,0),GetCellPosition(myCell + 1));
+                	SpawnAntByType(antTypeIndex,new Vector3(0,90,0),GetCellPosition(myCell + 1));
 					isFirstSet = true;
 				}
             }
-			else if (IsOpen(myCell - horCell) && randomNumber[i]==3)
+			else if (IsOpen(myCell - horCell) && directionOrder[i]==3)
 			{
 				if (!isFirstSet && firstSummon == null)
 				{
-                	SpawnAntByType(idTemp,new Vector3(0,180,0),GetCellPosition(myCell - horCell));
+                	SpawnAntByType(antTypeIndex,new Vector3(0,180,0),GetCellPosition(myCell - horCell));
 					isFirstSet = true;
 				}
 			}
         }
     }
 
-    public void SpawnAntByType(int num,Vector3 angle,Vector3 position)
+    public void SpawnAntByType(int antTypeIndex,Vector3 angle,Vector3 position)
     {
-			switch (num)
+			switch (antTypeIndex)
 			{
 				case 0:
 					ObjectSpawner("Props_Army",angle,position);
@@ -2032,13 +2032,13 @@ public class AI_Locomotion : MonoBehaviour {
 	
 	//*** [four edition of the same function, linear so it going back and fort]
 	int NextDirection(int cell, bool isBackFort){
-		// Starting cellTemp one off from cell makes the loop condition true on entry. After that,
+		// Starting previousCell one off from cell makes the loop condition true on entry. After that,
 		// the loop ends when a Test call returns the same cell, meaning no open neighbour was
 		// found.
-		int cellTemp = cell + 1;
+		int previousCell = cell + 1;
 		int count = 0;
 		cellCost = maxCell;
-		DirectionState temp = directionState;
+		DirectionState previousDirection = directionState;
         oldDirection = directionState;
         if (isTurn)
         {
@@ -2048,10 +2048,10 @@ public class AI_Locomotion : MonoBehaviour {
         {
             SwitchDirection();
         }
-        while (cell != cellTemp && count < maxCell)
+        while (cell != previousCell && count < maxCell)
         {
             int column = GetColumn(cell);
-            cellTemp = cell;
+            previousCell = cell;
             switch (directionState)
             {
                 case DirectionState.left:
@@ -2074,7 +2074,7 @@ public class AI_Locomotion : MonoBehaviour {
             // reverse direction only applies to this first choice.
             if (count == 0)
             {
-                temp = directionState;
+                previousDirection = directionState;
                 if (!isTurn)
                 {
                     isDirectionBlock = false;
@@ -2096,17 +2096,17 @@ public class AI_Locomotion : MonoBehaviour {
                 {
                     // The straight run is over. This rolls back to the previous cell and heading
                     // so the ant stops at the corner.
-                    if (temp != directionState)
+                    if (previousDirection != directionState)
                     {
-                        directionState = temp;
-                        cell = cellTemp;
+                        directionState = previousDirection;
+                        cell = previousCell;
                         cellCost = count;
                         break;
                     }
                 }
                 else
                 {
-                    temp = directionState;
+                    previousDirection = directionState;
                     cellCost = count;
                     ToFalse();
                 }

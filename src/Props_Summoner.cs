@@ -82,7 +82,7 @@ public class Props_Summoner : MonoBehaviour
 		duration = freezeDuration;
 		
 		// 快速冷卻小粒子
-		float tmp = duration - 1f;
+		float riseStart = duration - 1f;
 		
 		// 發生時間
 		durPart = 0;
@@ -98,7 +98,7 @@ public class Props_Summoner : MonoBehaviour
 		while(duration >= 0)
 		{
 			// 快速冷卻小粒子
-			if(duration < tmp)
+			if(duration < riseStart)
 				myTransform.position = 
 					Vector3.Lerp(myTransform.position, normPos,  speed * Time.deltaTime);
 			
@@ -175,7 +175,7 @@ public class Props_Summoner : MonoBehaviour
 			PoolManager.Pools["Objects"].Despawn(hudTxt);
 		
 		// 召喚者停留時間
-		float tmp = duration + 1f;
+		float sinkStart = duration + 1f;
 		// The sink ends at freezeDuration plus one second, so an early hit sinks for longer than a
 		// late one.
 		float durMax = freezeDuration + 1;
@@ -184,7 +184,7 @@ public class Props_Summoner : MonoBehaviour
 		while(duration <= durMax)
 		{
 			// 快速冷卻小粒子
-			if(duration > tmp)
+			if(duration > sinkStart)
 				myTransform.position = 
 					Vector3.Lerp(myTransform.position, deepPos,  speed * Time.deltaTime);
 			
