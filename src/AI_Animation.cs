@@ -36,11 +36,11 @@ public class AI_Animation : MonoBehaviour
 		
 		// Only the first direct child tagged "animation" is used. Without one, animationGO stays
 		// null and most calls do nothing.
-		foreach(Transform go in transform)
+		foreach(Transform child in transform)
 		{
-			if(go.tag == "animation")
+			if(child.tag == "animation")
 			{
-				animationGO = go;
+				animationGO = child;
 				prepare 	= animationGO.animation["prepare"];
 				ability 	= animationGO.animation["ability"];
 				cease 		= animationGO.animation["cease"];
@@ -153,11 +153,11 @@ public class AI_Animation : MonoBehaviour
 	    }
 	}
 	
-	public void AnimationCrossFade(string word)
+	public void AnimationCrossFade(string clipName)
 	{
 		if(animationGO != null)
 		{
-			animationGO.animation.CrossFade(word);
+			animationGO.animation.CrossFade(clipName);
 		}
 	}
 	
@@ -252,8 +252,8 @@ public class AI_Animation : MonoBehaviour
         // Null entries are skipped. The name has to match a prefab in the "Items" pool.
         if (itemOutput != null)
         {
-            Transform trans = PoolManager.Pools["Items"].prefabs[itemOutput];
-            PoolManager.Pools["Items"].Spawn(trans, position, trans.rotation);
+            Transform prefab = PoolManager.Pools["Items"].prefabs[itemOutput];
+            PoolManager.Pools["Items"].Spawn(prefab, position, prefab.rotation);
         }
     }
 

@@ -222,9 +222,9 @@ public class AI_Behaviour : MonoBehaviour
 		aiLocomotion.StopAndChangeBehaviour(state);
 	}
 
-	public void SetIsChasing(bool argument)
+	public void SetIsChasing(bool chasing)
 	{
-		isChasing = argument;
+		isChasing = chasing;
 	}
 
 	public void ChangeBehaviour()

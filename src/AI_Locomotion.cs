@@ -741,14 +741,14 @@ public class AI_Locomotion : MonoBehaviour {
 	    m_steeringAgent.m_maxSpeed = speed * 1f;
 	}
 	
-    public void SetMeshRenderer(bool argument, bool isAbility = false) {
+    public void SetMeshRenderer(bool isVisible, bool isAbility = false) {
 		if(pCCollider != null)
 		{
             if (isAbility) {
-                pCCollider.MeshRenderingAbility(argument);
+                pCCollider.MeshRenderingAbility(isVisible);
             }
             else {
-                pCCollider.MeshRendering(argument);
+                pCCollider.MeshRendering(isVisible);
             }
 		}
 	}
@@ -834,13 +834,13 @@ public class AI_Locomotion : MonoBehaviour {
 	}
 	
 	
-    public void SideColliderStateTo(bool argument)
+    public void SideColliderStateTo(bool isEnabled)
     {
         if (leftCollider != null)
-            leftCollider.enabled = argument;
+            leftCollider.enabled = isEnabled;
 
         if (rightCollider != null)
-            rightCollider.enabled = argument;
+            rightCollider.enabled = isEnabled;
 		
 	}
 	
@@ -923,13 +923,13 @@ public class AI_Locomotion : MonoBehaviour {
 	{
 		int col = GetColumn(cell);
 		int row = GetRow(cell);
-		int col2 = GetColumn(target);
-		int row2 = GetRow(target);
+		int targetCol = GetColumn(target);
+		int targetRow = GetRow(target);
 		int reachDistance = 0;
 		int i = 0;
-		if (col == col2) {
-			if (row <= row2) {
-				reachDistance = row2 - row;
+		if (col == targetCol) {
+			if (row <= targetRow) {
+				reachDistance = targetRow - row;
 				if (reachDistance < chaseRangeY) {
 					for (i = 0; i < reachDistance; i++)
 					{
@@ -955,7 +955,7 @@ public class AI_Locomotion : MonoBehaviour {
 					}
 				}
 			} else {
-				reachDistance = row - row2;
+				reachDistance = row - targetRow;
 				if (reachDistance < chaseRangeY) {
 					for (i = 0; i < reachDistance; i++)
 					{
@@ -980,9 +980,9 @@ public class AI_Locomotion : MonoBehaviour {
 				}
 			}
 			return false;
-		} else if (row==row2) {
-			if (col <= col2) {
-				reachDistance = col2 - col;
+		} else if (row==targetRow) {
+			if (col <= targetCol) {
+				reachDistance = targetCol - col;
 				if (reachDistance < chaseRangeX) {
 					for (i = 0; i < reachDistance; i++)
 					{
@@ -1007,7 +1007,7 @@ public class AI_Locomotion : MonoBehaviour {
 					}
 				}
 			} else {
-				reachDistance = col - col2;
+				reachDistance = col - targetCol;
 				if (reachDistance < chaseRangeX) {
 					for (i = 0; i < reachDistance; i++)
 					{
@@ -1457,9 +1457,9 @@ public class AI_Locomotion : MonoBehaviour {
         {
             jetParticle = PoolManager.Pools["Particles"].Spawn(prefab, child.position + new Vector3(0,0.6f,0), child.rotation);
 			jetParticle.parent = child;
-            foreach (Transform childRunParticle in jetParticle)
+            foreach (Transform childJetParticle in jetParticle)
             {
-                childRunParticle.localPosition = Vector3.zero;
+                childJetParticle.localPosition = Vector3.zero;
             }
         }
     }
@@ -1562,23 +1562,23 @@ public class AI_Locomotion : MonoBehaviour {
         }
     }
 	
-	public void SpawnAudio(string word, float volume = 1, float minDistance = 2)
+	public void SpawnAudio(string clipName, float volume = 1, float minDistance = 2)
 	{
-		AudioSource tempSource = SoundManager.PlaySFX(SoundManager.Load(word), volume, Random.Range(.8f, 1f), myTransform.position);
+		AudioSource tempSource = SoundManager.PlaySFX(SoundManager.Load(clipName), volume, Random.Range(.8f, 1f), myTransform.position);
 		tempSource.minDistance = minDistance;
 	}
-	public void SpawnAudioOnMe(string word, float volume = 1, float minDistance = 2)
+	public void SpawnAudioOnMe(string clipName, float volume = 1, float minDistance = 2)
 	{
-		AudioSource tempSource = SoundManager.PlaySFX(this.gameObject,SoundManager.Load(word), false,volume, Random.Range(.8f, 1f));
+		AudioSource tempSource = SoundManager.PlaySFX(this.gameObject,SoundManager.Load(clipName), false,volume, Random.Range(.8f, 1f));
 		tempSource.minDistance = minDistance;
 	}
 	
-    public void ActivateBombParticle(int num)
+    public void ActivateBombParticle(int bombCount)
     {
         // The bomb count is capped at 7, so the cross explosion reaches at most 8 cells along each
         // axis.
-        if (num > 7) {
-            num = 7;
+        if (bombCount > 7) {
+            bombCount = 7;
         }
 		SpawnAudio("explosion");
 
@@ -1595,7 +1595,7 @@ public class AI_Locomotion : MonoBehaviour {
         if (prefab != null)
         {
             prefabClone = PoolManager.Pools["Objects"].Spawn(prefab, myTransform.position, prefab.rotation);
-			prefabClone.GetComponent<Item_Explosion_Ant>().SetDistanceAndDuration(num+1,1);
+			prefabClone.GetComponent<Item_Explosion_Ant>().SetDistanceAndDuration(bombCount+1,1);
         }
         prefab = null;
         prefabClone = null;
@@ -1603,7 +1603,7 @@ public class AI_Locomotion : MonoBehaviour {
         if (prefab != null)
         {
             prefabClone = PoolManager.Pools["Objects"].Spawn(prefab, myTransform.position, prefab.rotation);
-			prefabClone.GetComponent<Item_Explosion_Ant>().SetDistanceAndDuration(1,num+1);
+			prefabClone.GetComponent<Item_Explosion_Ant>().SetDistanceAndDuration(1,bombCount+1);
         }
     }
 
@@ -1756,10 +1756,10 @@ public class AI_Locomotion : MonoBehaviour {
 			}
 	}
 	
-	public void ObjectSpawner (string word, Vector3 angle, Vector3 position)  {
+	public void ObjectSpawner (string prefabName, Vector3 angle, Vector3 position)  {
 		prefab = null;
 		prefabClone = null;
-		prefab = PoolManager.Pools["Objects"].prefabs[word];
+		prefab = PoolManager.Pools["Objects"].prefabs[prefabName];
         if (prefab != null)
         {
             prefabClone = PoolManager.Pools["Objects"].Spawn(prefab, position, prefab.rotation);

@@ -42,9 +42,9 @@ public class AI_UponDeath : MonoBehaviour
     /// <summary>
     /// Pitch is picked between 0.8 and 1 so repeated sounds do not play identically.
     /// </summary>
-    public void SpawnAudio(string prefabName,float volume = 1)
+    public void SpawnAudio(string clipName,float volume = 1)
     {
-        var aSource = SoundManager.PlaySFX(SoundManager.Load(prefabName), volume, Random.Range(0.8f, 1f), transform.position);
+        var aSource = SoundManager.PlaySFX(SoundManager.Load(clipName), volume, Random.Range(0.8f, 1f), transform.position);
         aSource.minDistance = 2;
     }
 
