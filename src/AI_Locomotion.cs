@@ -19,13 +19,13 @@ public class AI_Locomotion : MonoBehaviour {
 	//*** [Properties Controls] ***
     public int horCell = 10; //***  [horizontal number of cells in the grid] ***
     public int verCell = 10; //***  [vertical number of cells in the grid] ***
-    public int maxCell = 10; //*** [maximu cell away to go from current position] ***
+    public int maxCell = 10; //*** [maximum cell away to go from current position] ***
     public float m_speed = 0.5f; //*** [normal movement of ant set up] ***
     public float minDelay = 10.0f; //*** [smart/fast movement of ant set up] ***
     public float maxDelay = 15.0f; //*** [dumb/slow movement of ant set up] ***
     public int life = 3; //*** [life value, only for variation] ***
-    public float immuneDuration = 1; //*** [temporary invicibility] ***
-	//***  [Controller for switch between [Wonder, Chase and Idle] state ] ***
+    public float immuneDuration = 1; //*** [temporary invincibility] ***
+	//***  [Controller for switch between [Wander, Chase and Idle] state ] ***
 	public MySingleton mySingleton;
 	public AI_Behaviour aiBehaviour;
 	public BehaviourState behaviourState = BehaviourState.none;
@@ -38,7 +38,7 @@ public class AI_Locomotion : MonoBehaviour {
 	public bool isTakingDamage = false; //***  [for taking damage] ***
 	bool isDestroyed = false; //***  [for dying] ***
 	bool isDirectionBlock = false; //***  [block one of the cell from the four (left, right, up, down), left for example] ***
-	bool isBackAndFort = false; //*** [for back and fort way] ***
+	bool isBackAndFort = false; //*** [for back and forth way] ***
     bool isTurn = false; //***  [for turning around the cell in a grid] ***
 	private int cellCost; //***  [cost of wander] ***
     public bool isPersistent;
@@ -194,7 +194,7 @@ public class AI_Locomotion : MonoBehaviour {
 		return false;
 	}
 	
-	//***  [AvoidType choises are: goBack, goTurn, goStopBack and goStopTurn] ***
+	//***  [AvoidType choices are: goBack, goTurn, goStopBack and goStopTurn] ***
 	void AvoidByCondition (AvoidType avoidType) {
 		switch (avoidType)
 		{
@@ -560,7 +560,7 @@ public class AI_Locomotion : MonoBehaviour {
 		ToBlock();
 	}
 	
-	//*** [Only turn around when already procced in the [i]th position] ***
+	//*** [Only turn around when already proceeded in the [i]th position] ***
 	public void ToTurn() {
 		isTurn = true;
         isDirectionBlock = false;
@@ -608,7 +608,7 @@ public class AI_Locomotion : MonoBehaviour {
 		return m_pathGrid.GetNearestCellCenter(position);
 	}
 	
-	//*** [settting up the ant to get in trap mode, if the ant is not in the trap mode already] ***
+	//*** [setting up the ant to get in trap mode, if the ant is not in the trap mode already] ***
 	public void SetOnTrap () {
         if (!isOnTrap)
 		{
@@ -2030,7 +2030,7 @@ public class AI_Locomotion : MonoBehaviour {
     }
 	
 	
-	//*** [four edition of the same function, linear so it going back and fort]
+	//*** [four edition of the same function, linear so it going back and forth]
 	int NextDirection(int cell, bool isBackFort){
 		// Starting previousCell one off from cell makes the loop condition true on entry. After that,
 		// the loop ends when a Test call returns the same cell, meaning no open neighbour was
