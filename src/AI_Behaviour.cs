@@ -192,7 +192,7 @@ public class AI_Behaviour : MonoBehaviour
 			// Scales deltaTime by the frames elapsed since the last wake-up to approximate real
 			// time across the wait.
 			frameCount = Time.frameCount - frameCount;
-			chaseTime -= Time.deltaTime * (float)frameCount;
+			chaseTime -= Time.deltaTime * frameCount;
 			if (chaseTime <= 0f)
 			{
 				IdleFunction();
@@ -209,9 +209,9 @@ public class AI_Behaviour : MonoBehaviour
 	public void ChaseFunction()
 	{
 		// Fast halves both the tick and the replan interval (0.5 instead of 1).
-		TickSpeed tickSpeed = (this.tickSpeed = TickSpeed.fast);
+		tickSpeed = TickSpeed.fast;
 		SetTickController(tickSpeed);
-		SetAiReplanController(this.tickSpeed);
+		SetAiReplanController(tickSpeed);
 		SetAsChaser(BehaviourState.chaser);
 		SetIsChasing(true);
 		StartCoroutine("ChaseDuration");
@@ -222,9 +222,9 @@ public class AI_Behaviour : MonoBehaviour
 		aiLocomotion.StopAndChangeBehaviour(state);
 	}
 
-	public void SetIsChasing(bool argument)
+	public void SetIsChasing(bool chasing)
 	{
-		isChasing = argument;
+		isChasing = chasing;
 	}
 
 	public void ChangeBehaviour()
@@ -285,9 +285,9 @@ public class AI_Behaviour : MonoBehaviour
 
 	public void IdleFunction()
 	{
-		TickSpeed tickSpeed = (this.tickSpeed = TickSpeed.normal);
+		tickSpeed = TickSpeed.normal;
 		SetTickController(tickSpeed);
-		SetAiReplanController(this.tickSpeed);
+		SetAiReplanController(tickSpeed);
 		IdleAiLocomotion();
 	}
 
@@ -321,9 +321,9 @@ public class AI_Behaviour : MonoBehaviour
 
 	public void WanderFunction()
 	{
-		TickSpeed tickSpeed = (this.tickSpeed = TickSpeed.normal);
+		tickSpeed = TickSpeed.normal;
 		SetTickController(tickSpeed);
-		SetAiReplanController(this.tickSpeed);
+		SetAiReplanController(tickSpeed);
 		WanderAiLocomotion();
 	}
 

@@ -19,13 +19,13 @@ public class AI_Locomotion : MonoBehaviour {
 	//*** [Properties Controls] ***
     public int horCell = 10; //***  [horizontal number of cells in the grid] ***
     public int verCell = 10; //***  [vertical number of cells in the grid] ***
-    public int maxCell = 10; //*** [maximu cell away to go from current position] ***
+    public int maxCell = 10; //*** [maximum cell away to go from current position] ***
     public float m_speed = 0.5f; //*** [normal movement of ant set up] ***
     public float minDelay = 10.0f; //*** [smart/fast movement of ant set up] ***
     public float maxDelay = 15.0f; //*** [dumb/slow movement of ant set up] ***
     public int life = 3; //*** [life value, only for variation] ***
-    public float immuneDuration = 1; //*** [temporary invicibility] ***
-	//***  [Controller for switch between [Wonder, Chase and Idle] state ] ***
+    public float immuneDuration = 1; //*** [temporary invincibility] ***
+	//***  [Controller for switch between [Wander, Chase and Idle] state ] ***
 	public MySingleton mySingleton;
 	public AI_Behaviour aiBehaviour;
 	public BehaviourState behaviourState = BehaviourState.none;
@@ -38,7 +38,7 @@ public class AI_Locomotion : MonoBehaviour {
 	public bool isTakingDamage = false; //***  [for taking damage] ***
 	bool isDestroyed = false; //***  [for dying] ***
 	bool isDirectionBlock = false; //***  [block one of the cell from the four (left, right, up, down), left for example] ***
-	bool isBackAndFort = false; //*** [for back and fort way] ***
+	bool isBackAndFort = false; //*** [for back and forth way] ***
     bool isTurn = false; //***  [for turning around the cell in a grid] ***
 	private int cellCost; //***  [cost of wander] ***
     public bool isPersistent;
@@ -71,7 +71,7 @@ public class AI_Locomotion : MonoBehaviour {
 	public Transform jetParticle;
 	public Transform runParticle;
     public Transform webHUD;
-    Transform prefabName;
+    Transform prefab;
     Transform prefabClone;
 	
 	//***  [Sidepanel collider for Bomb Ability] ***
@@ -194,7 +194,7 @@ public class AI_Locomotion : MonoBehaviour {
 		return false;
 	}
 	
-	//***  [AvoidType choises are: goBack, goTurn, goStopBack and goStopTurn] ***
+	//***  [AvoidType choices are: goBack, goTurn, goStopBack and goStopTurn] ***
 	void AvoidByCondition (AvoidType avoidType) {
 		switch (avoidType)
 		{
@@ -292,23 +292,23 @@ public class AI_Locomotion : MonoBehaviour {
     //***  [the prefab direction is force to fixed to the nearest x, and y] ***
     public void DirectionOnLookAt()
     {
-        Vector3 temp = myTransform.eulerAngles;
+        Vector3 angles = myTransform.eulerAngles;
         // The heading is snapped to the nearest of the four grid directions. A y angle of 0 means
         // up and 90 means right. eulerAngles run from 0 to 360, so up also takes the angles
         // above 315.
-        if (temp.y > 315 || temp.y <= 45)
+        if (angles.y > 315 || angles.y <= 45)
         {
             directionState = DirectionState.up;
         }
-        else if (temp.y > 45 && temp.y <= 135)
+        else if (angles.y > 45 && angles.y <= 135)
         {
             directionState = DirectionState.right;
         }
-        else if (temp.y > 135 && temp.y <= 225)
+        else if (angles.y > 135 && angles.y <= 225)
         {
             directionState = DirectionState.down;
         }
-        else if (temp.y > 225 && temp.y <= 315)
+        else if (angles.y > 225 && angles.y <= 315)
         {
             directionState = DirectionState.left;
         }
@@ -560,7 +560,7 @@ public class AI_Locomotion : MonoBehaviour {
 		ToBlock();
 	}
 	
-	//*** [Only turn around when already procced in the [i]th position] ***
+	//*** [Only turn around when already proceeded in the [i]th position] ***
 	public void ToTurn() {
 		isTurn = true;
         isDirectionBlock = false;
@@ -608,7 +608,7 @@ public class AI_Locomotion : MonoBehaviour {
 		return m_pathGrid.GetNearestCellCenter(position);
 	}
 	
-	//*** [settting up the ant to get in trap mode, if the ant is not in the trap mode already] ***
+	//*** [setting up the ant to get in trap mode, if the ant is not in the trap mode already] ***
 	public void SetOnTrap () {
         if (!isOnTrap)
 		{
@@ -712,22 +712,22 @@ public class AI_Locomotion : MonoBehaviour {
 
     public void SpawnParticle()
     {
-        prefabName = PoolManager.Pools["Particles"].prefabs["Ant Spawn"];
-        if (prefabName != null)
+        prefab = PoolManager.Pools["Particles"].prefabs["Ant Spawn"];
+        if (prefab != null)
         {
-            PoolManager.Pools["Particles"].Spawn(prefabName, myTransform.position + new Vector3(0,0.5f,0), myTransform.rotation);
+            PoolManager.Pools["Particles"].Spawn(prefab, myTransform.position + new Vector3(0,0.5f,0), myTransform.rotation);
         }
     }
 
     public void HudSpawn()
     {
-        prefabName = PoolManager.Pools["Objects"].prefabs["AntPointer"];
+        prefab = PoolManager.Pools["Objects"].prefabs["AntPointer"];
         // The HUD spawns below the scene and is only moved under the UI camera after the countdown
         // is given its old parent.
-        webHUD = PoolManager.Pools["Objects"].Spawn(prefabName, new Vector3(-5,-5,-5), prefabName.rotation);
+        webHUD = PoolManager.Pools["Objects"].Spawn(prefab, new Vector3(-5,-5,-5), prefab.rotation);
         Camera uiCam = NGUITools.FindCameraForLayer(LayerMask.NameToLayer("UI"));
-        UI_HudText_Link temp = webHUD.GetComponent<UI_HudText_Link>();
-        temp.GUITrapCountDown(myTransform, Camera.main, uiCam, (int)((mySingleton.SpinneretDuration + 1) * (trapDuration / 2)), webHUD.parent);
+        UI_HudText_Link hudLink = webHUD.GetComponent<UI_HudText_Link>();
+        hudLink.GUITrapCountDown(myTransform, Camera.main, uiCam, (int)((mySingleton.SpinneretDuration + 1) * (trapDuration / 2)), webHUD.parent);
         webHUD.parent = uiCam.transform;
     }
 	
@@ -741,14 +741,14 @@ public class AI_Locomotion : MonoBehaviour {
 	    m_steeringAgent.m_maxSpeed = speed * 1f;
 	}
 	
-    public void SetMeshRenderer(bool argument, bool isAbility = false) {
+    public void SetMeshRenderer(bool isVisible, bool isAbility = false) {
 		if(pCCollider != null)
 		{
             if (isAbility) {
-                pCCollider.MeshRenderingAbility(argument);
+                pCCollider.MeshRenderingAbility(isVisible);
             }
             else {
-                pCCollider.MeshRendering(argument);
+                pCCollider.MeshRendering(isVisible);
             }
 		}
 	}
@@ -834,13 +834,13 @@ public class AI_Locomotion : MonoBehaviour {
 	}
 	
 	
-    public void SideColliderStateTo(bool argument)
+    public void SideColliderStateTo(bool isEnabled)
     {
         if (leftCollider != null)
-            leftCollider.enabled = argument;
+            leftCollider.enabled = isEnabled;
 
         if (rightCollider != null)
-            rightCollider.enabled = argument;
+            rightCollider.enabled = isEnabled;
 		
 	}
 	
@@ -923,13 +923,13 @@ public class AI_Locomotion : MonoBehaviour {
 	{
 		int col = GetColumn(cell);
 		int row = GetRow(cell);
-		int col2 = GetColumn(target);
-		int row2 = GetRow(target);
+		int targetCol = GetColumn(target);
+		int targetRow = GetRow(target);
 		int reachDistance = 0;
 		int i = 0;
-		if (col == col2) {
-			if (row <= row2) {
-				reachDistance = row2 - row;
+		if (col == targetCol) {
+			if (row <= targetRow) {
+				reachDistance = targetRow - row;
 				if (reachDistance < chaseRangeY) {
 					for (i = 0; i < reachDistance; i++)
 					{
@@ -955,7 +955,7 @@ public class AI_Locomotion : MonoBehaviour {
 					}
 				}
 			} else {
-				reachDistance = row - row2;
+				reachDistance = row - targetRow;
 				if (reachDistance < chaseRangeY) {
 					for (i = 0; i < reachDistance; i++)
 					{
@@ -980,9 +980,9 @@ public class AI_Locomotion : MonoBehaviour {
 				}
 			}
 			return false;
-		} else if (row==row2) {
-			if (col <= col2) {
-				reachDistance = col2 - col;
+		} else if (row==targetRow) {
+			if (col <= targetCol) {
+				reachDistance = targetCol - col;
 				if (reachDistance < chaseRangeX) {
 					for (i = 0; i < reachDistance; i++)
 					{
@@ -1007,7 +1007,7 @@ public class AI_Locomotion : MonoBehaviour {
 					}
 				}
 			} else {
-				reachDistance = col - col2;
+				reachDistance = col - targetCol;
 				if (reachDistance < chaseRangeX) {
 					for (i = 0; i < reachDistance; i++)
 					{
@@ -1433,12 +1433,12 @@ public class AI_Locomotion : MonoBehaviour {
 	
     public void ActivateRunParticle()
     {
-        prefabName = null;
+        prefab = null;
         runParticle = null;
-        prefabName = PoolManager.Pools["Particles"].prefabs["Run Trail"];
-        if (prefabName != null)
+        prefab = PoolManager.Pools["Particles"].prefabs["Run Trail"];
+        if (prefab != null)
         {
-            runParticle = PoolManager.Pools["Particles"].Spawn(prefabName, child.position - new Vector3(0,1.5f,0), child.rotation);
+            runParticle = PoolManager.Pools["Particles"].Spawn(prefab, child.position - new Vector3(0,1.5f,0), child.rotation);
             runParticle.parent = child;
             runParticle.localPosition = new Vector3(0,0.5f,-0.2f);
             foreach (Transform childRunParticle in runParticle)
@@ -1450,82 +1450,82 @@ public class AI_Locomotion : MonoBehaviour {
     
     public void ActivateJetParticle()
     {
-        prefabName = null;
+        prefab = null;
         jetParticle = null;
-        prefabName = PoolManager.Pools["Particles"].prefabs["Bullet Fire"];
-        if (prefabName != null)
+        prefab = PoolManager.Pools["Particles"].prefabs["Bullet Fire"];
+        if (prefab != null)
         {
-            jetParticle = PoolManager.Pools["Particles"].Spawn(prefabName, child.position + new Vector3(0,0.6f,0), child.rotation);
+            jetParticle = PoolManager.Pools["Particles"].Spawn(prefab, child.position + new Vector3(0,0.6f,0), child.rotation);
 			jetParticle.parent = child;
-            foreach (Transform childRunParticle in jetParticle)
+            foreach (Transform childJetParticle in jetParticle)
             {
-                childRunParticle.localPosition = Vector3.zero;
+                childJetParticle.localPosition = Vector3.zero;
             }
         }
     }
 	
 	public void ActivateCutParticle()
 	{
-		prefabName = null;
+		prefab = null;
         prefabClone = null;
-        prefabName = PoolManager.Pools["Particles"].prefabs["Leaf Slash"];
-        if (prefabName != null)
+        prefab = PoolManager.Pools["Particles"].prefabs["Leaf Slash"];
+        if (prefab != null)
         {
-			prefabClone = PoolManager.Pools["Particles"].Spawn(prefabName, myTransform.position + new Vector3(0,0.5f,0), myTransform.rotation);
+			prefabClone = PoolManager.Pools["Particles"].Spawn(prefab, myTransform.position + new Vector3(0,0.5f,0), myTransform.rotation);
 			prefabClone.position += (myTransform.forward*0.3f);
         }
 	}
 	
 	public void ActivatePoofParticle()
 	{
-        prefabName = null;
-        prefabName = PoolManager.Pools["Particles"].prefabs["Show Hide"];
-        if (prefabName != null)
+        prefab = null;
+        prefab = PoolManager.Pools["Particles"].prefabs["Show Hide"];
+        if (prefab != null)
         {
-            PoolManager.Pools["Particles"].Spawn(prefabName, myTransform.position + new Vector3(0,0.5f,0), myTransform.rotation);
+            PoolManager.Pools["Particles"].Spawn(prefab, myTransform.position + new Vector3(0,0.5f,0), myTransform.rotation);
         }
 	}
 	
 	public void ActivateEatParticle(Vector3 position) {
-		prefabName = null;
-        prefabName = PoolManager.Pools["Particles"].prefabs["Eat Shit"];
-        if (prefabName != null)
+		prefab = null;
+        prefab = PoolManager.Pools["Particles"].prefabs["Eat Shit"];
+        if (prefab != null)
         {
-            PoolManager.Pools["Particles"].Spawn(prefabName, position + new Vector3(0,0.5f,0), myTransform.rotation);
+            PoolManager.Pools["Particles"].Spawn(prefab, position + new Vector3(0,0.5f,0), myTransform.rotation);
         }
 		SpawnAudio("activate eatBomb");
 	}
 
     public void ActivateAuraParticle()
     {
-        prefabName = null;
-        prefabName = PoolManager.Pools["Particles"].prefabs["Pharaoh Aura"];
-        if (prefabName != null)
+        prefab = null;
+        prefab = PoolManager.Pools["Particles"].prefabs["Pharaoh Aura"];
+        if (prefab != null)
         {
-            PoolManager.Pools["Particles"].Spawn(prefabName, myTransform.position + new Vector3(0,0.5f,0), myTransform.rotation);
+            PoolManager.Pools["Particles"].Spawn(prefab, myTransform.position + new Vector3(0,0.5f,0), myTransform.rotation);
         }
     }
 
     public void ActivateAlertParticle()
     {
-        prefabName = null;
-        prefabName = PoolManager.Pools["Particles"].prefabs["Alert Ant"];
-        if (prefabName != null)
+        prefab = null;
+        prefab = PoolManager.Pools["Particles"].prefabs["Alert Ant"];
+        if (prefab != null)
         {
-            PoolManager.Pools["Particles"].Spawn(prefabName, myTransform.position + new Vector3(0,1f,0), myTransform.rotation);
+            PoolManager.Pools["Particles"].Spawn(prefab, myTransform.position + new Vector3(0,1f,0), myTransform.rotation);
         }
     }
 
     public void ActivateBloodParticle(Vector3 position)
     {
-        prefabName = null;
+        prefab = null;
         prefabClone = null;
-        prefabName = PoolManager.Pools["Particles"].prefabs["Blood Spurt"];
+        prefab = PoolManager.Pools["Particles"].prefabs["Blood Spurt"];
         // Only the height of the hit point is replaced.
         position.y = 0.5f;
-        if (prefabName != null)
+        if (prefab != null)
         {
-            prefabClone = PoolManager.Pools["Particles"].Spawn(prefabName, myTransform.position + new Vector3(0,0.5f,0), Quaternion.identity);
+            prefabClone = PoolManager.Pools["Particles"].Spawn(prefab, myTransform.position + new Vector3(0,0.5f,0), Quaternion.identity);
             prefabClone.LookAt(position);
             Vector3 lookAngle = prefabClone.eulerAngles;
             // LookAt points the spurt at the hit point, and the extra 180 degrees makes it spray
@@ -1537,73 +1537,73 @@ public class AI_Locomotion : MonoBehaviour {
 
     public void ActivateStopParticle(Vector3 position)
     {
-        prefabName = null;
-        prefabName = PoolManager.Pools["Particles"].prefabs["Stop It"];
-        if (prefabName != null)
+        prefab = null;
+        prefab = PoolManager.Pools["Particles"].prefabs["Stop It"];
+        if (prefab != null)
         {
-            PoolManager.Pools["Particles"].Spawn(prefabName, position + new Vector3(0,0.5f,0), myTransform.rotation);
+            PoolManager.Pools["Particles"].Spawn(prefab, position + new Vector3(0,0.5f,0), myTransform.rotation);
         }
     }
 
     public void ActivateBangParticle()
     {
-        prefabName = null;
-        prefabName = PoolManager.Pools["Particles"].prefabs["Bullet Bang"];
-        if (prefabName != null)
-            PoolManager.Pools["Particles"].Spawn(prefabName, myTransform.position + new Vector3(0,0.6f,0), myTransform.rotation);
+        prefab = null;
+        prefab = PoolManager.Pools["Particles"].prefabs["Bullet Bang"];
+        if (prefab != null)
+            PoolManager.Pools["Particles"].Spawn(prefab, myTransform.position + new Vector3(0,0.6f,0), myTransform.rotation);
     }
     public void ActivateYeyParticle()
     {
-        prefabName = null;
-        prefabName = PoolManager.Pools["Particles"].prefabs["Run Yey"];
-        if (prefabName != null)
+        prefab = null;
+        prefab = PoolManager.Pools["Particles"].prefabs["Run Yey"];
+        if (prefab != null)
         {
-            PoolManager.Pools["Particles"].Spawn(prefabName, myTransform.position + new Vector3(0,0.5f,0), myTransform.rotation);
+            PoolManager.Pools["Particles"].Spawn(prefab, myTransform.position + new Vector3(0,0.5f,0), myTransform.rotation);
         }
     }
 	
-	public void SpawnAudio(string word, float volume = 1, float minDistance = 2)
+	public void SpawnAudio(string clipName, float volume = 1, float minDistance = 2)
 	{
-		AudioSource tempSource = SoundManager.PlaySFX(SoundManager.Load(word), volume, Random.Range(.8f, 1f), myTransform.position);
+		AudioSource tempSource = SoundManager.PlaySFX(SoundManager.Load(clipName), volume, Random.Range(.8f, 1f), myTransform.position);
 		tempSource.minDistance = minDistance;
 	}
-	public void SpawnAudioOnMe(string word, float volume = 1, float minDistance = 2)
+	public void SpawnAudioOnMe(string clipName, float volume = 1, float minDistance = 2)
 	{
-		AudioSource tempSource = SoundManager.PlaySFX(this.gameObject,SoundManager.Load(word), false,volume, Random.Range(.8f, 1f));
+		AudioSource tempSource = SoundManager.PlaySFX(this.gameObject,SoundManager.Load(clipName), false,volume, Random.Range(.8f, 1f));
 		tempSource.minDistance = minDistance;
 	}
 	
-    public void ActivateBombParticle(int num)
+    public void ActivateBombParticle(int bombCount)
     {
         // The bomb count is capped at 7, so the cross explosion reaches at most 8 cells along each
         // axis.
-        if (num > 7) {
-            num = 7;
+        if (bombCount > 7) {
+            bombCount = 7;
         }
 		SpawnAudio("explosion");
 
-        prefabName = null;
+        prefab = null;
         prefabClone = null;
-        prefabName = PoolManager.Pools["Particles"].prefabs["Bomb Explode"];
-        if (prefabName != null)
+        prefab = PoolManager.Pools["Particles"].prefabs["Bomb Explode"];
+        if (prefab != null)
         {
-            PoolManager.Pools["Particles"].Spawn(prefabName, myTransform.position + new Vector3(0, 0.5f, 0), prefabName.rotation);
+            PoolManager.Pools["Particles"].Spawn(prefab, myTransform.position + new Vector3(0, 0.5f, 0), prefab.rotation);
         }
-        prefabName = null;
+        prefab = null;
         prefabClone = null;
-        prefabName = PoolManager.Pools["Objects"].prefabs["Explosion Collada Hor Ant"];
-        if (prefabName != null)
+        prefab = PoolManager.Pools["Objects"].prefabs["Explosion Collada Hor Ant"];
+        if (prefab != null)
         {
-            prefabClone = PoolManager.Pools["Objects"].Spawn(prefabName, myTransform.position, prefabName.rotation);
-			prefabClone.GetComponent<Item_Explosion_Ant>().SetDistanceAndDuration(num+1,1);
+            prefabClone = PoolManager.Pools["Objects"].Spawn(prefab, myTransform.position, prefab.rotation);
+			prefabClone.GetComponent<Item_Explosion_Ant>().SetDistanceAndDuration(bombCount+1,1);
         }
-        prefabName = null;
+        prefab = null;
         prefabClone = null;
-        prefabName = PoolManager.Pools["Objects"].prefabs["Explosion Collada Ver Ant"];
-        if (prefabName != null)
+        prefab = PoolManager.Pools["Objects"].prefabs["Explosion Collada Ver Ant"];
+        if (prefab != null)
         {
-            prefabClone = PoolManager.Pools["Objects"].Spawn(prefabName, myTransform.position, prefabName.rotation);
-			prefabClone.GetComponent<Item_Explosion_Ant>().SetDistanceAndDuration(1,num+1);
+            prefabClone = PoolManager.Pools["Objects"].Spawn(prefab, myTransform.position, prefab.rotation);
+			prefabClone.GetComponent<Item_Explosion_Ant>().SetDistanceAndDuration(1,bombCount+1);
         }
     }
 
@@ -1648,69 +1648,69 @@ public class AI_Locomotion : MonoBehaviour {
     }
 
     /// <summary>
-    /// idTemp ranges over 0 to 12 to match the cases of SpawnAntByType, because the int
+    /// antTypeIndex ranges over 0 to 12 to match the cases of SpawnAntByType, because the int
     /// Random.Range upper bound is exclusive.
     /// </summary>
     public void SummonAnt()
     {
-        int idTemp = Random.Range(0,13);
+        int antTypeIndex = Random.Range(0,13);
         myCell = GetCellIndex(myTransform.position);
-        List<int> randomNumber = new List<int>();
-        randomNumber.Add(0);
-        randomNumber.Add(1);
-        randomNumber.Add(2);
-        randomNumber.Add(3);
+        List<int> directionOrder = new List<int>();
+        directionOrder.Add(0);
+        directionOrder.Add(1);
+        directionOrder.Add(2);
+        directionOrder.Add(3);
         int temp = 0;
         int random = 0;
         // This shuffles the four directions so the spawn side is random without bias.
         for (int i = 0; i < 4;i++) {
-            temp = randomNumber[i];
+            temp = directionOrder[i];
             random = Random.Range(i,4);
-            randomNumber[i] = randomNumber[random];
-            randomNumber[random] = temp;
+            directionOrder[i] = directionOrder[random];
+            directionOrder[random] = temp;
         }
         bool isFirstSet = false;
         // Only the first open direction in shuffled order spawns an ant. No spawn happens while
         // firstSummon is still set.
         for (int i = 0; i < 4; i++) {
-            if (IsOpen(myCell - 1) && randomNumber[i]==0)
+            if (IsOpen(myCell - 1) && directionOrder[i]==0)
             {
 				if (!isFirstSet && firstSummon == null)
 				{
-                	SpawnAntByType(idTemp,new Vector3(0,270,0),GetCellPosition(myCell - 1));
+                	SpawnAntByType(antTypeIndex,new Vector3(0,270,0),GetCellPosition(myCell - 1));
 					isFirstSet = true;
 				}
             }
-            else if (IsOpen(myCell + horCell) && randomNumber[i]==1)
+            else if (IsOpen(myCell + horCell) && directionOrder[i]==1)
             {
 				if (!isFirstSet && firstSummon == null)
 				{
-                	SpawnAntByType(idTemp,new Vector3(0,0,0),GetCellPosition(myCell + horCell));
+                	SpawnAntByType(antTypeIndex,new Vector3(0,0,0),GetCellPosition(myCell + horCell));
 					isFirstSet = true;
 				}
             }
-            else if (IsOpen(myCell + 1) && randomNumber[i]==2)
+            else if (IsOpen(myCell + 1) && directionOrder[i]==2)
             {
 				if (!isFirstSet && firstSummon == null)
 				{
-                	SpawnAntByType(idTemp,new Vector3(0,90,0),GetCellPosition(myCell + 1));
+                	SpawnAntByType(antTypeIndex,new Vector3(0,90,0),GetCellPosition(myCell + 1));
 					isFirstSet = true;
 				}
             }
-			else if (IsOpen(myCell - horCell) && randomNumber[i]==3)
+			else if (IsOpen(myCell - horCell) && directionOrder[i]==3)
 			{
 				if (!isFirstSet && firstSummon == null)
 				{
-                	SpawnAntByType(idTemp,new Vector3(0,180,0),GetCellPosition(myCell - horCell));
+                	SpawnAntByType(antTypeIndex,new Vector3(0,180,0),GetCellPosition(myCell - horCell));
 					isFirstSet = true;
 				}
 			}
         }
     }
 
-    public void SpawnAntByType(int num,Vector3 angle,Vector3 position)
+    public void SpawnAntByType(int antTypeIndex,Vector3 angle,Vector3 position)
     {
-			switch (num)
+			switch (antTypeIndex)
 			{
 				case 0:
 					ObjectSpawner("Props_Army",angle,position);
@@ -1756,13 +1756,13 @@ public class AI_Locomotion : MonoBehaviour {
 			}
 	}
 	
-	public void ObjectSpawner (string word, Vector3 angle, Vector3 position)  {
-		prefabName = null;
+	public void ObjectSpawner (string prefabName, Vector3 angle, Vector3 position)  {
+		prefab = null;
 		prefabClone = null;
-		prefabName = PoolManager.Pools["Objects"].prefabs[word];
-        if (prefabName != null)
+		prefab = PoolManager.Pools["Objects"].prefabs[prefabName];
+        if (prefab != null)
         {
-            prefabClone = PoolManager.Pools["Objects"].Spawn(prefabName, position, prefabName.rotation);
+            prefabClone = PoolManager.Pools["Objects"].Spawn(prefab, position, prefab.rotation);
             prefabClone.eulerAngles = angle;
             // The new ant receives this one as its summoner, which lets it register in firstSummon
             // or secondSummon.
@@ -2030,15 +2030,15 @@ public class AI_Locomotion : MonoBehaviour {
     }
 	
 	
-	//*** [four edition of the same function, linear so it going back and fort]
+	//*** [four edition of the same function, linear so it going back and forth]
 	int NextDirection(int cell, bool isBackFort){
-		// Starting cellTemp one off from cell makes the loop condition true on entry. After that,
+		// Starting previousCell one off from cell makes the loop condition true on entry. After that,
 		// the loop ends when a Test call returns the same cell, meaning no open neighbour was
 		// found.
-		int cellTemp = cell + 1;
+		int previousCell = cell + 1;
 		int count = 0;
 		cellCost = maxCell;
-		DirectionState temp = directionState;
+		DirectionState previousDirection = directionState;
         oldDirection = directionState;
         if (isTurn)
         {
@@ -2048,10 +2048,10 @@ public class AI_Locomotion : MonoBehaviour {
         {
             SwitchDirection();
         }
-        while (cell != cellTemp && count < maxCell)
+        while (cell != previousCell && count < maxCell)
         {
             int column = GetColumn(cell);
-            cellTemp = cell;
+            previousCell = cell;
             switch (directionState)
             {
                 case DirectionState.left:
@@ -2074,7 +2074,7 @@ public class AI_Locomotion : MonoBehaviour {
             // reverse direction only applies to this first choice.
             if (count == 0)
             {
-                temp = directionState;
+                previousDirection = directionState;
                 if (!isTurn)
                 {
                     isDirectionBlock = false;
@@ -2096,17 +2096,17 @@ public class AI_Locomotion : MonoBehaviour {
                 {
                     // The straight run is over. This rolls back to the previous cell and heading
                     // so the ant stops at the corner.
-                    if (temp != directionState)
+                    if (previousDirection != directionState)
                     {
-                        directionState = temp;
-                        cell = cellTemp;
+                        directionState = previousDirection;
+                        cell = previousCell;
                         cellCost = count;
                         break;
                     }
                 }
                 else
                 {
-                    temp = directionState;
+                    previousDirection = directionState;
                     cellCost = count;
                     ToFalse();
                 }
