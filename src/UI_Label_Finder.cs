@@ -97,12 +97,12 @@ public class UI_Label_Finder : MonoBehaviour {
 		uiLabelCrtLvl.text = "Level : " + (div + 1) + "-" + ((numlevel+1) - (div*13));
 
 		string maxText = " / " + sweetMax.ToString();
-		int num = 0;
+		int shown = 0;
 		int diff = 0;
 		int remain1 = 0;
 		int remain2 = 0;
 		float fill = 0;
-		float tmp = 0;
+		float bonus = 0;
 		//update max sweets
 		if (sweetMax > 0){
 			uiFPBarSweets.ValueF = ((float)sweetCount / (float)sweetMax);
@@ -123,25 +123,25 @@ public class UI_Label_Finder : MonoBehaviour {
 
 		// Counts the amount and its points up together. The loop runs until both reach their
 		// targets, so the larger of the two sets its length.
-		while (num < sweetCount || diff < sweetPoints){
+		while (shown < sweetCount || diff < sweetPoints){
 			
-			uiLabelSDiv.text = num.ToString() + maxText;
+			uiLabelSDiv.text = shown.ToString() + maxText;
 			uiLabelNrmSScore.text = diff.ToString() + " P";
 
-			remain1 = sweetCount - num;
+			remain1 = sweetCount - shown;
 			remain2 = sweetPoints - diff;
 
 			// The step shrinks as the target gets closer, so large values finish quickly but still
 			// end on single steps. For example, 2345 rises by 500 to 1345, then by 500 to 845,
 			// then in steps of 50, 5 and 1.
 			if (remain1 > 1000){
-				num += 500;
+				shown += 500;
 			} else if (remain1 > 100){
-				num += 50;
+				shown += 50;
 			} else if (remain1 > 10){
-				num += 5;
+				shown += 5;
 			} else if (remain1 > 0){
-				num ++;
+				shown ++;
 			}
 
 			if (remain2 > 1000){
@@ -168,16 +168,16 @@ public class UI_Label_Finder : MonoBehaviour {
 		// The sweets bonus is also given when the level has no sweets (max 0). The time and score
 		// bonuses further down need a positive max.
 		if ((sweetCount >= sweetMax && sweetMax > 0) || sweetMax == 0){
-			num = 0;
+			shown = 0;
 			// Fills the star bar in 0.01 steps, about 100 fixed updates, while the bonus label
 			// counts toward 500.
 			while (fill <= 1){
 				
 				uiRPBarSStar.ValueF = fill;
-				uiLabelAddSScore.text = num.ToString() + " P";
+				uiLabelAddSScore.text = shown.ToString() + " P";
 				fill += .01f;
-				tmp = 500 * fill;
-				num = (int)tmp;
+				bonus = 500 * fill;
+				shown = (int)bonus;
 				yield return new WaitForFixedUpdate();
 			}
 
@@ -211,31 +211,31 @@ public class UI_Label_Finder : MonoBehaviour {
 		}
 
 		maxText = " / " + timerMax.ToString();
-		num = 0;
+		shown = 0;
 		diff = 0;
 		remain1 = 0;
 		remain2 = 0;
 		// fill must go back to 0 here. The sweets star loop leaves it above 1, which would skip
 		// the next star animation.
 		fill = 0;
-		tmp = 0;
+		bonus = 0;
 
-		while (num < timerCount || diff < timerPoints){
+		while (shown < timerCount || diff < timerPoints){
 			
-			uiLabelTDiv.text = num.ToString() + maxText;
+			uiLabelTDiv.text = shown.ToString() + maxText;
 			uiLabelNrmTScore.text = diff.ToString() + " P";
 
-			remain1 = timerCount - num;
+			remain1 = timerCount - shown;
 			remain2 = timerPoints - diff;
 
 			if (remain1 > 1000){
-				num += 500;
+				shown += 500;
 			} else if (remain1 > 100){
-				num += 50;
+				shown += 50;
 			} else if (remain1 > 10){
-				num += 5;
+				shown += 5;
 			} else if (remain1 > 0){
-				num ++;
+				shown ++;
 			}
 
 			if (remain2 > 1000){
@@ -258,14 +258,14 @@ public class UI_Label_Finder : MonoBehaviour {
 
 		if (timerCount >= timerMax && timerMax > 0){
 
-			num = 0;
+			shown = 0;
 			while (fill <= 1){
 				
 				uiRPBarTStar.ValueF = fill;
-				uiLabelAddTScore.text = num.ToString() + " P";
+				uiLabelAddTScore.text = shown.ToString() + " P";
 				fill += .01f;
-				tmp = 500 * fill;
-				num = (int)tmp;
+				bonus = 500 * fill;
+				shown = (int)bonus;
 				yield return new WaitForFixedUpdate();
 			}
 
@@ -296,30 +296,30 @@ public class UI_Label_Finder : MonoBehaviour {
 		}
 
 		maxText = " / " + scoreMax.ToString();
-		num = 0;
+		shown = 0;
 		diff = 0;
 		remain1 = 0;
 		remain2 = 0;
 		// Reset again for the same reason as the time section.
 		fill = 0;
-		tmp = 0;
+		bonus = 0;
 
-		while (num < scoreCount || diff < scorePoints){
+		while (shown < scoreCount || diff < scorePoints){
 			
-			uiLabelLDiv.text = num.ToString() + maxText;
+			uiLabelLDiv.text = shown.ToString() + maxText;
 			uiLabelNrmLScore.text = diff.ToString() + " P";
 
-			remain1 = scoreCount - num;
+			remain1 = scoreCount - shown;
 			remain2 = scorePoints - diff;
 
 			if (remain1 > 1000){
-				num += 500;
+				shown += 500;
 			} else if (remain1 > 100){
-				num += 50;
+				shown += 50;
 			} else if (remain1 > 10){
-				num += 5;
+				shown += 5;
 			} else if (remain1 > 0){
-				num ++;
+				shown ++;
 			}
 
 			if (remain2 > 1000){
@@ -342,14 +342,14 @@ public class UI_Label_Finder : MonoBehaviour {
 
 		if (scoreCount >= scoreMax && scoreMax > 0){
 			
-			num = 0;
+			shown = 0;
 			while (fill <= 1){
 				
 				uiRPBarLSStar.ValueF = fill;
-				uiLabelAddLScore.text = num.ToString() + " P";
+				uiLabelAddLScore.text = shown.ToString() + " P";
 				fill += .01f;
-				tmp = 500 * fill;
-				num = (int)tmp;
+				bonus = 500 * fill;
+				shown = (int)bonus;
 				yield return new WaitForFixedUpdate();
 			}
 
@@ -366,25 +366,25 @@ public class UI_Label_Finder : MonoBehaviour {
 		yield return new WaitForSeconds(0.05f);
 
 		diff = localScore;
-		num = 0;
+		shown = 0;
 		remain1 = 0;
 
-		// Unlike the loops above, the last branch always adds 1, so this loop always ends once num
+		// Unlike the loops above, the last branch always adds 1, so this loop always ends once shown
 		// reaches diff.
-		while (num < diff){
+		while (shown < diff){
 					
-			uiLabelNScore.text = num.ToString() + " P";
+			uiLabelNScore.text = shown.ToString() + " P";
 			
-			remain1 = diff - num;
+			remain1 = diff - shown;
 	
 			if (remain1 > 1000){
-				num += 500;
+				shown += 500;
 			} else if (remain1 > 100){
-				num += 50;
+				shown += 50;
 			} else if (remain1 > 10){
-				num += 5;
+				shown += 5;
 			} else {
-				num ++;
+				shown ++;
 			}
 	
 			yield return new WaitForFixedUpdate();
@@ -393,23 +393,23 @@ public class UI_Label_Finder : MonoBehaviour {
 		uiLabelNScore.text = localScore.ToString() + " P";
 
 		diff = oldScore;
-		num = 0;
+		shown = 0;
 		remain1 = 0;
 		
-		while (num < diff){
+		while (shown < diff){
 			
-			uiLabelOScore.text = num.ToString() + " P";
+			uiLabelOScore.text = shown.ToString() + " P";
 			
-			remain1 = diff - num;
+			remain1 = diff - shown;
 			
 			if (remain1 > 1000){
-				num += 500;
+				shown += 500;
 			} else if (remain1 > 100){
-				num += 50;
+				shown += 50;
 			} else if (remain1 > 10){
-				num += 5;
+				shown += 5;
 			} else {
-				num ++;
+				shown ++;
 			}
 			
 			yield return new WaitForFixedUpdate();
@@ -427,23 +427,23 @@ public class UI_Label_Finder : MonoBehaviour {
 			pointsBarrier.SetActive(true);
 		}
 
-		num = 0;
+		shown = 0;
 		remain1 = 0;
 		
-		while (num < diff){
+		while (shown < diff){
 			
-			uiLabelDScore.text = num.ToString() + " P";
+			uiLabelDScore.text = shown.ToString() + " P";
 			
-			remain1 = diff - num;
+			remain1 = diff - shown;
 			
 			if (remain1 > 1000){
-				num += 500;
+				shown += 500;
 			} else if (remain1 > 100){
-				num += 50;
+				shown += 50;
 			} else if (remain1 > 10){
-				num += 5;
+				shown += 5;
 			} else {
-				num ++;
+				shown ++;
 			}
 			
 			yield return new WaitForFixedUpdate();
