@@ -162,7 +162,7 @@ public class UI_Label_Finder : MonoBehaviour {
 		uiLabelSDiv.text = sweetCount.ToString() + maxText;
 		uiLabelNrmSScore.text = sweetPoints.ToString() + " P";
 
-		//weit a bit
+		//wait a bit
 		yield return new WaitForSeconds(0.05f);
 
 		// The sweets bonus is also given when the level has no sweets (max 0). The time and score
@@ -253,7 +253,7 @@ public class UI_Label_Finder : MonoBehaviour {
 		uiLabelTDiv.text = timerCount.ToString() + maxText;
 		uiLabelNrmTScore.text = timerPoints.ToString() + " P";
 
-		//weit a bit
+		//wait a bit
 		yield return new WaitForSeconds(0.05f);
 
 		if (timerCount >= timerMax && timerMax > 0){
@@ -337,7 +337,7 @@ public class UI_Label_Finder : MonoBehaviour {
 		uiLabelLDiv.text = scoreCount.ToString() + maxText;
 		uiLabelNrmLScore.text = scorePoints.ToString() + " P";
 
-		//weit a bit
+		//wait a bit
 		yield return new WaitForSeconds(0.05f);
 
 		if (scoreCount >= scoreMax && scoreMax > 0){
