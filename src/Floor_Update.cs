@@ -113,25 +113,25 @@ public class Floor_Update : MonoBehaviour
     private void AlignBorders()
     {
         randomBorders.Clear();
-        int clone1 = 0, clone2 = 0, rand = 0;
-        for (clone1 = 0; clone1 < 4; clone1++)
+        int slot = 0, border = 0, rand = 0;
+        for (slot = 0; slot < 4; slot++)
         {
-            randomBorders.Add(clone1);
+            randomBorders.Add(slot);
         }
 
-        for (clone1 = 0; clone1 < 4; clone1++)
+        for (slot = 0; slot < 4; slot++)
         {
-            clone2        = randomBorders[clone1];
-            // The upper bound of the integer Random.Range is exclusive, so rand is in clone1..3.
-            rand          = Random.Range(clone1, 4);
-            randomBorders[clone1]    = randomBorders[rand];
-            randomBorders[rand] = clone2;
+            border        = randomBorders[slot];
+            // The upper bound of the integer Random.Range is exclusive, so rand is in slot..3.
+            rand          = Random.Range(slot, 4);
+            randomBorders[slot]    = randomBorders[rand];
+            randomBorders[rand] = border;
         }
 
-        for (clone1 = 0; clone1 < 4; clone1++)
+        for (slot = 0; slot < 4; slot++)
         {
             this.allocated = null;
-            switch (randomBorders[clone1])
+            switch (randomBorders[slot])
             {
                 case 0:
                     this.allocated = this.borderLeft;
@@ -146,7 +146,7 @@ public class Floor_Update : MonoBehaviour
                     this.allocated = this.borderDown;
                     break;
             }
-            this.PlaceBorder(clone1);
+            this.PlaceBorder(slot);
         }
     }
 
@@ -154,11 +154,11 @@ public class Floor_Update : MonoBehaviour
     /// Slot numbers choose a grid corner and a turn of 0, 90, 180 or 270 degrees about y, so the
     /// four slots frame the grid.
     /// </summary>
-    public void PlaceBorder(int num)
+    public void PlaceBorder(int slot)
     {
         if (this.allocated != null)
         {
-            switch (num)
+            switch (slot)
             {
                 case 0:
                     allocated.position          = Vector3.zero;
