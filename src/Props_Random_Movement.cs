@@ -42,11 +42,11 @@ public class Props_Random_Movement : MonoBehaviour
 	public bool isMain;
 
 	int 
-		num,
+		roll,
 		max,
-		tmp;
+		keptRoll;
 	bool 
-		isTmpFilled;
+		isRollKept;
 
 	void Start () 
 	{
@@ -245,11 +245,11 @@ public class Props_Random_Movement : MonoBehaviour
 	
 	Color ResetColor()
 	{
-		// Integer Random.Range excludes its upper bound, so num is 0 to 4 and the default branch
+		// Integer Random.Range excludes its upper bound, so roll is 0 to 4 and the default branch
 		// is never reached.
-		num = Random.Range(0, 5);
+		roll = Random.Range(0, 5);
 		
-		switch(num)
+		switch(roll)
 		{
 			case 0:
 				newColor = Color.blue;
@@ -331,18 +331,18 @@ public class Props_Random_Movement : MonoBehaviour
 	{
 		// 是否定於0到5
 		if(isStopper)
-			num = Random.Range(0, speedRange + 1);
+			roll = Random.Range(0, speedRange + 1);
 		
 		// 是否定於1到5
 		else
-			num = Random.Range(1, speedRange + 1);	
+			roll = Random.Range(1, speedRange + 1);	
 		
 		// The loop runs max(zeroFactor, maxFactor) times; a roll of 0 or speedRange is kept if it
 		// appears while i is under its factor, otherwise the first other roll is used.
 		max = 1;
 		
-		tmp = num;
-		isTmpFilled = false;
+		keptRoll = roll;
+		isRollKept = false;
 		
 		// 若不爲0
 		if(zeroFactor >= maxFactor)
@@ -356,25 +356,25 @@ public class Props_Random_Movement : MonoBehaviour
 		for(int i = 0; i < max; i++)
 		{
 			// 只有0
-			if(i < zeroFactor && num == 0)
+			if(i < zeroFactor && roll == 0)
 			{
-				tmp = 0;
-				isTmpFilled = true;
+				keptRoll = 0;
+				isRollKept = true;
 			}
 			
 			// 只有5
-			else if(i < maxFactor && num == speedRange)
+			else if(i < maxFactor && roll == speedRange)
 			{
-				tmp =  speedRange;
-				isTmpFilled = true;
+				keptRoll =  speedRange;
+				isRollKept = true;
 			}
 			
 			// 以上兩種可能性機率都沒有
 			else if(i == max - 1)
 			{
 				// On the last pass, with no extreme value held, the first non-extreme roll stored
-				// in tmp is returned.
-				num = tmp;
+				// in keptRoll is returned.
+				roll = keptRoll;
 			}
 			
 			// 兩種之外的數字
@@ -382,22 +382,22 @@ public class Props_Random_Movement : MonoBehaviour
 			{
 				// 是否定於0到5
 				if(isStopper)
-					num = Random.Range(0, speedRange + 1);
+					roll = Random.Range(0, speedRange + 1);
 				
 				// 是否定於1到5
 				else
-					num = Random.Range(1, speedRange + 1);	
+					roll = Random.Range(1, speedRange + 1);	
 				
 				// 若暫存空白時 使用現在數數字
-				if(!isTmpFilled)
+				if(!isRollKept)
 				{
-					tmp = num;
-					isTmpFilled = true;
+					keptRoll = roll;
+					isRollKept = true;
 				}
 			}		
 		}
 		
-		return num;
+		return roll;
 	}
 
 	float ResetDamping()
