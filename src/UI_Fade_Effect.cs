@@ -4,7 +4,7 @@ using System.Collections;
 public class UI_Fade_Effect : MonoBehaviour
 {
 	public UIPanel uiPanel;
-	private float size;
+	private float alpha;
 	public float speed = 0.25f;
 	public bool isAutoCollider=true;
 	private BoxCollider boxCollider;
@@ -36,9 +36,9 @@ public class UI_Fade_Effect : MonoBehaviour
 			while(uiPanel.alpha>0f)
 			{
 				// At speed 0.25 a full fade takes about four seconds.
-				size = uiPanel.alpha - Time.deltaTime*speed;
-				if(size<0f) size = 0f;
-				uiPanel.alpha = size;
+				alpha = uiPanel.alpha - Time.deltaTime*speed;
+				if(alpha<0f) alpha = 0f;
+				uiPanel.alpha = alpha;
 				yield return new WaitForFixedUpdate();
 			}
 			uiPanel.enabled = argument;
@@ -48,9 +48,9 @@ public class UI_Fade_Effect : MonoBehaviour
 			uiPanel.enabled = argument;
 			while(uiPanel.alpha<1f)
 			{
-				size = uiPanel.alpha + Time.deltaTime*speed;
-				if(size>1f) size = 1f;
-				uiPanel.alpha = size;
+				alpha = uiPanel.alpha + Time.deltaTime*speed;
+				if(alpha>1f) alpha = 1f;
+				uiPanel.alpha = alpha;
 				yield return new WaitForFixedUpdate();
 			}
 			ColliderState(argument);
