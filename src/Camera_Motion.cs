@@ -13,7 +13,7 @@ public class Camera_Motion : MonoBehaviour
     public float speed = 2;
     public float pingPongDistance;
     public float swayDistance;
-    Vector3 temp = Vector3.zero;
+    Vector3 targetPosition = Vector3.zero;
     private Vector3 velocity = Vector3.zero;
     void Start()
     {
@@ -27,10 +27,10 @@ public class Camera_Motion : MonoBehaviour
         swayDistance = pingPongDistance / 2.0f;
  
         mainCamera.fieldOfView = normal - Mathf.PingPong(Time.time * speed, pingPongDistance);
-        temp = myTransform.localPosition;
+        targetPosition = myTransform.localPosition;
         // Sway is centred on zero and divided by 15; with a 5 unit swing x stays within about
         // ±0.083.
-        temp.x = (Mathf.PingPong(Time.time * speed / 3, swayDistance) - swayDistance / 2.0f)/15.0f;
-        myTransform.localPosition = Vector3.SmoothDamp(myTransform.localPosition, temp, ref velocity, dampTime);
+        targetPosition.x = (Mathf.PingPong(Time.time * speed / 3, swayDistance) - swayDistance / 2.0f)/15.0f;
+        myTransform.localPosition = Vector3.SmoothDamp(myTransform.localPosition, targetPosition, ref velocity, dampTime);
     }
 }
