@@ -47,19 +47,19 @@ public class Floor_Exit : MonoBehaviour
             if (this.mySingleton.EnemyCount <= 0){
                 this.prefabName  = null;
                 this.prefabClone = null;
-                var temp         = myTransform.position;
-                temp.y           = 0;
+                var groundPosition = myTransform.position;
+                groundPosition.y = 0;
                 this.prefabName  = PoolManager.Pools["Items"].prefabs["Pointer"];
                 if (this.prefabName != null)
                 {
-                    this.prefabClone = PoolManager.Pools["Items"].Spawn(prefabName, temp, this.prefabName.rotation);
+                    this.prefabClone = PoolManager.Pools["Items"].Spawn(prefabName, groundPosition, this.prefabName.rotation);
                 }
 
                 this.prefabName = null;
                 this.prefabName = PoolManager.Pools["Particles"].prefabs["Hole Aura"];
                 if (this.prefabName != null)
                 {
-                    PoolManager.Pools["Particles"].Spawn(this.prefabName, temp, this.prefabName.rotation);
+                    PoolManager.Pools["Particles"].Spawn(this.prefabName, groundPosition, this.prefabName.rotation);
                 }
 
                 this.isHoleOpen = true;
