@@ -4,7 +4,6 @@ using System;
 using UnityEngine;
 using System.Collections;
 using System.Xml.Serialization;
-using System.Linq;
 
 
 public partial class Holder_Instantiator : MonoBehaviour {
