@@ -12,7 +12,7 @@ public partial class Holder_Instantiator : MonoBehaviour
         // the loaded level data, so renaming one here changes which list is read. Because
         // "RoadRage0" is joined as text, level 3 gives "RoadRage03" and level 12 gives
         // "RoadRage012".
-        var myLevelData = Cast(this.myLevelData.LoadLevelInfo("RoadRage0" + mySingleton.LevelCurrent), new
+        var waveData = Cast(this.myLevelData.LoadLevelInfo("RoadRage0" + mySingleton.LevelCurrent), new
         {
             BigHeadAntList = new List<int>(),
             LeafCutterAntList = new List<int>(),
@@ -22,13 +22,13 @@ public partial class Holder_Instantiator : MonoBehaviour
         });
 
         //WAVE 1
-        int waveCounts = LoopCounter(myLevelData.BigHeadAntList);
+        int waveCounts = LoopCounter(waveData.BigHeadAntList);
         // The grand total is taken up front from every ant list, so EnemyNumRef and EnemyCap
         // already hold the whole level's count before the first wave spawns. LitterList is left
         // out because sweets are not enemies. With per-wave lists {2,3} and {1,0}, 6 is added.
-        waveCounts += LoopCounter(myLevelData.LeafCutterAntList);
-        waveCounts += LoopCounter(myLevelData.LemonAntList);
-        waveCounts += LoopCounter(myLevelData.GhostAntList);
+        waveCounts += LoopCounter(waveData.LeafCutterAntList);
+        waveCounts += LoopCounter(waveData.LemonAntList);
+        waveCounts += LoopCounter(waveData.GhostAntList);
         mySingleton.EnemyNumRef += waveCounts;
         mySingleton.EnemyCap += waveCounts;
 
@@ -40,16 +40,16 @@ public partial class Holder_Instantiator : MonoBehaviour
 
         // BigHeadAntList sets the number of waves. Every other list is indexed by i too, so each
         // must have at least as many entries, or the index throws.
-        for (int i = 0; i < myLevelData.BigHeadAntList.Count; i++)
+        for (int i = 0; i < waveData.BigHeadAntList.Count; i++)
         {
             int z = 0;
 
             // Litter is handled before the crowd check, so a crowded pass that is retried through
             // i-- still drops sweets again and uses up litter. Each slot of LitterList is a
             // remaining budget for one sweet family, keyed by position.
-            for (int c = 0; c < myLevelData.LitterList.Count; c++)
+            for (int c = 0; c < waveData.LitterList.Count; c++)
             {
-                if (myLevelData.LitterList[c] > 0)
+                if (waveData.LitterList[c] > 0)
                 {
                     switch (c)
                     {
@@ -84,7 +84,7 @@ public partial class Holder_Instantiator : MonoBehaviour
                     // The budget goes down by one whether or not the roll dropped anything. A slot
                     // holding 4 lasts exactly four passes, wherever the retries fall, and may
                     // yield anywhere from zero to four sweets.
-                    myLevelData.LitterList[c] -= 1;
+                    waveData.LitterList[c] -= 1;
                 }
             }
 
@@ -94,7 +94,7 @@ public partial class Holder_Instantiator : MonoBehaviour
                 #region BigHeadAnt
                 // Counts of zero or less spawn nothing for that kind in this wave. Within a wave,
                 // the kinds are started in the order written, all in the same frame.
-                while (z < myLevelData.BigHeadAntList[i])
+                while (z < waveData.BigHeadAntList[i])
                 {
                     StartCoroutine("PoofInstantiation", AntType.bigHead);
                     z += 1;
@@ -103,7 +103,7 @@ public partial class Holder_Instantiator : MonoBehaviour
 
                 #region LeafCutterAnt
                 z = 0;
-                while (z < myLevelData.LeafCutterAntList[i])
+                while (z < waveData.LeafCutterAntList[i])
                 {
                     StartCoroutine("PoofInstantiation", AntType.leafCutter);
                     z += 1;
@@ -112,7 +112,7 @@ public partial class Holder_Instantiator : MonoBehaviour
 
                 #region LemonAnt
                 z = 0;
-                while (z < myLevelData.LemonAntList[i])
+                while (z < waveData.LemonAntList[i])
                 {
                     StartCoroutine("PoofInstantiation", AntType.lemon);
                     z += 1;
@@ -121,7 +121,7 @@ public partial class Holder_Instantiator : MonoBehaviour
 
                 #region GhostAnt
                 z = 0;
-                while (z < myLevelData.GhostAntList[i])
+                while (z < waveData.GhostAntList[i])
                 {
                     StartCoroutine("PoofInstantiation", AntType.ghost);
                     z += 1;
@@ -135,7 +135,7 @@ public partial class Holder_Instantiator : MonoBehaviour
                 {
                     // The last wave skips the inter-wave wait. The fixed 15-second delay before
                     // the exit follows instead.
-                    if (i != myLevelData.BigHeadAntList.Count - 1)
+                    if (i != waveData.BigHeadAntList.Count - 1)
                     {
                         yield return new WaitForSeconds(10f);
 
@@ -170,7 +170,7 @@ public partial class Holder_Instantiator : MonoBehaviour
     {
         // Same flow as BigHeadLevelIt, with Odor and Army ants added to the lists, the totals and
         // the spawns.
-        var myLevelData = Cast(this.myLevelData.LoadLevelInfo("RoadRage0" + mySingleton.LevelCurrent), new
+        var waveData = Cast(this.myLevelData.LoadLevelInfo("RoadRage0" + mySingleton.LevelCurrent), new
         {
             OdorAntList = new List<int>(),
             ArmyAntList = new List<int>(),
@@ -182,12 +182,12 @@ public partial class Holder_Instantiator : MonoBehaviour
         });
 
         //WAVE 1
-        int waveCounts = LoopCounter(myLevelData.OdorAntList);
-        waveCounts += LoopCounter(myLevelData.ArmyAntList);
-        waveCounts += LoopCounter(myLevelData.BigHeadAntList);
-        waveCounts += LoopCounter(myLevelData.LeafCutterAntList);
-        waveCounts += LoopCounter(myLevelData.LemonAntList);
-        waveCounts += LoopCounter(myLevelData.GhostAntList);
+        int waveCounts = LoopCounter(waveData.OdorAntList);
+        waveCounts += LoopCounter(waveData.ArmyAntList);
+        waveCounts += LoopCounter(waveData.BigHeadAntList);
+        waveCounts += LoopCounter(waveData.LeafCutterAntList);
+        waveCounts += LoopCounter(waveData.LemonAntList);
+        waveCounts += LoopCounter(waveData.GhostAntList);
         mySingleton.EnemyNumRef += waveCounts;
         mySingleton.EnemyCap += waveCounts;
 
@@ -196,13 +196,13 @@ public partial class Holder_Instantiator : MonoBehaviour
         yield return new WaitForSeconds(1f);
 
         // OdorAntList sets the wave count here. Every other ant list must be at least as long.
-        for (int i = 0; i < myLevelData.OdorAntList.Count; i++)
+        for (int i = 0; i < waveData.OdorAntList.Count; i++)
         {
             int z = 0;
 
-            for (int c = 0; c < myLevelData.LitterList.Count; c++)
+            for (int c = 0; c < waveData.LitterList.Count; c++)
             {
-                if (myLevelData.LitterList[c] > 0)
+                if (waveData.LitterList[c] > 0)
                 {
                     switch (c)
                     {
@@ -230,7 +230,7 @@ public partial class Holder_Instantiator : MonoBehaviour
                                 StartCoroutine("SweetsInstantiation", ChooseCandyType());
                             break;
                     }
-                    myLevelData.LitterList[c] -= 1;
+                    waveData.LitterList[c] -= 1;
                 }
             }
 
@@ -238,7 +238,7 @@ public partial class Holder_Instantiator : MonoBehaviour
             if (mySingleton.EnemyCount <= 15)
             {
                 #region BigHeadAnt
-                while (z < myLevelData.BigHeadAntList[i])
+                while (z < waveData.BigHeadAntList[i])
                 {
                     StartCoroutine("PoofInstantiation", AntType.bigHead);
                     z += 1;
@@ -247,7 +247,7 @@ public partial class Holder_Instantiator : MonoBehaviour
 
                 #region LeafCutterAnt
                 z = 0;
-                while (z < myLevelData.LeafCutterAntList[i])
+                while (z < waveData.LeafCutterAntList[i])
                 {
                     StartCoroutine("PoofInstantiation", AntType.leafCutter);
                     z += 1;
@@ -256,7 +256,7 @@ public partial class Holder_Instantiator : MonoBehaviour
 
                 #region LemonAnt
                 z = 0;
-                while (z < myLevelData.LemonAntList[i])
+                while (z < waveData.LemonAntList[i])
                 {
                     StartCoroutine("PoofInstantiation", AntType.lemon);
                     z += 1;
@@ -265,7 +265,7 @@ public partial class Holder_Instantiator : MonoBehaviour
 
                 #region GhostAnt
                 z = 0;
-                while (z < myLevelData.GhostAntList[i])
+                while (z < waveData.GhostAntList[i])
                 {
                     StartCoroutine("PoofInstantiation", AntType.ghost);
                     z += 1;
@@ -274,7 +274,7 @@ public partial class Holder_Instantiator : MonoBehaviour
 
                 #region Odor
                 z = 0;
-                while (z < myLevelData.OdorAntList[i])
+                while (z < waveData.OdorAntList[i])
                 {
                     StartCoroutine("PoofInstantiation", AntType.odor);
                     z += 1;
@@ -283,7 +283,7 @@ public partial class Holder_Instantiator : MonoBehaviour
 
                 #region GrinderAnt
                 z = 0;
-                while (z < myLevelData.ArmyAntList[i])
+                while (z < waveData.ArmyAntList[i])
                 {
                     StartCoroutine("PoofInstantiation", AntType.army);
                     z += 1;
@@ -294,7 +294,7 @@ public partial class Holder_Instantiator : MonoBehaviour
                 {
                     // The last wave, indexed by OdorAntList, goes straight to the 15-second wait
                     // before the exit.
-                    if (i != myLevelData.OdorAntList.Count - 1)
+                    if (i != waveData.OdorAntList.Count - 1)
                     {
                         yield return new WaitForSeconds(10f);
 
@@ -326,7 +326,7 @@ public partial class Holder_Instantiator : MonoBehaviour
 
         // Same flow again, now with Bullet, SlaveMaster, Crazy and Army ants. LemonAntList is
         // neither part of this shape nor counted.
-        var myLevelData = Cast(this.myLevelData.LoadLevelInfo("RoadRage0" + mySingleton.LevelCurrent), new
+        var waveData = Cast(this.myLevelData.LoadLevelInfo("RoadRage0" + mySingleton.LevelCurrent), new
         {
             BulletAntList = new List<int>(),
             SlaveMasterAntList = new List<int>(),
@@ -340,13 +340,13 @@ public partial class Holder_Instantiator : MonoBehaviour
 
 
         //WAVE 1
-        int waveCounts = LoopCounter(myLevelData.BulletAntList);
-        waveCounts += LoopCounter(myLevelData.SlaveMasterAntList);
-        waveCounts += LoopCounter(myLevelData.CrazyAntList);
-        waveCounts += LoopCounter(myLevelData.BigHeadAntList);
-        waveCounts += LoopCounter(myLevelData.LeafCutterAntList);
-        waveCounts += LoopCounter(myLevelData.GhostAntList);
-        waveCounts += LoopCounter(myLevelData.ArmyAntList);
+        int waveCounts = LoopCounter(waveData.BulletAntList);
+        waveCounts += LoopCounter(waveData.SlaveMasterAntList);
+        waveCounts += LoopCounter(waveData.CrazyAntList);
+        waveCounts += LoopCounter(waveData.BigHeadAntList);
+        waveCounts += LoopCounter(waveData.LeafCutterAntList);
+        waveCounts += LoopCounter(waveData.GhostAntList);
+        waveCounts += LoopCounter(waveData.ArmyAntList);
         mySingleton.EnemyNumRef += waveCounts;
         mySingleton.EnemyCap += waveCounts;
 
@@ -355,15 +355,15 @@ public partial class Holder_Instantiator : MonoBehaviour
         yield return new WaitForSeconds(1f);
 
         // BulletAntList sets the wave count here. Every other ant list must be at least as long.
-        for (int i = 0; i < myLevelData.BulletAntList.Count; i++)
+        for (int i = 0; i < waveData.BulletAntList.Count; i++)
         {
             int z = 0;
 
 
 
-            for (int c = 0; c < myLevelData.LitterList.Count; c++)
+            for (int c = 0; c < waveData.LitterList.Count; c++)
             {
-                if (myLevelData.LitterList[c] > 0)
+                if (waveData.LitterList[c] > 0)
                 {
                     switch (c)
                     {
@@ -388,7 +388,7 @@ public partial class Holder_Instantiator : MonoBehaviour
                                 StartCoroutine("SweetsInstantiation", ChooseCandyType());
                             break;
                     }
-                    myLevelData.LitterList[c] -= 1;
+                    waveData.LitterList[c] -= 1;
                 }
             }
 
@@ -396,7 +396,7 @@ public partial class Holder_Instantiator : MonoBehaviour
             if (mySingleton.EnemyCount <= 15)
             {
                 #region 2-1 CrazyAnt
-                while (z < myLevelData.CrazyAntList[i])
+                while (z < waveData.CrazyAntList[i])
                 {
                     StartCoroutine("PoofInstantiation", AntType.crazy);
                     z += 1;
@@ -405,7 +405,7 @@ public partial class Holder_Instantiator : MonoBehaviour
 
                 #region 2-2 BigHeadAnt
                 z = 0;
-                while (z < myLevelData.BigHeadAntList[i])
+                while (z < waveData.BigHeadAntList[i])
                 {
                     StartCoroutine("PoofInstantiation", AntType.bigHead);
                     z += 1;
@@ -415,7 +415,7 @@ public partial class Holder_Instantiator : MonoBehaviour
 
                 #region 2-3 LeafCutterAnt
                 z = 0;
-                while (z < myLevelData.LeafCutterAntList[i])
+                while (z < waveData.LeafCutterAntList[i])
                 {
                     StartCoroutine("PoofInstantiation", AntType.leafCutter);
                     z += 1;
@@ -425,7 +425,7 @@ public partial class Holder_Instantiator : MonoBehaviour
                 #region 2-5 GhostAnt
                 z = 0;
 
-                while (z < myLevelData.GhostAntList[i])
+                while (z < waveData.GhostAntList[i])
                 {
                     StartCoroutine("PoofInstantiation", AntType.ghost);
                     z += 1;
@@ -434,7 +434,7 @@ public partial class Holder_Instantiator : MonoBehaviour
 
                 #region 2-7 GrinderAnt
                 z = 0;
-                while (z < myLevelData.ArmyAntList[i])
+                while (z < waveData.ArmyAntList[i])
                 {
                     StartCoroutine("PoofInstantiation", AntType.army);
                     z += 1;
@@ -443,7 +443,7 @@ public partial class Holder_Instantiator : MonoBehaviour
 
                 #region 2-8 BulletAnt
                 z = 0;
-                while (z < myLevelData.BulletAntList[i])
+                while (z < waveData.BulletAntList[i])
                 {
                     StartCoroutine("PoofInstantiation", AntType.bullet);
                     z += 1;
@@ -455,7 +455,7 @@ public partial class Holder_Instantiator : MonoBehaviour
                 #region 2-9 SlaveMaster
                 z = 0;
 
-                while (z < myLevelData.SlaveMasterAntList[i])
+                while (z < waveData.SlaveMasterAntList[i])
                 {
                     StartCoroutine("PoofInstantiation", AntType.slaveMaster);
                     z += 1;
@@ -466,7 +466,7 @@ public partial class Holder_Instantiator : MonoBehaviour
                 for (int j = 0; j < 3; j++)
                 {
                     // The last wave, indexed by BulletAntList, skips the up-to-30-second wait.
-                    if (i != myLevelData.BulletAntList.Count - 1)
+                    if (i != waveData.BulletAntList.Count - 1)
                     {
                         yield return new WaitForSeconds(10f);
 
@@ -498,7 +498,7 @@ public partial class Holder_Instantiator : MonoBehaviour
     {
         // This shape carries the most ant kinds. Every list except LitterList goes into the
         // up-front total below.
-        var myLevelData = Cast(this.myLevelData.LoadLevelInfo("RoadRage0" + mySingleton.LevelCurrent), new
+        var waveData = Cast(this.myLevelData.LoadLevelInfo("RoadRage0" + mySingleton.LevelCurrent), new
         {
             BlackAntList = new List<int>(),
             FireAntList = new List<int>(),
@@ -517,19 +517,19 @@ public partial class Holder_Instantiator : MonoBehaviour
         });
 
         //WAVE 1
-        int waveCounts = LoopCounter(myLevelData.BlackAntList);
-        waveCounts += LoopCounter(myLevelData.FireAntList);
-        waveCounts += LoopCounter(myLevelData.CrazyAntList);
-        waveCounts += LoopCounter(myLevelData.HoneyPotAntList);
-        waveCounts += LoopCounter(myLevelData.BigHeadAntList);
-        waveCounts += LoopCounter(myLevelData.LeafCutterAntList);
-        waveCounts += LoopCounter(myLevelData.LemonAntList);
-        waveCounts += LoopCounter(myLevelData.GhostAntList);
-        waveCounts += LoopCounter(myLevelData.OdorAntList);
-        waveCounts += LoopCounter(myLevelData.ArmyAntList);
-        waveCounts += LoopCounter(myLevelData.BulletAntList);
-        waveCounts += LoopCounter(myLevelData.SlaveMasterAntList);
-        waveCounts += LoopCounter(myLevelData.PharaohAntList);
+        int waveCounts = LoopCounter(waveData.BlackAntList);
+        waveCounts += LoopCounter(waveData.FireAntList);
+        waveCounts += LoopCounter(waveData.CrazyAntList);
+        waveCounts += LoopCounter(waveData.HoneyPotAntList);
+        waveCounts += LoopCounter(waveData.BigHeadAntList);
+        waveCounts += LoopCounter(waveData.LeafCutterAntList);
+        waveCounts += LoopCounter(waveData.LemonAntList);
+        waveCounts += LoopCounter(waveData.GhostAntList);
+        waveCounts += LoopCounter(waveData.OdorAntList);
+        waveCounts += LoopCounter(waveData.ArmyAntList);
+        waveCounts += LoopCounter(waveData.BulletAntList);
+        waveCounts += LoopCounter(waveData.SlaveMasterAntList);
+        waveCounts += LoopCounter(waveData.PharaohAntList);
 
         mySingleton.EnemyNumRef += waveCounts;
         mySingleton.EnemyCap += waveCounts;
@@ -539,13 +539,13 @@ public partial class Holder_Instantiator : MonoBehaviour
         yield return new WaitForSeconds(1f);
 
         // PharaohAntList sets the wave count here. Every other ant list must be at least as long.
-        for (int i = 0; i < myLevelData.PharaohAntList.Count; i++)
+        for (int i = 0; i < waveData.PharaohAntList.Count; i++)
         {
             int z = 0;
 
-            for (int c = 0; c < myLevelData.LitterList.Count; c++)
+            for (int c = 0; c < waveData.LitterList.Count; c++)
             {
-                if (myLevelData.LitterList[c] > 0)
+                if (waveData.LitterList[c] > 0)
                 {
                     switch (c)
                     {
@@ -571,7 +571,7 @@ public partial class Holder_Instantiator : MonoBehaviour
                                 StartCoroutine("SweetsInstantiation", ChooseCandyType());
                             break;
                     }
-                    myLevelData.LitterList[c] -= 1;
+                    waveData.LitterList[c] -= 1;
                 }
             }
 
@@ -580,7 +580,7 @@ public partial class Holder_Instantiator : MonoBehaviour
             {
                 #region 1-C Pharaoh
 
-                while (z < myLevelData.PharaohAntList[i])
+                while (z < waveData.PharaohAntList[i])
                 {
                     // Each pharaoh raises EnemyCap by 2 on top of the 1 already counted up front.
                     // Two pharaohs in a wave add 4 more. EnemyNumRef is not raised here, so the
@@ -592,7 +592,7 @@ public partial class Holder_Instantiator : MonoBehaviour
                 #endregion
                 #region 1-1 BlackAnt
                 z = 0;
-                while (z < myLevelData.BlackAntList[i])
+                while (z < waveData.BlackAntList[i])
                 {
                     StartCoroutine("PoofInstantiation", AntType.black);
                     z += 1;
@@ -601,7 +601,7 @@ public partial class Holder_Instantiator : MonoBehaviour
 
                 #region 1-5 Fire
                 z = 0;
-                while (z < myLevelData.FireAntList[i])
+                while (z < waveData.FireAntList[i])
                 {
                     StartCoroutine("PoofInstantiation", AntType.fire);
                     z += 1;
@@ -611,7 +611,7 @@ public partial class Holder_Instantiator : MonoBehaviour
 
                 #region 1-6 CrazyAnt
                 z = 0;
-                while (z < myLevelData.CrazyAntList[i])
+                while (z < waveData.CrazyAntList[i])
                 {
                     StartCoroutine("PoofInstantiation", AntType.crazy);
                     z += 1;
@@ -621,7 +621,7 @@ public partial class Holder_Instantiator : MonoBehaviour
 
                 #region 1-5 Honey
                 z = 0;
-                while (z < myLevelData.HoneyPotAntList[i])
+                while (z < waveData.HoneyPotAntList[i])
                 {
                     StartCoroutine("PoofInstantiation", AntType.honeyPot);
                     z += 1;
@@ -632,7 +632,7 @@ public partial class Holder_Instantiator : MonoBehaviour
                 #region 1-3 BigHeadAnt
                 z = 0;
                 
-                while (z < myLevelData.BigHeadAntList[i])
+                while (z < waveData.BigHeadAntList[i])
                 {
                     StartCoroutine("PoofInstantiation", AntType.bigHead);
                     z += 1;
@@ -642,7 +642,7 @@ public partial class Holder_Instantiator : MonoBehaviour
 
                 #region 1-4 LeafCutterAnt
                 z = 0;
-                while (z < myLevelData.LeafCutterAntList[i])
+                while (z < waveData.LeafCutterAntList[i])
                 {
                     StartCoroutine("PoofInstantiation", AntType.leafCutter);
                     z += 1;
@@ -652,7 +652,7 @@ public partial class Holder_Instantiator : MonoBehaviour
                 #region 1-7 LemonAnt
                 z = 0;
                 
-                while (z < myLevelData.LemonAntList[i])
+                while (z < waveData.LemonAntList[i])
                 {
                     StartCoroutine("PoofInstantiation", AntType.lemon);
                     z += 1;
@@ -662,7 +662,7 @@ public partial class Holder_Instantiator : MonoBehaviour
                 #region 1-8 GhostAnt
                 z = 0;
                 
-                while (z < myLevelData.GhostAntList[i])
+                while (z < waveData.GhostAntList[i])
                 {
                     StartCoroutine("PoofInstantiation", AntType.ghost);
                     z += 1;
@@ -672,7 +672,7 @@ public partial class Holder_Instantiator : MonoBehaviour
                 #region 1-9 Odor
                 z = 0;
 
-                while (z < myLevelData.OdorAntList[i])
+                while (z < waveData.OdorAntList[i])
                 {
                     StartCoroutine("PoofInstantiation", AntType.odor);
                     z += 1;
@@ -681,7 +681,7 @@ public partial class Holder_Instantiator : MonoBehaviour
 
                 #region 1-A GrinderAnt
                 z = 0;
-                while (z < myLevelData.ArmyAntList[i])
+                while (z < waveData.ArmyAntList[i])
                 {
                     StartCoroutine("PoofInstantiation", AntType.army);
                     z += 1;
@@ -690,7 +690,7 @@ public partial class Holder_Instantiator : MonoBehaviour
 
                 #region 1-2 BulletAnt
                 z = 0;
-                while (z < myLevelData.BulletAntList[i])
+                while (z < waveData.BulletAntList[i])
                 {
                     StartCoroutine("PoofInstantiation", AntType.bullet);
                     z += 1;
@@ -702,7 +702,7 @@ public partial class Holder_Instantiator : MonoBehaviour
                 #region 1-B SlaveMaster
                 z = 0;
 
-                while (z < myLevelData.SlaveMasterAntList[i])
+                while (z < waveData.SlaveMasterAntList[i])
                 {
                     StartCoroutine("PoofInstantiation", AntType.slaveMaster);
                     z += 1;
@@ -713,7 +713,7 @@ public partial class Holder_Instantiator : MonoBehaviour
                 {
 
                     // The last wave, indexed by PharaohAntList, skips the up-to-30-second wait.
-                    if (i != myLevelData.PharaohAntList.Count - 1)
+                    if (i != waveData.PharaohAntList.Count - 1)
                     {
                         yield return new WaitForSeconds(10f);
 
