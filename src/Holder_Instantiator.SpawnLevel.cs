@@ -67,156 +67,156 @@ public partial class Holder_Instantiator : MonoBehaviour {
 		for (i = 0; i < count; i++) {
 			switch (levelInfo.MapDataList[i]) {
 			case 10:
-				InstantiatePrefab2("Ants", "Hero", GetCellCenter(i), ObjectType.antType);
+				InstantiateAndTrackPrefab("Ants", "Hero", GetCellCenter(i), ObjectType.antType);
 				break;
 			case 11:
-				InstantiatePrefab2("Ants", "Army", GetCellCenter(i), ObjectType.antType);
+				InstantiateAndTrackPrefab("Ants", "Army", GetCellCenter(i), ObjectType.antType);
 				mySingleton.EnemyCount++;
 				break;
 			case 12:
-				InstantiatePrefab2("Ants", "BigHead", GetCellCenter(i), ObjectType.antType);
+				InstantiateAndTrackPrefab("Ants", "BigHead", GetCellCenter(i), ObjectType.antType);
 				mySingleton.EnemyCount++;
 				break;
 			case 13:
-				InstantiatePrefab2("Ants", "Black", GetCellCenter(i), ObjectType.antType);
+				InstantiateAndTrackPrefab("Ants", "Black", GetCellCenter(i), ObjectType.antType);
 				mySingleton.EnemyCount++;
 				break;
 			case 14:
-				InstantiatePrefab2("Ants", "Bullet", GetCellCenter(i), ObjectType.antType);
+				InstantiateAndTrackPrefab("Ants", "Bullet", GetCellCenter(i), ObjectType.antType);
 				mySingleton.EnemyCount++;
 				break;
 			case 15:
-				InstantiatePrefab2("Ants", "Crazy", GetCellCenter(i), ObjectType.antType);
+				InstantiateAndTrackPrefab("Ants", "Crazy", GetCellCenter(i), ObjectType.antType);
 				mySingleton.EnemyCount++;
 				break;
 			case 16:
-				InstantiatePrefab2("Ants", "Fire", GetCellCenter(i), ObjectType.antType);
+				InstantiateAndTrackPrefab("Ants", "Fire", GetCellCenter(i), ObjectType.antType);
 				mySingleton.EnemyCount++;
 				break;
 			case 17:
-				InstantiatePrefab2("Ants", "Ghost", GetCellCenter(i), ObjectType.antType);
+				InstantiateAndTrackPrefab("Ants", "Ghost", GetCellCenter(i), ObjectType.antType);
 				mySingleton.EnemyCount++;
 				break;
 			case 18:
-				InstantiatePrefab2("Ants", "HoneyPot", GetCellCenter(i), ObjectType.antType);
+				InstantiateAndTrackPrefab("Ants", "HoneyPot", GetCellCenter(i), ObjectType.antType);
 				mySingleton.EnemyCount++;
 				break;
 			case 19:
-				InstantiatePrefab2("Ants", "LeafCutter", GetCellCenter(i), ObjectType.antType);
+				InstantiateAndTrackPrefab("Ants", "LeafCutter", GetCellCenter(i), ObjectType.antType);
 				mySingleton.EnemyCount++;
 				break;
 			case 20:
-				InstantiatePrefab2("Ants", "Lemon", GetCellCenter(i), ObjectType.antType);
+				InstantiateAndTrackPrefab("Ants", "Lemon", GetCellCenter(i), ObjectType.antType);
 				mySingleton.EnemyCount++;
 				break;
 			case 21:
-				InstantiatePrefab2("Ants", "Odor", GetCellCenter(i), ObjectType.antType);
+				InstantiateAndTrackPrefab("Ants", "Odor", GetCellCenter(i), ObjectType.antType);
 				mySingleton.EnemyCount++;
 				break;
 			case 22:
-				InstantiatePrefab2("Ants", "Pharaoh", GetCellCenter(i), ObjectType.antType);
+				InstantiateAndTrackPrefab("Ants", "Pharaoh", GetCellCenter(i), ObjectType.antType);
 				mySingleton.EnemyCount++;
 				// Each Pharaoh raises EnemyCap by 2 on top of the per-enemy amount added at the
 				// end. Example: 4 enemies including one Pharaoh give EnemyCap += 2 + 4.
 				mySingleton.EnemyCap += 2;
 				break;
 			case 23:
-				InstantiatePrefab2("Ants", "SlaveMaster", GetCellCenter(i), ObjectType.antType);
+				InstantiateAndTrackPrefab("Ants", "SlaveMaster", GetCellCenter(i), ObjectType.antType);
 				mySingleton.EnemyCount++;
 				break;
 			case 31:
-				InstantiatePrefab2("Blocks", "Hard Block Grass 1", GetCellCenter(i), ObjectType.blockType);
+				InstantiateAndTrackPrefab("Blocks", "Hard Block Grass 1", GetCellCenter(i), ObjectType.blockType);
 				// BlockSpaces records the grid index of every hard block.
 				mySingleton.BlockSpaces.Add(i);
 				break;
 			case 32:
-				InstantiatePrefab2("Blocks", "Hard Block Branch 1", GetCellCenter(i), ObjectType.blockType);
+				InstantiateAndTrackPrefab("Blocks", "Hard Block Branch 1", GetCellCenter(i), ObjectType.blockType);
 				mySingleton.BlockSpaces.Add(i);
 				break;
 			case 33:
-				InstantiatePrefab2("Blocks", "Hard Block Plant 1", GetCellCenter(i), ObjectType.blockType);
+				InstantiateAndTrackPrefab("Blocks", "Hard Block Plant 1", GetCellCenter(i), ObjectType.blockType);
 				mySingleton.BlockSpaces.Add(i);
 				break;
 			case 34:
-				InstantiatePrefab2("Blocks", "Hard Block Trash 1", GetCellCenter(i), ObjectType.blockType);
+				InstantiateAndTrackPrefab("Blocks", "Hard Block Trash 1", GetCellCenter(i), ObjectType.blockType);
 				mySingleton.BlockSpaces.Add(i);
 				break;
 			case 35:
-				InstantiatePrefab2("Blocks", "Hard Block Rock 1", GetCellCenter(i), ObjectType.blockType);
+				InstantiateAndTrackPrefab("Blocks", "Hard Block Rock 1", GetCellCenter(i), ObjectType.blockType);
 				mySingleton.BlockSpaces.Add(i);
 				break;
 			case 36:
-				InstantiatePrefab2("Blocks", "Hard Block Pyramid 1", GetCellCenter(i), ObjectType.blockType);
+				InstantiateAndTrackPrefab("Blocks", "Hard Block Pyramid 1", GetCellCenter(i), ObjectType.blockType);
 				mySingleton.BlockSpaces.Add(i);
 				break;
 			case 41:
-				InstantiatePrefab2("Blocks", "Splat Honey Block", GetCellCenter(i), ObjectType.blockType);
+				InstantiateAndTrackPrefab("Blocks", "Splat Honey Block", GetCellCenter(i), ObjectType.blockType);
 				break;
 			case 42:
-				InstantiatePrefab2("Blocks", "Splat Lemon Block", GetCellCenter(i), ObjectType.blockType);
+				InstantiateAndTrackPrefab("Blocks", "Splat Lemon Block", GetCellCenter(i), ObjectType.blockType);
 				break;
 			case 43:
-				InstantiatePrefab2("Blocks", "Splat Odor Block", GetCellCenter(i), ObjectType.blockType);
+				InstantiateAndTrackPrefab("Blocks", "Splat Odor Block", GetCellCenter(i), ObjectType.blockType);
 				break;
 			case 44:
-				InstantiatePrefab2("Blocks", "Splat Resin Block", GetCellCenter(i), ObjectType.blockType);
+				InstantiateAndTrackPrefab("Blocks", "Splat Resin Block", GetCellCenter(i), ObjectType.blockType);
 				break;
 			case 51:
-				InstantiatePrefab2("Blocks", "Soft Block Grass 1", GetCellCenter(i), ObjectType.blockType);
+				InstantiateAndTrackPrefab("Blocks", "Soft Block Grass 1", GetCellCenter(i), ObjectType.blockType);
 				break;
 			case 52:
-				InstantiatePrefab2("Blocks", "Soft Block Branch 1", GetCellCenter(i), ObjectType.blockType);
+				InstantiateAndTrackPrefab("Blocks", "Soft Block Branch 1", GetCellCenter(i), ObjectType.blockType);
 				break;
 			case 53:
-				InstantiatePrefab2("Blocks", "Soft Block Plant 1", GetCellCenter(i), ObjectType.blockType);
+				InstantiateAndTrackPrefab("Blocks", "Soft Block Plant 1", GetCellCenter(i), ObjectType.blockType);
 				break;
 			case 54:
-				InstantiatePrefab2("Blocks", "Soft Block Trash 1", GetCellCenter(i), ObjectType.blockType);
+				InstantiateAndTrackPrefab("Blocks", "Soft Block Trash 1", GetCellCenter(i), ObjectType.blockType);
 				break;
 			case 55:
-				InstantiatePrefab2("Blocks", "Soft Block Rock 1", GetCellCenter(i), ObjectType.blockType);
+				InstantiateAndTrackPrefab("Blocks", "Soft Block Rock 1", GetCellCenter(i), ObjectType.blockType);
 				break;
 			case 56:
-				InstantiatePrefab2("Blocks", "Soft Block Pyramid 1", GetCellCenter(i), ObjectType.blockType);
+				InstantiateAndTrackPrefab("Blocks", "Soft Block Pyramid 1", GetCellCenter(i), ObjectType.blockType);
 				break;
 			case 61:
-				InstantiatePrefab2("Blocks", "Soft Block Grass 2", GetCellCenter(i), ObjectType.blockType);
+				InstantiateAndTrackPrefab("Blocks", "Soft Block Grass 2", GetCellCenter(i), ObjectType.blockType);
 				break;
 			case 62:
-				InstantiatePrefab2("Blocks", "Soft Block Branch 2", GetCellCenter(i), ObjectType.blockType);
+				InstantiateAndTrackPrefab("Blocks", "Soft Block Branch 2", GetCellCenter(i), ObjectType.blockType);
 				break;
 			case 63:
-				InstantiatePrefab2("Blocks", "Soft Block Plant 2", GetCellCenter(i), ObjectType.blockType);
+				InstantiateAndTrackPrefab("Blocks", "Soft Block Plant 2", GetCellCenter(i), ObjectType.blockType);
 				break;
 			case 64:
-				InstantiatePrefab2("Blocks", "Soft Block Trash 2", GetCellCenter(i), ObjectType.blockType);
+				InstantiateAndTrackPrefab("Blocks", "Soft Block Trash 2", GetCellCenter(i), ObjectType.blockType);
 				break;
 			case 65:
-				InstantiatePrefab2("Blocks", "Soft Block Rock 2", GetCellCenter(i), ObjectType.blockType);
+				InstantiateAndTrackPrefab("Blocks", "Soft Block Rock 2", GetCellCenter(i), ObjectType.blockType);
 				break;
 			case 66:
-				InstantiatePrefab2("Blocks", "Soft Block Pyramid 2", GetCellCenter(i), ObjectType.blockType);
+				InstantiateAndTrackPrefab("Blocks", "Soft Block Pyramid 2", GetCellCenter(i), ObjectType.blockType);
 				break;
 			case 71:
-				InstantiatePrefab2("Blocks", "Soft Block Grass 3", GetCellCenter(i), ObjectType.blockType);
+				InstantiateAndTrackPrefab("Blocks", "Soft Block Grass 3", GetCellCenter(i), ObjectType.blockType);
 				break;
 			case 72:
-				InstantiatePrefab2("Blocks", "Soft Block Branch 3", GetCellCenter(i), ObjectType.blockType);
+				InstantiateAndTrackPrefab("Blocks", "Soft Block Branch 3", GetCellCenter(i), ObjectType.blockType);
 				break;
 			case 73:
-				InstantiatePrefab2("Blocks", "Soft Block Plant 3", GetCellCenter(i), ObjectType.blockType);
+				InstantiateAndTrackPrefab("Blocks", "Soft Block Plant 3", GetCellCenter(i), ObjectType.blockType);
 				break;
 			case 74:
-				InstantiatePrefab2("Blocks", "Soft Block Trash 3", GetCellCenter(i), ObjectType.blockType);
+				InstantiateAndTrackPrefab("Blocks", "Soft Block Trash 3", GetCellCenter(i), ObjectType.blockType);
 				break;
 			case 75:
-				InstantiatePrefab2("Blocks", "Soft Block Rock 3", GetCellCenter(i), ObjectType.blockType);
+				InstantiateAndTrackPrefab("Blocks", "Soft Block Rock 3", GetCellCenter(i), ObjectType.blockType);
 				break;
 			case 76:
-				InstantiatePrefab2("Blocks", "Soft Block Pyramid 3", GetCellCenter(i), ObjectType.blockType);
+				InstantiateAndTrackPrefab("Blocks", "Soft Block Pyramid 3", GetCellCenter(i), ObjectType.blockType);
 				break;
 			case 1:
-				InstantiatePrefab2("Blocks", "Hard Block Pyramid 1", GetCellCenter(i), ObjectType.blockType);
+				InstantiateAndTrackPrefab("Blocks", "Hard Block Pyramid 1", GetCellCenter(i), ObjectType.blockType);
 				mySingleton.BlockSpaces.Add(i);
 				break;
 			default:
@@ -283,25 +283,25 @@ public partial class Holder_Instantiator : MonoBehaviour {
 			switch (i) {
 			case 0:
 				while (levelInfo.SweetsLitterList[i] > 0) {
-					InstantiatePrefab2("Items", ChooseCandyType(), ChooseRandomDestination(), ObjectType.none);
+					InstantiateAndTrackPrefab("Items", ChooseCandyType(), ChooseRandomDestination(), ObjectType.none);
 					levelInfo.SweetsLitterList[i]--;
 				}
 				break;
 			case 1:
 				while (levelInfo.SweetsLitterList[i] > 0) {
-					InstantiatePrefab2("Items", ChooseCookieType(), ChooseRandomDestination(), ObjectType.none);
+					InstantiateAndTrackPrefab("Items", ChooseCookieType(), ChooseRandomDestination(), ObjectType.none);
 					levelInfo.SweetsLitterList[i]--;
 				}
 				break;
 			case 2:
 				while (levelInfo.SweetsLitterList[i] > 0) {
-					InstantiatePrefab2("Items", ChooseChocoType(), ChooseRandomDestination(), ObjectType.none);
+					InstantiateAndTrackPrefab("Items", ChooseChocoType(), ChooseRandomDestination(), ObjectType.none);
 					levelInfo.SweetsLitterList[i]--;
 				}
 				break;
 			case 3:
 				while (levelInfo.SweetsLitterList[i] > 0) {
-					InstantiatePrefab2("Items", ChooseCakeType(), ChooseRandomDestination(), ObjectType.none);
+					InstantiateAndTrackPrefab("Items", ChooseCakeType(), ChooseRandomDestination(), ObjectType.none);
 					levelInfo.SweetsLitterList[i]--;
 				}
 				break;
@@ -479,7 +479,7 @@ public partial class Holder_Instantiator : MonoBehaviour {
 		// This is the fallback when neither a block nor an ant received the exit. It is dropped at
 		// a random spot and raised 0.5 on y.
 		if (!exitPlaced) {
-			InstantiatePrefab2("Items", "ExitHole", ChooseRandomDestination() + new Vector3(0f, 0.5f, 0f), ObjectType.none);
+			InstantiateAndTrackPrefab("Items", "ExitHole", ChooseRandomDestination() + new Vector3(0f, 0.5f, 0f), ObjectType.none);
 			exitPlaced = true;
 		}
 

@@ -665,7 +665,7 @@ public partial class Holder_Instantiator : MonoBehaviour {
 	}
 
 	//MY UTILITIES-----------------			
-	private void InstantiatePrefab2(string pool, string prefab, Vector3 position, ObjectType type)
+	private void InstantiateAndTrackPrefab(string pool, string prefab, Vector3 position, ObjectType type)
 	{
 		prefabName = null;
 		prefabClone = null;
