@@ -716,7 +716,7 @@ public partial class Holder_Instantiator : MonoBehaviour {
 			
 			// The hero is skipped because it has no AI_Child_Mesh component; it only receives the
 			// HUD bar.
-			if(prefab != "Hero"){//if prefab is hero this should not triger, avoid the hero null ref
+			if(prefab != "Hero"){//if prefab is hero this should not trigger, avoid the hero null ref
 				meshToBakeGO = prefabClone.GetComponent<AI_Child_Mesh>().ChildMeshObject();	//Pass ref to script AI_Child_Mesh. Then calls for public function within which passes back to the ref var: meshToBakeGO the child mesh from target object.
 				
 				if(meshToBakeGO != null){
