@@ -61,7 +61,7 @@ namespace MyDataStorage
 		/// Level 40 is in the fourth group because (40-1)/13 = 3. Numbers outside 1 to 78 return a
 		/// plain empty object.
 		/// </summary>
-		public object LoadLevelInfo(int num)
+		public object LoadLevelInfo(int level)
 		{
 			// Create class instances to access the methods to get other 
 			// levels
@@ -75,7 +75,7 @@ namespace MyDataStorage
 			
 			
 			// Switch to get Level Methods to return the level data
-			switch(num)
+			switch(level)
 			{
 				case 1:
 					levelData										= levelType000.LevelType001();
