@@ -63,7 +63,7 @@ public class MySingleton
 	
 	public delegate void DoShake (float distance);
 
-	public delegate void DoZoom (bool argument);
+	public delegate void DoZoom (bool zoomOut);
 
 	public static event FloorUpdate OnFloorUpdate;
 
@@ -181,9 +181,9 @@ public class MySingleton
 		}
 	}
 
-	public void RunDoZoom (bool argument)
+	public void RunDoZoom (bool zoomOut)
 	{	if (OnDoZoom != null) {
-			OnDoZoom (argument);
+			OnDoZoom (zoomOut);
 		}
 	}
 
