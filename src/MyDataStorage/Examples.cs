@@ -64,8 +64,7 @@ namespace MyDataStorage {
 			if (ES2.Exists ("accountNameList")) {
 				return ES2.LoadList<string> ("accountNameList");
 			} else {
-				List<string> holder = new List<string> ();
-				return holder;
+				return new List<string> ();
 			}
 		}
 
@@ -83,8 +82,7 @@ namespace MyDataStorage {
 			if (ES2.Exists ("isMenuBoolean")) {
 				return ES2.Load<bool> ("isMenuBoolean");
 			} else {
-				bool holder = false;
-				return holder;
+				return false;
 			}
 		}
 
@@ -106,8 +104,7 @@ namespace MyDataStorage {
 			if (ES2.Exists (currentAccountData+"/"+"totalSweets")) {
 				return ES2.Load<int> (currentAccountData+"/"+"totalSweets");
 			} else {
-				int holder = 0;
-				return holder;
+				return 0;
 			}
 		}
 
@@ -115,8 +112,7 @@ namespace MyDataStorage {
 			if (ES2.Exists (currentAccountData+"/"+"totalScore")) {
 				return ES2.Load<int> (currentAccountData+"/"+"totalScore");
 			} else {
-				int holder = 0;
-				return holder;
+				return 0;
 			}
 		}
 
@@ -124,8 +120,7 @@ namespace MyDataStorage {
 			if (ES2.Exists (currentAccountData+"/"+"levelCurrent")) {
 				return ES2.Load<int> (currentAccountData+"/"+"levelCurrent");
 			} else {
-				int holder = 1;
-				return holder;
+				return 1;
 			}
 		}
 
@@ -133,8 +128,7 @@ namespace MyDataStorage {
 			if (ES2.Exists (currentAccountData+"/"+"levelAchieved")) {
 				return ES2.Load<int> (currentAccountData+"/"+"levelAchieved");
 			} else {
-				int holder = 1;
-				return holder;
+				return 1;
 			}
 		}
 
@@ -152,8 +146,7 @@ namespace MyDataStorage {
 				}
 				return holder;
 			} else {
-				List<int> holder = new List<int> (){ 1, 1, 1, 1, 1, 1 };
-				return holder;
+				return new List<int> (){ 1, 1, 1, 1, 1, 1 };
 			}
 		}
 
