@@ -21,8 +21,8 @@ namespace MyDataStorage {
 			}
 		}
 
-		public void SaveEffectsSound(bool argument) {
-			ES2.Save (argument, "isEffectsSound");
+		public void SaveEffectsSound(bool isOn) {
+			ES2.Save (isOn, "isEffectsSound");
 		}
 		#endregion
 
@@ -40,8 +40,8 @@ namespace MyDataStorage {
 			}
 		}
 
-		public void SaveBackGroundSound(bool argument) {
-			ES2.Save (argument, "isBackGroundSound");
+		public void SaveBackGroundSound(bool isOn) {
+			ES2.Save (isOn, "isBackGroundSound");
 		}
 		#endregion
 
@@ -86,8 +86,8 @@ namespace MyDataStorage {
 			}
 		}
 
-		public void SaveIsMenuBoolean(bool argument) {
-			ES2.Save (argument, "isMenuBoolean");
+		public void SaveIsMenuBoolean(bool isMenu) {
+			ES2.Save (isMenu, "isMenuBoolean");
 		}
 
 		public void DeleteIsMenuBoolean() {
@@ -412,9 +412,9 @@ namespace MyDataStorage {
 		/// Any other index returns an empty list. These keys must first be written by
 		/// SaveConfigStage, because this method does not check that they exist.
 		/// </summary>
-		public List<int> LoadConfigStage(int num) {
+		public List<int> LoadConfigStage(int stageIndex) {
 			List<int> holder = new List<int> ();
-			switch (num) {
+			switch (stageIndex) {
 				case 0 :
 					holder = ES2.LoadList<int> ("configStage001");
 					break;
@@ -443,9 +443,9 @@ namespace MyDataStorage {
 		/// Indices 0 to 5 follow the save order in SaveItemCountAndCost; any other index returns an
 		/// empty list. The keys must already be saved, because existence is not checked here.
 		/// </summary>
-		public List<int> LoadItemCountAndCostList(int num) {
+		public List<int> LoadItemCountAndCostList(int itemIndex) {
 			List<int> holder = new List<int>();
-			switch(num) {
+			switch(itemIndex) {
 				case 0 : 
 					holder = ES2.LoadList<int> ("itemCost/boots/speed");
 					break;
