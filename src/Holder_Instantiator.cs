@@ -22,7 +22,7 @@ public partial class Holder_Instantiator : MonoBehaviour {
 	private PathGridComponent pathGrid;
 	private PathGrid m_pathGrid;
 	
-	private Transform prefabName, prefabClone;
+	private Transform poolPrefab, prefabClone;
 	private GameObject meshToBakeGO;
 	private Props_Child_Collider pCCollider;
 	
@@ -375,9 +375,9 @@ public partial class Holder_Instantiator : MonoBehaviour {
 		// This delay puts the exit a few seconds after the level's final wait has ended.
 		yield return new WaitForSeconds(3);
 		
-		prefabName = PoolManager.Pools["Items"].prefabs["ExitHole"];
+		poolPrefab = PoolManager.Pools["Items"].prefabs["ExitHole"];
 
-		PoolManager.Pools["Items"].Spawn(prefabName, ChooseRandomDestination() + new Vector3(0,0.5f,0), prefabName.rotation);
+		PoolManager.Pools["Items"].Spawn(poolPrefab, ChooseRandomDestination() + new Vector3(0,0.5f,0), poolPrefab.rotation);
 	}
 	
 	//CO-ROUTINE: SWEET SUMMON SEQUENCE
@@ -387,8 +387,8 @@ public partial class Holder_Instantiator : MonoBehaviour {
 		// the same frame.
 		yield return new WaitForSeconds(Random.Range(1.0f, 3.0f));
 		
-		prefabName = PoolManager.Pools["Items"].prefabs[sweets];
-		PoolManager.Pools["Items"].Spawn(prefabName, ChooseRandomDestination(), prefabName.rotation);
+		poolPrefab = PoolManager.Pools["Items"].prefabs[sweets];
+		PoolManager.Pools["Items"].Spawn(poolPrefab, ChooseRandomDestination(), poolPrefab.rotation);
 
 		// Each spawned sweet raises the number of pickups needed.
 		mySingleton.SweetsPickMax++;
@@ -667,20 +667,20 @@ public partial class Holder_Instantiator : MonoBehaviour {
 	//MY UTILITIES-----------------			
 	private void InstantiateAndTrackPrefab(string pool, string prefab, Vector3 position, ObjectType type)
 	{
-		prefabName = null;
+		poolPrefab = null;
 		prefabClone = null;
 		
-		prefabName = PoolManager.Pools[pool].prefabs[prefab];
+		poolPrefab = PoolManager.Pools[pool].prefabs[prefab];
 		
-		if(prefabName != null)
+		if(poolPrefab != null)
 		{
-			prefabClone = PoolManager.Pools[pool].Spawn(prefabName, position, prefabName.rotation);
+			prefabClone = PoolManager.Pools[pool].Spawn(poolPrefab, position, poolPrefab.rotation);
 		}
 
 		if(pool == "Blocks"){
 			// Raising the block by half its scale rests its base on the floor, assuming the pivot
 			// is at the centre.
-			prefabClone.position = new Vector3(position.x, prefabName.localScale.y / 2, position.z);
+			prefabClone.position = new Vector3(position.x, poolPrefab.localScale.y / 2, position.z);
 			
 			countThings++;
 		}
@@ -809,16 +809,16 @@ public partial class Holder_Instantiator : MonoBehaviour {
 			mySingleton.SweetsPickMax++;
 		}
 		
-		prefabName = null;
+		poolPrefab = null;
 	}
 	
 	private void InstantiatePrefab(string pool, string prefab, Vector3 position, ItemType item) {
 		
-		prefabName = PoolManager.Pools[pool].prefabs[prefab];
-		prefabClone = PoolManager.Pools[pool].Spawn(prefabName, position, prefabName.rotation);
+		poolPrefab = PoolManager.Pools[pool].prefabs[prefab];
+		prefabClone = PoolManager.Pools[pool].Spawn(poolPrefab, position, poolPrefab.rotation);
 		
 		if(pool == "Blocks"){
-			prefabClone.position = new Vector3(position.x, prefabName.localScale.y / 2, position.z);
+			prefabClone.position = new Vector3(position.x, poolPrefab.localScale.y / 2, position.z);
 			
 			switch(item)
 			{
