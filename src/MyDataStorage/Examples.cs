@@ -21,8 +21,8 @@ namespace MyDataStorage {
 			}
 		}
 
-		public void SaveEffectsSound(bool argument) {
-			ES2.Save (argument, "isEffectsSound");
+		public void SaveEffectsSound(bool isOn) {
+			ES2.Save (isOn, "isEffectsSound");
 		}
 		#endregion
 
@@ -40,8 +40,8 @@ namespace MyDataStorage {
 			}
 		}
 
-		public void SaveBackGroundSound(bool argument) {
-			ES2.Save (argument, "isBackGroundSound");
+		public void SaveBackGroundSound(bool isOn) {
+			ES2.Save (isOn, "isBackGroundSound");
 		}
 		#endregion
 
@@ -64,8 +64,7 @@ namespace MyDataStorage {
 			if (ES2.Exists ("accountNameList")) {
 				return ES2.LoadList<string> ("accountNameList");
 			} else {
-				List<string> holder = new List<string> ();
-				return holder;
+				return new List<string> ();
 			}
 		}
 
@@ -83,13 +82,12 @@ namespace MyDataStorage {
 			if (ES2.Exists ("isMenuBoolean")) {
 				return ES2.Load<bool> ("isMenuBoolean");
 			} else {
-				bool holder = false;
-				return holder;
+				return false;
 			}
 		}
 
-		public void SaveIsMenuBoolean(bool argument) {
-			ES2.Save (argument, "isMenuBoolean");
+		public void SaveIsMenuBoolean(bool isMenu) {
+			ES2.Save (isMenu, "isMenuBoolean");
 		}
 
 		public void DeleteIsMenuBoolean() {
@@ -106,8 +104,7 @@ namespace MyDataStorage {
 			if (ES2.Exists (currentAccountData+"/"+"totalSweets")) {
 				return ES2.Load<int> (currentAccountData+"/"+"totalSweets");
 			} else {
-				int holder = 0;
-				return holder;
+				return 0;
 			}
 		}
 
@@ -115,8 +112,7 @@ namespace MyDataStorage {
 			if (ES2.Exists (currentAccountData+"/"+"totalScore")) {
 				return ES2.Load<int> (currentAccountData+"/"+"totalScore");
 			} else {
-				int holder = 0;
-				return holder;
+				return 0;
 			}
 		}
 
@@ -124,8 +120,7 @@ namespace MyDataStorage {
 			if (ES2.Exists (currentAccountData+"/"+"levelCurrent")) {
 				return ES2.Load<int> (currentAccountData+"/"+"levelCurrent");
 			} else {
-				int holder = 1;
-				return holder;
+				return 1;
 			}
 		}
 
@@ -133,8 +128,7 @@ namespace MyDataStorage {
 			if (ES2.Exists (currentAccountData+"/"+"levelAchieved")) {
 				return ES2.Load<int> (currentAccountData+"/"+"levelAchieved");
 			} else {
-				int holder = 1;
-				return holder;
+				return 1;
 			}
 		}
 
@@ -152,8 +146,7 @@ namespace MyDataStorage {
 				}
 				return holder;
 			} else {
-				List<int> holder = new List<int> (){ 1, 1, 1, 1, 1, 1 };
-				return holder;
+				return new List<int> (){ 1, 1, 1, 1, 1, 1 };
 			}
 		}
 
@@ -419,9 +412,9 @@ namespace MyDataStorage {
 		/// Any other index returns an empty list. These keys must first be written by
 		/// SaveConfigStage, because this method does not check that they exist.
 		/// </summary>
-		public List<int> LoadConfigStage(int num) {
+		public List<int> LoadConfigStage(int stageIndex) {
 			List<int> holder = new List<int> ();
-			switch (num) {
+			switch (stageIndex) {
 				case 0 :
 					holder = ES2.LoadList<int> ("configStage001");
 					break;
@@ -450,9 +443,9 @@ namespace MyDataStorage {
 		/// Indices 0 to 5 follow the save order in SaveItemCountAndCost; any other index returns an
 		/// empty list. The keys must already be saved, because existence is not checked here.
 		/// </summary>
-		public List<int> LoadItemCountAndCostList(int num) {
+		public List<int> LoadItemCountAndCostList(int itemIndex) {
 			List<int> holder = new List<int>();
-			switch(num) {
+			switch(itemIndex) {
 				case 0 : 
 					holder = ES2.LoadList<int> ("itemCost/boots/speed");
 					break;
