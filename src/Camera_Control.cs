@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class Camera_Control : MonoBehaviour
 {
-    private MyDataStorage.MySingleton mySingletom;
+    private MyDataStorage.MySingleton mySingleton;
     public Transform target;
     public Transform cameraParent;
     public GameObject targetGameObject;
@@ -39,7 +39,7 @@ public class Camera_Control : MonoBehaviour
 
     void Start()
     {
-        this.mySingletom = new MyDataStorage.MySingleton();
+        this.mySingleton = new MyDataStorage.MySingleton();
         this.mainCamera = Camera.main;
         // Movement and shake act on the parent, so this camera needs a parent transform.
         this.cameraParent = this.transform.parent.gameObject.transform;
@@ -84,12 +84,12 @@ public class Camera_Control : MonoBehaviour
             // edges.
             this.temp.x = Mathf.Clamp(this.target.position.x,
                 this.clampDistance * (this.cameraDistance / this.cameraDisClone),
-                this.mySingletom.CountCol - this.clampDistance * (this.cameraDistance / this.cameraDisClone));
+                this.mySingleton.CountCol - this.clampDistance * (this.cameraDistance / this.cameraDisClone));
             this.temp.y = this.target.position.y;
             // z uses a fixed margin of clampDistance / 1.5, 2 units by default, from each grid
             // edge.
             this.temp.z = Mathf.Clamp(this.target.position.z, this.clampDistance / 1.5f,
-                this.mySingletom.CountRow - this.clampDistance / 1.5f);
+                this.mySingleton.CountRow - this.clampDistance / 1.5f);
 
             // swayDistance
             this.temp.x += (this.pingPongDistance / 2.0f - Mathf.PingPong(Time.time * this.speed / 2, this.pingPongDistance)) / 2.0f;
@@ -164,10 +164,10 @@ public class Camera_Control : MonoBehaviour
     /// <summary>
     /// Stops a running zoom first so two coroutines never fight over cameraDistance.
     /// </summary>
-    public void OnDoZoom(bool argument)
+    public void OnDoZoom(bool zoomOut)
     {
         StopCoroutine("SmoothZoom");
-        StartCoroutine("SmoothZoom", argument);
+        StartCoroutine("SmoothZoom", zoomOut);
     }
 
 
@@ -175,9 +175,9 @@ public class Camera_Control : MonoBehaviour
     /// True eases back out to the starting distance at 2.5 units a second; false moves in to
     /// distance 3 at 5 units a second.
     /// </summary>
-    IEnumerator SmoothZoom(bool argument)
+    IEnumerator SmoothZoom(bool zoomOut)
     {
-        if (argument)
+        if (zoomOut)
         {
             while (this.cameraDistance < this.cameraDisClone)
             {

@@ -43,10 +43,10 @@ public class Props_Child_Collider : MonoBehaviour
 		this.MeshRendering (true);
 	}
 
-	public void MeshRendering (bool argument)
+	public void MeshRendering (bool isVisible)
 	{
-		if (this.myMesh != null && !(argument && this.isOnAbility)) {
-			this.myMesh.enabled = argument;
+		if (this.myMesh != null && !(isVisible && this.isOnAbility)) {
+			this.myMesh.enabled = isVisible;
 		}
 	}
 
@@ -54,12 +54,12 @@ public class Props_Child_Collider : MonoBehaviour
 	/// Hiding hands the mesh to the ability, showing hands it back. MeshFlicker calls this many
 	/// times a second.
 	/// </summary>
-	public void MeshRenderingAbility (bool argument)
+	public void MeshRenderingAbility (bool isVisible)
 	{
-		this.isOnAbility = !argument;
+		this.isOnAbility = !isVisible;
 
 		if (this.myMesh != null) {
-			this.myMesh.enabled = argument;
+			this.myMesh.enabled = isVisible;
 		}
 	}
 

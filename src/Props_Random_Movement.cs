@@ -220,27 +220,27 @@ public class Props_Random_Movement : MonoBehaviour
 		}
 	}
 	
-	void MeshRender(bool argument)
+	void MeshRender(bool isVisible)
 	{
 		// 1號材質
 		if(myMesh1 != null)
-			myMesh1.renderer.enabled = argument;
+			myMesh1.renderer.enabled = isVisible;
 		
 		// 2號材質
 		if(myMesh2 != null)
-			myMesh2.renderer.enabled = argument;
+			myMesh2.renderer.enabled = isVisible;
 		
 		// 3號材質
 		if(myMesh3 != null)
-			myMesh3.renderer.enabled = argument;
+			myMesh3.renderer.enabled = isVisible;
 		
 		// 4號材質
 		if(myMesh4 != null)
-			myMesh4.renderer.enabled = argument;
+			myMesh4.renderer.enabled = isVisible;
 		
 		// 粒子
 		if(myParticles != null)
-			myParticles.renderer.enabled = argument;
+			myParticles.renderer.enabled = isVisible;
 	}
 	
 	Color ResetColor()

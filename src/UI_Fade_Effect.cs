@@ -12,12 +12,12 @@ public class UI_Fade_Effect : MonoBehaviour
 	/// <summary>
 	/// Only one fade runs at a time: a new call stops any running fade before starting another.
 	/// </summary>
-	public void PanelFade(bool argument)
+	public void PanelFade(bool fadeIn)
 	{
 		if(uiPanel != null)
 		{
 			StopCoroutine("StartPanelFade");
-			StartCoroutine("StartPanelFade",argument);
+			StartCoroutine("StartPanelFade",fadeIn);
 		}
 	}
 	
@@ -26,13 +26,13 @@ public class UI_Fade_Effect : MonoBehaviour
 		if(uiPanel != null) uiPanel.alpha = range;
 	}
 	
-	IEnumerator StartPanelFade(bool argument)
+	IEnumerator StartPanelFade(bool fadeIn)
 	{
 		// Fading out, child colliders go off first so nothing is clickable while fading; fading
 		// in, they come back only once alpha reaches 1.
-		if(!argument)
+		if(!fadeIn)
 		{
-			ColliderState(argument);
+			ColliderState(fadeIn);
 			while(uiPanel.alpha>0f)
 			{
 				// At speed 0.25 a full fade takes about four seconds.
@@ -41,11 +41,11 @@ public class UI_Fade_Effect : MonoBehaviour
 				uiPanel.alpha = alpha;
 				yield return new WaitForFixedUpdate();
 			}
-			uiPanel.enabled = argument;
+			uiPanel.enabled = fadeIn;
 		}
 		else
 		{
-			uiPanel.enabled = argument;
+			uiPanel.enabled = fadeIn;
 			while(uiPanel.alpha<1f)
 			{
 				alpha = uiPanel.alpha + Time.deltaTime*speed;
@@ -53,18 +53,18 @@ public class UI_Fade_Effect : MonoBehaviour
 				uiPanel.alpha = alpha;
 				yield return new WaitForFixedUpdate();
 			}
-			ColliderState(argument);
+			ColliderState(fadeIn);
 		}
 	}
 	
-	void ColliderState(bool argument)
+	void ColliderState(bool isEnabled)
 	{
 		if(isAutoCollider)
 		{
 			foreach(Transform t in transform)
 			{
 				boxCollider = t.GetComponent<BoxCollider>();
-				if(boxCollider != null) boxCollider.enabled = argument;
+				if(boxCollider != null) boxCollider.enabled = isEnabled;
 			}
 		}
 	}
