@@ -9,7 +9,7 @@ public class Floor_Exit : MonoBehaviour
     private MyDataStorage.MySingleton mySingleton;
     private bool isHoleOpen;
     public Transform myTransform;
-    private Transform prefabName;
+    private Transform prefab;
     private Transform prefabClone;
     private Transform prefabAura;
     private Player_Collider_Child pcc;
@@ -21,11 +21,11 @@ public class Floor_Exit : MonoBehaviour
             myTransform = this.transform;
         }
 
-        this.prefabName = null;
-        this.prefabName = PoolManager.Pools["Particles"].prefabs["Item Spawn"];
-        if (this.prefabName != null)
+        this.prefab = null;
+        this.prefab = PoolManager.Pools["Particles"].prefabs["Item Spawn"];
+        if (this.prefab != null)
         {
-            this.prefabClone = PoolManager.Pools["Particles"].Spawn(this.prefabName, myTransform.position + new Vector3(0, 0.25f, 0), this.prefabName.rotation);
+            this.prefabClone = PoolManager.Pools["Particles"].Spawn(this.prefab, myTransform.position + new Vector3(0, 0.25f, 0), this.prefab.rotation);
         }
 
         // The trigger stays off until the hole opens, so touching it early does nothing.
@@ -45,21 +45,21 @@ public class Floor_Exit : MonoBehaviour
             yield return new WaitForSeconds(0.5f);
 
             if (this.mySingleton.EnemyCount <= 0){
-                this.prefabName  = null;
+                this.prefab  = null;
                 this.prefabClone = null;
                 var groundPosition = myTransform.position;
                 groundPosition.y = 0;
-                this.prefabName  = PoolManager.Pools["Items"].prefabs["Pointer"];
-                if (this.prefabName != null)
+                this.prefab  = PoolManager.Pools["Items"].prefabs["Pointer"];
+                if (this.prefab != null)
                 {
-                    this.prefabClone = PoolManager.Pools["Items"].Spawn(prefabName, groundPosition, this.prefabName.rotation);
+                    this.prefabClone = PoolManager.Pools["Items"].Spawn(prefab, groundPosition, this.prefab.rotation);
                 }
 
-                this.prefabName = null;
-                this.prefabName = PoolManager.Pools["Particles"].prefabs["Hole Aura"];
-                if (this.prefabName != null)
+                this.prefab = null;
+                this.prefab = PoolManager.Pools["Particles"].prefabs["Hole Aura"];
+                if (this.prefab != null)
                 {
-                    PoolManager.Pools["Particles"].Spawn(this.prefabName, groundPosition, this.prefabName.rotation);
+                    PoolManager.Pools["Particles"].Spawn(this.prefab, groundPosition, this.prefab.rotation);
                 }
 
                 this.isHoleOpen = true;

@@ -7,7 +7,7 @@ public class Item_Attainable_Collider : MonoBehaviour {
 	public Props_Child_Collider pCCollider;
 	public Item_Attainable_Rotation iaRotation;
 	public string itemName;
-	private Transform prefabName;
+	private Transform prefab;
 
 	private Transform myTransform;
 
@@ -23,10 +23,10 @@ public class Item_Attainable_Collider : MonoBehaviour {
 			myTransform = transform;
 		}
 
-		prefabName = null;
-		prefabName = PoolManager.Pools ["Particles"].prefabs ["Item Spawn"];
-		if (prefabName != null) {
-			PoolManager.Pools ["Particles"].Spawn (prefabName, myTransform.position, prefabName.rotation);
+		prefab = null;
+		prefab = PoolManager.Pools ["Particles"].prefabs ["Item Spawn"];
+		if (prefab != null) {
+			PoolManager.Pools ["Particles"].Spawn (prefab, myTransform.position, prefab.rotation);
 		}
 
 		//audio
@@ -74,10 +74,10 @@ public class Item_Attainable_Collider : MonoBehaviour {
 	{	if (gameObject.activeSelf) {
 			collider.enabled = false;
 
-			prefabName = null;
-			prefabName = PoolManager.Pools ["Particles"].prefabs ["Item Destroyed"];
-			if (prefabName != null) {
-				PoolManager.Pools ["Particles"].Spawn (prefabName, myTransform.position, prefabName.rotation);
+			prefab = null;
+			prefab = PoolManager.Pools ["Particles"].prefabs ["Item Destroyed"];
+			if (prefab != null) {
+				PoolManager.Pools ["Particles"].Spawn (prefab, myTransform.position, prefab.rotation);
 			}
 
 			// The integer `Random.Range` excludes its upper bound, so the clip names run from
@@ -96,10 +96,10 @@ public class Item_Attainable_Collider : MonoBehaviour {
 	/// Returns the name at once; the despawn happens later in `IPickItUp`.
 	/// </summary>
 	public string IGotEaten ()
-	{	prefabName = null;
-		prefabName = PoolManager.Pools ["Particles"].prefabs ["Item Spawn"];
-		if (prefabName != null) {
-			PoolManager.Pools ["Particles"].Spawn (prefabName, myTransform.position, prefabName.rotation);
+	{	prefab = null;
+		prefab = PoolManager.Pools ["Particles"].prefabs ["Item Spawn"];
+		if (prefab != null) {
+			PoolManager.Pools ["Particles"].Spawn (prefab, myTransform.position, prefab.rotation);
 		}
 
 		StartCoroutine ("IPickItUp");
@@ -111,10 +111,10 @@ public class Item_Attainable_Collider : MonoBehaviour {
     {	if (gameObject.activeSelf) {
 			collider.enabled = false;
 
-			prefabName = null;
-			prefabName = PoolManager.Pools["Particles"].prefabs["Pick Up Item"];
-			if (prefabName != null) {
-				PoolManager.Pools["Particles"].Spawn(prefabName, myTransform.position + new Vector3(0f, 0.5f, 0f), prefabName.rotation);
+			prefab = null;
+			prefab = PoolManager.Pools["Particles"].prefabs["Pick Up Item"];
+			if (prefab != null) {
+				PoolManager.Pools["Particles"].Spawn(prefab, myTransform.position + new Vector3(0f, 0.5f, 0f), prefab.rotation);
 			}
 
 			// When a rotation component exists, the despawn is left to its despawn animation

@@ -15,7 +15,7 @@ public class Item_Trap_Spinneret : MonoBehaviour
 	public bool							trapSetted;
 	public bool							isVulnerable;
 	public MySingleton					mySingleton;
-	private Transform					prefabName;
+	private Transform					prefab;
 	private Transform					prefabClone;
 	private Vector3						angle;
 	private Vector3						prefabPos;
@@ -51,11 +51,11 @@ public class Item_Trap_Spinneret : MonoBehaviour
 		}
 		
 		// Spawn an animation
-		prefabName 								= null;
-		prefabName 								= PoolManager.Pools["Particles"].prefabs["Item Spawn"];
-		if (prefabName != null)
+		prefab 								= null;
+		prefab 								= PoolManager.Pools["Particles"].prefabs["Item Spawn"];
+		if (prefab != null)
 		{
-			PoolManager.Pools["Particles"].Spawn(prefabName, myTransform.position+new Vector3(0,0.25f,0), prefabName.rotation);
+			PoolManager.Pools["Particles"].Spawn(prefab, myTransform.position+new Vector3(0,0.25f,0), prefab.rotation);
 		}		
 		
 		// Begin trap timer
@@ -220,11 +220,11 @@ public class Item_Trap_Spinneret : MonoBehaviour
 		collider.enabled 							= false;
 		
 		// Spawn an animation
-		prefabName 									= null;
-		prefabName 									= PoolManager.Pools["Particles"].prefabs["Spinneret Burst"];
-		if (prefabName != null)
+		prefab 									= null;
+		prefab 									= PoolManager.Pools["Particles"].prefabs["Spinneret Burst"];
+		if (prefab != null)
 		{
-			prefabClone 							= PoolManager.Pools["Particles"].Spawn(prefabName, myTransform.position+new Vector3(0,0.25f,0), prefabName.rotation);
+			prefabClone 							= PoolManager.Pools["Particles"].Spawn(prefab, myTransform.position+new Vector3(0,0.25f,0), prefab.rotation);
 			
 			// to know the direction of the enemy
 			angle 									= target.eulerAngles;
@@ -331,11 +331,11 @@ public class Item_Trap_Spinneret : MonoBehaviour
 		if (gameObject.activeSelf)
 		{
 			// Spawn an animation
-			prefabName 							= null;
-			prefabName 							= PoolManager.Pools["Particles"].prefabs["Item Spawn"];
-			if (prefabName != null)
+			prefab 							= null;
+			prefab 							= PoolManager.Pools["Particles"].prefabs["Item Spawn"];
+			if (prefab != null)
 			{
-				PoolManager.Pools["Particles"].Spawn(prefabName, myTransform.position+new Vector3(0,0.25f,0), prefabName.rotation);
+				PoolManager.Pools["Particles"].Spawn(prefab, myTransform.position+new Vector3(0,0.25f,0), prefab.rotation);
 			}		
 			
 			// The activeSelf check keeps the object from being despawned twice, for example when
