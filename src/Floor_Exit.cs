@@ -69,9 +69,9 @@ public class Floor_Exit : MonoBehaviour
         }
     }
     
-    void SpawnAudio(string word,float volume = 1,float minDistance = 2)
+    void SpawnAudio(string clipName,float volume = 1,float minDistance = 2)
     {
-        var aSource = SoundManager.PlaySFX(SoundManager.Load(word), volume, Random.Range(0.8f, 1f),
+        var aSource = SoundManager.PlaySFX(SoundManager.Load(clipName), volume, Random.Range(0.8f, 1f),
             myTransform.position);
         aSource.minDistance = minDistance;
     }

@@ -152,8 +152,8 @@ public class Item_Attainable_Collider : MonoBehaviour {
 		}
 	}
 
-	private void	SpawnAudio (string word, float volume = 1f)
-	{	AudioSource audio = SoundManager.PlaySFX (SoundManager.Load (word), volume, Random.Range (0.8f, 1f), myTransform.position);
+	private void	SpawnAudio (string clipName, float volume = 1f)
+	{	AudioSource audio = SoundManager.PlaySFX (SoundManager.Load (clipName), volume, Random.Range (0.8f, 1f), myTransform.position);
 		audio.minDistance = 5f;
 	}
 

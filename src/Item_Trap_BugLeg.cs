@@ -65,11 +65,11 @@ public class Item_Trap_BugLeg : MonoBehaviour
 	
 	
 	
-	void SpawnAudio(string word, float volume = 1 )
+	void SpawnAudio(string clipName, float volume = 1 )
 	{
 		// minDistance 2 keeps the sound at full volume close to the trap before it starts to fall
 		// off.
-		AudioSource source 										= SoundManager.PlaySFX(SoundManager.Load(word), volume , Random.Range(0.8f, 1f), myTransform.position);
+		AudioSource source 										= SoundManager.PlaySFX(SoundManager.Load(clipName), volume , Random.Range(0.8f, 1f), myTransform.position);
 		source.minDistance 										= 2;
 	}
 	

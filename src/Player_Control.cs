@@ -300,15 +300,15 @@ public class Player_Control : MonoBehaviour {
 		mySingleton.RunSweetsUpdate();
 	}
 	
-	public void AnimationCrossFade(string word) {
+	public void AnimationCrossFade(string clipName) {
 		if (animationGO != null) {
-			animationGO.animation.CrossFade(word);
+			animationGO.animation.CrossFade(clipName);
 		}
 	}
 	
-	public void AnimationCrossFadeFast(string word, float delay) {
+	public void AnimationCrossFadeFast(string clipName, float delay) {
 		if (animationGO != null) {
-			animationGO.animation.CrossFade(word, delay);
+			animationGO.animation.CrossFade(clipName, delay);
 		}
 	}
 	
@@ -485,8 +485,8 @@ public class Player_Control : MonoBehaviour {
 		myAudioSource.minDistance = minDistance;
 	}
 	
-	void SpawnAudio(string word, float volume = 1f, float minDistance = 2f) {
-		myAudioSource = SoundManager.PlaySFX(SoundManager.Load(word), volume,Random.Range(.8f,1f),myTransform.position);
+	void SpawnAudio(string clipName, float volume = 1f, float minDistance = 2f) {
+		myAudioSource = SoundManager.PlaySFX(SoundManager.Load(clipName), volume,Random.Range(.8f,1f),myTransform.position);
 		myAudioSource.minDistance = minDistance;
 	}
 
