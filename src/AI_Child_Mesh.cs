@@ -16,25 +16,23 @@ public class AI_Child_Mesh : MonoBehaviour
 
 	public void ChildGameObjectFinder()
 	{
-		if (!(childGameObject == null))
+		if (childGameObject != null)
 		{
 			return;
 		}
-		foreach (Transform child in base.transform)
+		foreach (Transform child in transform)
 		{
 			if (child.tag == "animation")
 			{
+				foreach (Transform grandChild in child)
 				{
-					foreach (Transform grandChild in child)
+					if (grandChild.tag == "mesh")
 					{
-						if (grandChild.tag == "mesh")
-						{
-							childGameObject = grandChild.gameObject;
-						}
+						childGameObject = grandChild.gameObject;
 					}
-					// Stops after the first "animation" child even if it had no "mesh" child.
-					break;
 				}
+				// Stops after the first "animation" child even if it had no "mesh" child.
+				break;
 			}
 		}
 	}

@@ -21,7 +21,7 @@ public class AI_Collider_Child : MonoBehaviour
 	{
 		if (aiLocomotion == null)
 		{
-			aiLocomotion = base.gameObject.transform.parent.GetComponent<AI_Locomotion>();
+			aiLocomotion = transform.parent.GetComponent<AI_Locomotion>();
 		}
 	}
 

@@ -17,7 +17,7 @@ public class AI_Collider_Side : MonoBehaviour
 	{
 		if (aiAbility == null)
 		{
-			aiAbility = base.gameObject.transform.parent.GetComponent<AI_Ability>();
+			aiAbility = transform.parent.GetComponent<AI_Ability>();
 		}
 	}
 
@@ -92,7 +92,7 @@ public class AI_Collider_Side : MonoBehaviour
 		Transform prefab = PoolManager.Pools["Particles"].prefabs["Bullet Hit"];
 		if (prefab)
 		{
-			PoolManager.Pools["Particles"].Spawn(prefab, base.transform.position, base.transform.rotation);
+			PoolManager.Pools["Particles"].Spawn(prefab, transform.position, transform.rotation);
 		}
 	}
 
